@@ -1,0 +1,456 @@
+using System;
+using System.Collections.Generic;
+using System.Configuration;
+using System.Reflection;
+using System.Threading;
+using System.Windows;
+using System.Windows.Interop;
+using System.Windows.Threading;
+using AbAutostartManager;
+using AbCommons.Collections;
+using AbGui;
+using AbGui.Commands;
+using AbGui.Controls.NotifyIcon;
+using AbGui.NotifyIcon;
+using AbSettings;
+using AbSettingsKeeper;
+using KeyDepot.Cloud;
+using KeyDepot.Controls.TrayPopup;
+using KeyDepot.Controls.Windows;
+using KeyDepot.CustomDialog;
+using KeyDepot.Model;
+using KeyDepot.Properties;
+using WindowsFormsApplication = System.Windows.Forms.Application;
+using ThreadExceptionEventArgs = System.Threading.ThreadExceptionEventArgs;
+using AbApi;
+using AbWpfRegistration;
+using AbLiteRegistration;
+using Settings = KeyDepot.Properties.Settings;
+
+namespace KeyDepot
+{
+    /// <summary>
+    /// Interaction logic for App.xaml
+    /// </summary>
+    public partial class App
+    {
+        #region Properties
+
+        NotificationScheduler n;
+
+        private CloudManager _cloudManager;
+
+        private DispatcherTimer _cloudTimer;
+
+        public static DateTime startupTime = DateTime.Now;
+
+        public static App Instance { get; private set; }
+
+        [System.Runtime.InteropServices.DllImport("user32", ExactSpelling = true, SetLastError = true)]
+        public static extern bool SetForegroundWindow(IntPtr hwnd);
+
+        private static Mutex s_mutex;
+
+        [System.Runtime.InteropServices.DllImport("user32.dll", SetLastError = true)]
+        static extern IntPtr FindWindow(string lpClassName, string lpWindowName);
+
+        static string MUTEXNAME
+        {
+            get { return "Obrotia." + G.S.AppName; }
+        }
+
+        public static Dictionary<string, string> CommandLineParameters;
+
+        /// <summary>
+        /// Static initializer supplies values for Settings.Default (AbCore Style)
+        /// </summary>
+        static App()
+        {
+            try
+            {
+                foreach (SettingsProperty item in Settings.Default.Properties)
+                {
+                    if (item.PropertyType == typeof (string))
+                    {
+                            //test if properties exists in AbCore.Settings
+                            var t = typeof(AbSettings.Properties.Settings);
+                            if (t.GetProperty(item.Name) != null)
+                            {
+                                var prop = typeof (AbSettings.Properties.Settings).GetProperty(item.Name);
+                                prop.SetValue(AbSettings.Properties.Settings.Default, item.DefaultValue, null);
+                            }
+                            else //save Settings in OtherSettings
+                            {
+                                //save all settings from this class to the CoreSettings.OtherSettings for later automatic saving
+                                AbSettings.G.S_OtherSettings.Add(item.Name, item.DefaultValue as string);
+                            }
+                    }
+                }
+
+                //Set LicenseState....
+                AbSettings.G.LicenseType = AbCommons.Enums.LicenseTypeEnum.KeyDepotStarter;
+            }
+            catch (NullReferenceException e)
+            {
+                G.log("Something is WRONG. Do you have the project AbCore.AbSettings referenced in your project?");
+                G.log(e.Message);
+                G.log(e.StackTrace);
+            }
+        }
+
+        #endregion
+
+        #region Methods
+
+        public void ShowMainWindowAndFocusSearch()
+        {
+            MainWindow.WindowState = WindowState.Normal;
+            Controls.Windows.MainWindow.Instance.SearchField.Select(0, 0);
+            Controls.Windows.MainWindow.Instance.SearchField.Focus();
+            MainWindow.Focus();
+        }
+
+        public void SetNotifyIcon(Visibility visibility)
+        {
+            if (G.Sk.GetValue("QuickAccess", true))
+            {
+                n = (NotificationScheduler)FindResource("NotifyIcon");
+
+                n.TrayPopup = new KeyDepotTray();
+
+                n.TrayMouseDoubleClick += NotifyIcon_OnTrayMouseDoubleClick;
+                n.PauseNotifications = false;
+            }
+
+            n.Visibility = visibility;
+        }
+
+        public void SetNotifyIconOnLogin(Visibility visibility)
+        {
+            n = (NotificationScheduler)FindResource("NotifyIcon");
+
+            n.Visibility = visibility;
+        }
+
+        public void UnSetNotifyIcon()
+        {
+            n = (NotificationScheduler)FindResource("NotifyIcon");
+
+            if (n != null
+                && n.IsInitialized)
+            {
+                n.Visibility = Visibility.Hidden;
+                n.PauseNotifications = true;
+            }
+        }
+
+        void Application_Startup(object sender, StartupEventArgs e)
+        {
+
+            CommandLineParameters = DictionaryHelper.CommandLineArgsToDictionary(e.Args, new List<string>() { "expectedKeyValueKeyName1", "anotherExpectedKey" });
+            
+            Instance = this;
+            Language LA = (Language)FindResource("static_language");
+            NotificationScheduler NS = (NotificationScheduler)FindResource("NotifyIcon");
+
+            //TEST
+            G.log(LA.Beispiel + NS.IsVisible);
+
+            AppDomain.CurrentDomain.UnhandledException += CurrentDomain_UnhandledException;
+            Dispatcher.UnhandledException += Dispatcher_UnhandledException;
+            WindowsFormsApplication.ThreadException += Application_ThreadException;
+
+            G.log("Static initialization took: " + (DateTime.Now - startupTime).Milliseconds + "ms");
+
+            if (!G.IsPortable)
+            {
+                if (G.Sk.GetValue("AutoStartApplication", false))
+                {
+                    var appPath = System.Reflection.Assembly.GetExecutingAssembly().Location;
+                    var manager = new AutostartManager(G.Sk.AppName,
+                                                       appPath,
+                                                       "/minimize");
+                    manager.SyncAutostart(G.Sk.GetValue("AutoStartApplication", true));
+                }
+            }
+            
+            InitApp();
+        }
+
+        public void InitApp()
+        {
+
+            ThreadPool.QueueUserWorkItem(delegate
+                {
+                    try
+                    {
+                        var call = new AbApiCall();
+                        call.Call(false);
+                    }
+                    catch (Exception ex)
+                    {
+                        G.log(ex);
+                    }
+                });
+
+            G.log("AbAPICall initialization finished after: " + (DateTime.Now - startupTime).Milliseconds + "ms");
+            G.log(G.Language.GetEntry("AbCore.AbUpdater.MessageConnect"));
+
+            if (String.IsNullOrEmpty(G.S.AppName))
+                throw new ApplicationException("Settings.AppName may not be empty");
+            if (String.IsNullOrEmpty(G.S.AppVersion))
+                throw new ApplicationException("Settings.AppVersion may not be empty");
+            if (String.IsNullOrEmpty(G.S.ApplicationTitle))
+                G.S.ApplicationTitle = G.S.AppName;
+            if (String.IsNullOrEmpty(G.S.UpdateAppName))
+                G.S.UpdateAppName = G.S.AppName;
+
+            G.log("Logging initialize");
+
+
+            var veryFirstTimeInstallDate = G.Sk.GetValue("SettingKeyIsVeryFirstTimeInstall", true);
+
+
+            if (veryFirstTimeInstallDate)
+            {
+                G.Sk.SetEntry("SettingKeyVeryFirstTimeInstallDate", DateTime.Now);
+                G.Sk.SetEntry("SettingKeyIsVeryFirstTimeInstall", false);
+            }
+
+#if !PortableVersion
+            try
+            {
+                //fire single instance with mutex, kills other process
+                WpfSingleInstance.Make(MUTEXNAME, this);
+            }
+            catch (Exception ex)
+            {
+                G.log("WpfSingleInstance has a problem. Error:" + ex.GetBaseException());
+            }
+#endif
+        }
+
+        public static void CheckForUpdatesRemovingIgnoreEntries()
+        {
+            CheckForUpdates();
+        }
+
+
+        public static void CheckForUpdates(bool duringStartup = false)
+        {
+            ThreadPool.QueueUserWorkItem(delegate
+            {
+                try
+                {
+                    AbApiCall call = new AbApiCall();
+
+                    call.ApiCallFinished += (_, __) =>
+                                            {
+                                                if (call.updateWasFound)
+                                                {
+                                                    //do nothing here, since there is another uniquekey for the no update found screen
+                                                    return;
+                                                }
+
+                                                if (!duringStartup)
+                                                {
+                                                    foreach (SettingEntry entry in G.Sk.GetEntriesThatStartWith("IgnoreNotification.Version"))
+                                                    {
+                                                        G.Sk.RemoveEntry(entry);
+                                                    }
+                                                }
+
+                                                Application.Current.Dispatcher.BeginInvoke((ThreadStart)(() =>
+                                                {
+                                                    DefaultNotificationPopup popup = new DefaultNotificationPopup();
+                                                    BalloonModel model = new BalloonModel();
+                                                    model.Text = C.L.NoUpdateFound;
+                                                    model.ButtonText = C.L.MsgBox_OK;
+                                                    model.ButtonCommand = new DelegateCommand((o) => NotificationScheduler.Instance.CloseBalloon());
+                                                    model.UniqueIgnoreKey = "Default.NoUpdatesFoundIgnoreKey";
+                                                    model.IgnoreButtonCommand = new DelegateCommand((o) => model.IgnoreThisBalloonInTheFuture());
+                                                    popup.DataContext = model;
+                                                    C.N.Balloon(popup, 20000, System.Windows.Controls.Primitives.PopupAnimation.Slide, false);
+                                                }));
+
+
+                                            };
+                    call.Call(false);
+                }
+                catch (Exception ex)
+                {
+                    G.log(ex);
+                }
+            });
+        }
+
+        
+
+        public static bool SetForegroundWindow(Window window)
+        {
+            return SetForegroundWindow(new WindowInteropHelper(window).Handle);
+        }
+
+        public static bool SetForegroundWindow()
+        {
+            IntPtr hWnd = FindWindow(null, G.S.ApplicationTitle);
+            if (hWnd == IntPtr.Zero)
+                hWnd = FindWindow(null, G.S.ApplicationTitle); //sometimes the window class is not existing
+
+            return SetForegroundWindow(hWnd);
+        }
+
+        void Dispatcher_UnhandledException(object sender, DispatcherUnhandledExceptionEventArgs e)
+        {
+            e.Handled = true;
+            Thread.Sleep(2000);
+            C.ReportBug(e.Exception);
+        }
+
+        void Application_ThreadException(object sender, ThreadExceptionEventArgs e)
+        {
+            C.ReportBug(e.Exception);
+        }
+
+        void CurrentDomain_UnhandledException(object sender, UnhandledExceptionEventArgs e)
+        {
+            C.ReportBug((Exception)e.ExceptionObject);
+        }
+
+        internal static void ReleaseMyMutex()
+        {
+            try
+            {
+                if (s_mutex != null)
+                    s_mutex.ReleaseMutex();
+            }
+            catch (Exception) { }
+        }
+
+        private void Application_Exit(object sender, ExitEventArgs e)
+        {
+            NotificationScheduler n = (NotificationScheduler)FindResource("NotifyIcon");
+            n.Dispose();
+
+            ForceQuitNow();
+        }
+
+        private void ForceQuitNow()
+        {
+            G.log("Exit");
+            try
+            {
+                if (C.N != null)
+                {
+                    C.N.Visibility = Visibility.Hidden;
+                    C.N.Dispose();
+                }
+
+                ThreadPool.QueueUserWorkItem(delegate
+                {
+                    Thread.Sleep(500);
+                    System.Diagnostics.Process.GetCurrentProcess().Kill();
+                });
+            }
+            catch { }
+            ReleaseMyMutex();
+
+        }
+
+        private void Click_StartKeyDepot(object sender, RoutedEventArgs e)
+        {
+            if (MainWindow.WindowState == WindowState.Minimized)
+            {
+                MainWindow.WindowState = WindowState.Normal;
+            }
+        }
+
+        private void Click_CloseKeyDepot(object sender, RoutedEventArgs e)
+        {
+            var syncTask = System.Threading.Tasks.Task.Factory.StartNew(() =>
+            {
+                if (MainList.Instance.SafePassword != null &&
+                MainList.Instance.ActiveSafeName != null)
+                {
+                    //Close the Safe Explicitly
+                    MainList.Instance.SaveGlobalSafe(true);
+                    G.log("Exit: After Saving.....");
+                }
+            });
+
+            syncTask.Wait();
+
+            if (MainList.Instance.MainObject._safeEntry.localChange &&
+            MainList.Instance.MainObject._safeEntry.synchronizeActive)
+            {
+                //User has changed something before closing the Application but didn´t sync 
+                var res = WPFMessageBox.Show(Language.Instance.MainWindow_ExitProgrammMissingSnyc
+                , Language.Instance.MainWindow_ExitProgrammMissingSnycAsk, WPFMessageBoxButtons.YesNo);
+
+                if (res == WPFMessageBoxResult.Yes)
+                {
+                    var syncTask2 = System.Threading.Tasks.Task.Factory.StartNew(() =>
+                    {
+                        MainModel.Instance.SyncSafeNow(); //sync of the new uploaded safe to the server
+                    });
+
+                    syncTask2.Wait();
+                }
+            }
+
+            Application.Current.Shutdown();
+        }
+
+        private void NotifyIcon_OnTrayMouseDoubleClick(object sender, RoutedEventArgs e)
+        {
+            if (MainList.Instance.ActiveSafeName != null)
+            {
+                MainWindow.WindowState = WindowState.Normal;
+                MainWindow.ShowInTaskbar = true;
+            }
+            else
+            {
+                ResetLoginWindow(sender, e);
+            }
+
+        }
+
+        private void ResetLoginWindow(object sender, EventArgs e)
+        {
+            MainWindow.WindowState = WindowState.Normal;
+            MainWindow.ShowInTaskbar = true;
+            LoginScreenWindow.Instance.Visibility = Visibility.Visible;
+        }
+
+        private void App_SessionEnding(object sender, SessionEndingCancelEventArgs e)
+        {
+
+            var syncTask = System.Threading.Tasks.Task.Factory.StartNew(() =>
+            {
+                if (MainList.Instance.SafePassword != null &&
+                MainList.Instance.ActiveSafeName != null)
+                {
+                    //Close the Safe Explicitly
+                    MainList.Instance.SaveGlobalSafe(true);
+                    G.log("Exit: Saving the current Safe on Session exit...");
+                }
+            });
+
+            syncTask.Wait();
+
+            if (G.Sk.GetValue("SafeExitOnSessionExit", true))
+            {
+                NotificationScheduler n = (NotificationScheduler)FindResource("NotifyIcon");
+                n.Dispose();
+
+                G.log("Automatic close the safe and then restart the application itself.");
+                System.Diagnostics.Process.Start(Current.ResourceAssembly.Location, "/minimize");
+
+                Current.Shutdown();
+            }
+
+        }
+
+        #endregion
+    }
+}

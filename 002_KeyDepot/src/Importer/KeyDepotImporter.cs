@@ -1,0 +1,93 @@
+using System;
+using System.IO;
+using System.Security;
+using System.Xml.Serialization;
+using AbSettings;
+using KeyDepot.Model;
+using KeyDepot.Utils;
+
+namespace KeyDepot.Importer
+{
+    /// <summary>
+    /// Decrypts a safe file from this program into a temporary XML file in the safe folder, then
+    /// deserializes it.
+    /// </summary>
+    class KeyDepotImporter
+    {
+        #region Fields
+
+        string _importFileName;
+
+        #endregion
+
+        public KeyDepotImporter(string xmlFileName)
+        {
+            _importFileName = xmlFileName;
+        }
+
+        bool CheckFileExits()
+        {
+            return File.Exists(_importFileName);
+        }
+
+        public bool CheckFileStructure()
+        {
+            return CheckFileExits();
+        }
+
+        public bool BeginnImport(SecureString safePassword)
+        {
+            var temPath = AbSettings.G.Sk.GetValue("SafeFolderPath", AbSettings.G.GetAppDataPath() +  @"\Safe\");
+            bool success;
+
+            try
+            {
+                // Any decryption exception is treated as a wrong password.
+                success = FileEncryption.DecryptFile(_importFileName, temPath + "NewSafeList.xml", safePassword);
+
+            }
+            catch (Exception)
+            {
+                // no true password, so it will fallback in this checking operation 
+                success = false;
+            }
+            // Both the success flag and the file are required, so a leftover file alone is not
+            // enough.
+            if (File.Exists(temPath + "NewSafeList.xml") && success)
+            {
+                try
+                {
+                    
+                    // The serializer uses the runtime type of the current main object.
+                    XmlSerializer temSerializer = new XmlSerializer(MainList.Instance.MainObject.GetType());
+                    using (StreamReader reader = new StreamReader(temPath + "NewSafeList.xml"))
+                    {
+                        var alteredSafe = temSerializer.Deserialize(reader) as MainObject;
+
+                        if (alteredSafe != null)
+                        {
+                            foreach (var password in alteredSafe._passwordEntries)
+                            {
+                            }
+                        }
+                    }
+                    
+                    File.Delete(temPath + "NewSafeList.xml");
+
+                }
+                catch (Exception exception)
+                {
+                    AbSettings.G.log("LoadPasswordSafe:Can´t read the xml File. Error:" +
+                                     exception.GetBaseException());
+                }
+            }
+            else
+            {
+                AbSettings.G.log("LoadPasswordSafe:Load Safe fails, seems that the password was incorrect.");
+                return false;
+            }
+            // Also returns true when reading the file failed and was only logged.
+            return true;
+        }
+    }
+}

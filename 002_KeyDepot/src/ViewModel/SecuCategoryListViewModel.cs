@@ -1,0 +1,54 @@
+using System.Collections.ObjectModel;
+using AbSettings;
+using KeyDepot.CoreClasses;
+
+namespace KeyDepot.ViewModel
+{
+    /// <summary>
+    /// Holds the category list shown to the user. The most recently constructed instance becomes
+    /// Instance.
+    /// </summary>
+    class SecuCategoryListViewModel : ViewModelBase
+    {
+        public static SecuCategoryListViewModel _instance;
+
+        public static SecuCategoryListViewModel Instance
+        {
+            get { return _instance; }
+        }
+
+        private ObservableCollection<CategoryEntry> _categoriesEntries = new ObservableCollection<CategoryEntry>();
+        public ObservableCollection<CategoryEntry> CategoryEntries
+        {
+            get { return _categoriesEntries; }
+            set
+            {
+                _categoriesEntries = value;
+                InvokePropertyChanged("CategoryEntries");
+            }
+
+        }
+        /// <summary>
+        /// Clears the active flag on each category in this collection. The flag is set on the
+        /// objects in place.
+        /// </summary>
+        public void SetUnActiveToAllCategory()
+        {
+            foreach (var cat in _categoriesEntries)
+            {
+                cat.active = false;
+            }
+        }
+
+
+        public SecuCategoryListViewModel() 
+        {
+            _instance = this;
+            // The field is assigned directly, so no CategoryEntries change notification is raised
+            // during construction.
+            _categoriesEntries = Model.MainList.Instance.GetCategoryList();
+        }
+
+          
+    }
+}
