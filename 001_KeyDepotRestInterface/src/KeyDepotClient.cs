@@ -38,7 +38,7 @@ namespace KeyDepotRestInterface
         /// Base address for every command. Relative resources such as "apicheck" or "user/{id}" are
         /// appended to it, so it keeps its trailing slash.
         /// </summary>
-        private string _serverurl = "https://api.keydepot.example/keydepot.api/live/";
+        private string _serverurl = Environment.GetEnvironmentVariable("KEYDEPOT_SERVER_URL") ?? "https://api.keydepot.example/keydepot.api/live/";
 
         /// <summary>
         /// Leaves the credentials null. Calls that add an Authorization header then encode ":" for
@@ -178,7 +178,7 @@ namespace KeyDepotRestInterface
             
             // HTTP Basic auth: "Basic " followed by Base64 of "username:password". Example: user
             // "bob", password "pw" gives "Basic Ym9iOnB3".
-            Parameter authparameter = new Parameter() { Name = "Authorization", Type = ParameterType.HttpHeader, Value = "Basic " + EncodeTo64(string.Format("{0}:{1}", _username, _password))};
+            Parameter authparameter = new Parameter("Authorization", "Basic " + EncodeTo64(string.Format("{0}:{1}", _username, _password)), ParameterType.HttpHeader);
 
             // Added as a default parameter, so RestSharp attaches it to every request sent through
             // this client instance.
@@ -259,7 +259,7 @@ namespace KeyDepotRestInterface
             // Uses the same credential setup as DoLogin. The header is rebuilt from the current
             // _username and _password on every call.
             _client = new RestClient(_serverurl);
-            Parameter authparameter = new Parameter() { Name = "Authorization", Type = ParameterType.HttpHeader, Value = "Basic " + EncodeTo64(string.Format("{0}:{1}", _username, _password)) };
+            Parameter authparameter = new Parameter("Authorization", "Basic " + EncodeTo64(string.Format("{0}:{1}", _username, _password)), ParameterType.HttpHeader);
             
             _client.DefaultParameters.Add( authparameter );
 
@@ -389,7 +389,7 @@ namespace KeyDepotRestInterface
             // the values in the user being sent.
             _client = new RestClient(_serverurl);
 
-            Parameter authparameter = new Parameter() { Name = "Authorization", Type = ParameterType.HttpHeader, Value = "Basic " + EncodeTo64(string.Format("{0}:{1}", _username, _password)) };
+            Parameter authparameter = new Parameter("Authorization", "Basic " + EncodeTo64(string.Format("{0}:{1}", _username, _password)), ParameterType.HttpHeader);
             _client.DefaultParameters.Add( authparameter );
 
 
@@ -451,7 +451,7 @@ namespace KeyDepotRestInterface
             // the Basic credentials.
             _client = new RestClient(_serverurl);
             
-            Parameter authparameter = new Parameter() { Name = "Authorization", Type = ParameterType.HttpHeader, Value = "Basic " + EncodeTo64(string.Format("{0}:{1}", _username, _password)) };
+            Parameter authparameter = new Parameter("Authorization", "Basic " + EncodeTo64(string.Format("{0}:{1}", _username, _password)), ParameterType.HttpHeader);
 
             _client.DefaultParameters.Add( authparameter );
 
@@ -510,7 +510,7 @@ namespace KeyDepotRestInterface
             // authenticated calls.
             _client = new RestClient(_serverurl);
             
-            Parameter authparameter = new Parameter() { Name = "Authorization", Type = ParameterType.HttpHeader, Value = "Basic " + EncodeTo64(string.Format("{0}:{1}", _username, _password)) };
+            Parameter authparameter = new Parameter("Authorization", "Basic " + EncodeTo64(string.Format("{0}:{1}", _username, _password)), ParameterType.HttpHeader);
                         
             _client.DefaultParameters.Add( authparameter );
             
@@ -572,7 +572,7 @@ namespace KeyDepotRestInterface
             // authenticated calls.
             _client = new RestClient(_serverurl);
             
-            Parameter authparameter = new Parameter() { Name = "Authorization", Type = ParameterType.HttpHeader, Value = "Basic " + EncodeTo64(string.Format("{0}:{1}", _username, _password)) };
+            Parameter authparameter = new Parameter("Authorization", "Basic " + EncodeTo64(string.Format("{0}:{1}", _username, _password)), ParameterType.HttpHeader);
                         
             _client.DefaultParameters.Add( authparameter );
             
