@@ -1,0 +1,41 @@
+// Stand-in for AbGui's FormSwitcher: shows one form at a time, sliding or fading it in.
+using System;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Media;
+using System.Windows.Media.Animation;
+
+namespace AbGui
+{
+    public class FormSwitcher : ContentControl
+    {
+        public enum MoveingTypes { FadeIn, Left, SmoothRight }
+
+        private readonly TranslateTransform _shift = new TranslateTransform();
+
+        public FormSwitcher()
+        {
+            RenderTransform = _shift;
+            ClipToBounds = true;
+        }
+
+        public void ShowForm(UIElement form) => ShowForm(form, MoveingTypes.FadeIn);
+
+        /// <summary>Makes form the shown element; Left slides it in from the left, SmoothRight from the right.</summary>
+        public void ShowForm(UIElement form, MoveingTypes moveing)
+        {
+            Content = form;
+            var duration = new Duration(TimeSpan.FromMilliseconds(250));
+            if (moveing == MoveingTypes.FadeIn)
+            {
+                BeginAnimation(OpacityProperty, new DoubleAnimation(0, 1, duration));
+                return;
+            }
+            double from = (moveing == MoveingTypes.Left ? -1 : 1) * Math.Max(ActualWidth, 1);
+            _shift.BeginAnimation(TranslateTransform.XProperty, new DoubleAnimation(from, 0, duration) { DecelerationRatio = 0.8 });
+        }
+
+        /// <summary>True when the shown element is of the same type as element.</summary>
+        public bool IsCurrentElement(UIElement element) => Content != null && element != null && Content.GetType() == element.GetType();
+    }
+}

@@ -1,0 +1,25 @@
+// Stand-in for Metsys.Bson's ObjectId: hands on to the served MongoDB.Bson.ObjectId.
+namespace Metsys.Bson
+{
+    public struct ObjectId
+    {
+        private readonly MongoDB.Bson.ObjectId _id;
+
+        private ObjectId(MongoDB.Bson.ObjectId id) { _id = id; }
+
+        public static ObjectId NewObjectId() => new ObjectId(MongoDB.Bson.ObjectId.GenerateNewId());
+
+        public override string ToString() => _id.ToString();
+
+        public static implicit operator string(ObjectId id) => id.ToString();
+    }
+}
+
+namespace Metsys.Bson.Serialization
+{
+    /// <summary>Serializes a document to BSON bytes (through MongoDB.Bson).</summary>
+    public static class Serializer
+    {
+        public static byte[] Serialize<T>(T document) => MongoDB.Bson.BsonExtensionMethods.ToBson(document);
+    }
+}
