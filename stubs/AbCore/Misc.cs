@@ -1,14 +1,10 @@
-// Stand-ins for the maker's small services: bug reporter, autostart manager, lite registration.
-using System;
+// Stand-ins for the maker's small services: autostart manager; bug reporter, lite registration and version tools
+// are only named by using directives, so they hold a marker type that makes the namespace exist.
 using AbSettings;
 
 namespace AbBugReporter
 {
-    /// <summary>Stand-in for the bug reporter: the report goes to the log.</summary>
-    public static class BugReporter
-    {
-        public static void Report(Exception ex) => G.log("Bug report: " + ex);
-    }
+    internal static class NamespaceMarker { }
 }
 
 namespace AbAutostartManager
@@ -30,9 +26,10 @@ namespace AbAutostartManager
 
 namespace AbLiteRegistration
 {
-    /// <summary>Stand-in for the lite registration: never registered.</summary>
-    public static class LiteRegistration
-    {
-        public static bool IsRegistered => false;
-    }
+    internal static class NamespaceMarker { }
+}
+
+namespace AbCommons.VersionTools
+{
+    internal static class NamespaceMarker { }
 }

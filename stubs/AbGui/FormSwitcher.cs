@@ -5,11 +5,19 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
 
-namespace AbGui
+namespace AbGui.FormSwitcher
 {
+    public enum MoveingTypes { FadeIn, Left, SmoothRight }
+
     public class FormSwitcher : ContentControl
     {
-        public enum MoveingTypes { FadeIn, Left, SmoothRight }
+        /// <summary>The same values under FormSwitcher.MoveingTypes, the name some callers use.</summary>
+        public static class MoveingTypes
+        {
+            public const AbGui.FormSwitcher.MoveingTypes FadeIn = AbGui.FormSwitcher.MoveingTypes.FadeIn;
+            public const AbGui.FormSwitcher.MoveingTypes Left = AbGui.FormSwitcher.MoveingTypes.Left;
+            public const AbGui.FormSwitcher.MoveingTypes SmoothRight = AbGui.FormSwitcher.MoveingTypes.SmoothRight;
+        }
 
         private readonly TranslateTransform _shift = new TranslateTransform();
 
@@ -22,7 +30,7 @@ namespace AbGui
         public void ShowForm(UIElement form) => ShowForm(form, MoveingTypes.FadeIn);
 
         /// <summary>Makes form the shown element; Left slides it in from the left, SmoothRight from the right.</summary>
-        public void ShowForm(UIElement form, MoveingTypes moveing)
+        public void ShowForm(UIElement form, AbGui.FormSwitcher.MoveingTypes moveing)
         {
             Content = form;
             var duration = new Duration(TimeSpan.FromMilliseconds(250));

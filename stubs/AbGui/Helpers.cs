@@ -75,3 +75,9 @@ namespace AbGui.Converters
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture) => System.Windows.Data.Binding.DoNothing;
     }
 }
+
+// AbGui.CustomMessageBox is only named by a using directive: a marker type makes the namespace exist.
+namespace AbGui.CustomMessageBox
+{
+    internal static class NamespaceMarker { }
+}

@@ -15,11 +15,8 @@ namespace Metsys.Bson
     }
 }
 
+// Metsys.Bson.Serialization is only named by a using directive: a marker type makes the namespace exist.
 namespace Metsys.Bson.Serialization
 {
-    /// <summary>Serializes a document to BSON bytes (through MongoDB.Bson).</summary>
-    public static class Serializer
-    {
-        public static byte[] Serialize<T>(T document) => MongoDB.Bson.BsonExtensionMethods.ToBson(document);
-    }
+    internal static class NamespaceMarker { }
 }
