@@ -9,6 +9,7 @@ using System.Linq;
 using System.Security;
 using System.Threading;
 using AbSettings;
+using SafeEntry = KeyDepot.CoreClasses.SafeEntry;
 
 namespace KeyDepot.Cloud
 {
@@ -113,7 +114,7 @@ namespace KeyDepot.Cloud
 
             List<KeyDepotRestInterface.CoreClasses.PasswordEntry> passwords = new List<KeyDepotRestInterface.CoreClasses.PasswordEntry>();
             KeyDepotRestInterface.CoreClasses.PasswordEntry itm;
-            // Includes domain, which login updates do not write back onto existing entries.
+            // Every field the server stores is sent, domain included.
             foreach (CoreClasses.PasswordEntry changedPassword in listPasswords) {
                 itm = new KeyDepotRestInterface.CoreClasses.PasswordEntry();
                 itm.password_id = changedPassword.password_id;
@@ -247,8 +248,8 @@ namespace KeyDepot.Cloud
                             G.log("CloudManager: On updating a password. Error:" + ex.GetBaseException());
                             throw;
                         }
-                        // Only the fields assigned below are overwritten. domain and password_id
-                        // keep their local values, while a new entry also receives domain.
+                        // Every field the server sends is copied; password_id is the key and
+                        // stays.
                         if (entryToChange != null)
                         {
                             //An update existing object update the values...
@@ -261,6 +262,7 @@ namespace KeyDepot.Cloud
                             entryToChange.name = changedPassword.name;
                             entryToChange.category_id = changedPassword.category_id;
                             entryToChange.version = changedPassword.version;
+                            entryToChange.domain = changedPassword.domain;
 
                         }
                         else
@@ -435,6 +437,7 @@ namespace KeyDepot.Cloud
                 // over from the current local safe entry.
                 safeEntry.synchronizeActive = MainList.Instance.MainObject._safeEntry.synchronizeActive;
                 safeEntry.synchronizeFreq = MainList.Instance.MainObject._safeEntry.synchronizeFreq;
+                safeEntry.cretedCloudUser = MainList.Instance.MainObject._safeEntry.cretedCloudUser;
                 return safeEntry;
             }
 
@@ -457,6 +460,7 @@ namespace KeyDepot.Cloud
                 safeEntry.deletedCategories = MainList.Instance.MainObject._safeEntry.deletedCategories.Union(updateCategory.safe_version.deletedCategories).ToList();
                 safeEntry.synchronizeActive = MainList.Instance.MainObject._safeEntry.synchronizeActive;
                 safeEntry.synchronizeFreq = MainList.Instance.MainObject._safeEntry.synchronizeFreq;
+                safeEntry.cretedCloudUser = MainList.Instance.MainObject._safeEntry.cretedCloudUser;
                 return safeEntry;
             }
 
@@ -478,6 +482,7 @@ namespace KeyDepot.Cloud
                 safeEntry.deletedCategories = MainList.Instance.MainObject._safeEntry.deletedCategories.Union(updatePassword.safe_version.deletedCategories).ToList();
                 safeEntry.synchronizeActive = MainList.Instance.MainObject._safeEntry.synchronizeActive;
                 safeEntry.synchronizeFreq = MainList.Instance.MainObject._safeEntry.synchronizeFreq;
+                safeEntry.cretedCloudUser = MainList.Instance.MainObject._safeEntry.cretedCloudUser;
                 return safeEntry;
             }
 
@@ -634,6 +639,7 @@ namespace KeyDepot.Cloud
                 safeEntry.deletedCategories = MainList.Instance.MainObject._safeEntry.deletedCategories.Union(updated.safe_version.deletedCategories).ToList();
                 safeEntry.synchronizeActive = MainList.Instance.MainObject._safeEntry.synchronizeActive;
                 safeEntry.synchronizeFreq = MainList.Instance.MainObject._safeEntry.synchronizeFreq;
+                safeEntry.cretedCloudUser = MainList.Instance.MainObject._safeEntry.cretedCloudUser;
                 return safeEntry;
             }
 

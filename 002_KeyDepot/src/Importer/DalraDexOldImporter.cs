@@ -74,7 +74,7 @@ namespace KeyDepot.Importer
                         MainList.Instance.ActiveSafeName = safeName;
 
                         if (ImportEntries()) {
-                            AbSettings.G.Sk.GetValue("LastActiveSafeName", safeName + ".akd");
+                            AbSettings.G.Sk.SetEntry("LastActiveSafeName", safeName + ".akd");
                             ViewModel.LoginScreenViewModel.Instance.AddSafeName(safeName + ".akd");
 
                             MainList.Instance.SaveGlobalSafe(false);

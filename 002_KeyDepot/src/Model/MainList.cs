@@ -5,14 +5,16 @@ using AbSettings;
 using KeyDepot.Controls.Forms;
 using KeyDepot.CoreClasses;
 using KeyDepot.CustomDialog;
-using KeyDepot.IO;
-using KeyDepot.IO.Network;
-using KeyDepot.KeyDepotRestInterface;
 using KeyDepot.Utils;
+using KeyDepot.ViewModel;
 using Metsys.Bson;
+using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.IO;
 using System.Linq;
+using System.Security;
+using System.Xml.Serialization;
 
 namespace KeyDepot.Model
 {
@@ -23,11 +25,22 @@ namespace KeyDepot.Model
     public class MainList: ViewModelBase
     {
         private static MainList _instance; 
+        private static readonly object _instanceLock = new object();
+        private readonly object _fileLock = new object();
+        private string _activeSafeName;
 
+        /// <summary>
+        /// The one MainList; the first read creates it.
+        /// </summary>
         public static MainList Instance
         {
             get
             {
+                lock (_instanceLock)
+                {
+                    if (_instance == null)
+                        new MainList();
+                }
                 return _instance; 
             }
         }
@@ -47,6 +60,105 @@ namespace KeyDepot.Model
         }
 
         public MainObject MainObject { get; set; }
+
+        public SecureString SafePassword { get; set; }
+
+        /// <summary>
+        /// Name of the open safe without the ".akd" extension (a given extension is dropped): the
+        /// file is SafeFolderPath + name + ".akd", its backups lie in BackupFolderPath + name.
+        /// </summary>
+        public string ActiveSafeName
+        {
+            get { return _activeSafeName; }
+            set { _activeSafeName = value != null && value.EndsWith(SafeFileExtension) ? value.Substring(0, value.Length - SafeFileExtension.Length) : value; }
+        }
+
+        public const string SafeFileExtension = ".akd";
+
+        public string SafeFolderPath
+        {
+            get { return G.Sk.GetValue("SafeFolderPath", G.GetAppDataPath() + "\\Safe\\"); }
+        }
+
+        public string BackupFolderPath
+        {
+            get { return G.Sk.GetValue("BackupFolderPath", G.GetAppDataPath() + "\\Backup\\"); }
+        }
+
+        /// <summary>
+        /// Decrypts the active safe's file with SafePassword into a temporary XML file, reads
+        /// MainObject from it and deletes it. False on a wrong password or a bad or empty file.
+        /// </summary>
+        public bool LoadPasswordSafe()
+        {
+            lock (_fileLock)
+            {
+                string folder = SafeFolderPath;
+                string tempFile = folder + ActiveSafeName + ".tmp";
+                try
+                {
+                    if (!FileEncryption.DecryptFile(folder + ActiveSafeName + SafeFileExtension, tempFile, SafePassword))
+                        return false;
+                    using (StreamReader reader = new StreamReader(tempFile))
+                    {
+                        MainObject loaded = new XmlSerializer(typeof(MainObject)).Deserialize(reader) as MainObject;
+                        if (loaded == null)
+                            return false;
+                        MainObject = loaded;
+                    }
+                    return true;
+                }
+                catch (Exception ex)
+                {
+                    G.log("LoadPasswordSafe: Can´t read the safe " + ActiveSafeName + ". Error:" + ex.GetBaseException());
+                    return false;
+                }
+                finally
+                {
+                    File.Delete(tempFile);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Writes MainObject encrypted with SafePassword to the active safe's file; with
+        /// createBackup also keeps the daily backup zip and removes the oldest one past the limit.
+        /// </summary>
+        public bool SaveGlobalSafe(bool createBackup)
+        {
+            lock (_fileLock)
+            {
+                string folder = SafeFolderPath;
+                string tempFile = folder + ActiveSafeName + ".tmp";
+                bool saved;
+                Directory.CreateDirectory(folder);
+                try
+                {
+                    using (StreamWriter writer = new StreamWriter(tempFile))
+                        new XmlSerializer(typeof(MainObject)).Serialize(writer, MainObject);
+                    saved = FileEncryption.EncryptFile(tempFile, folder + ActiveSafeName + SafeFileExtension, SafePassword);
+                }
+                finally
+                {
+                    File.Delete(tempFile);
+                }
+
+                if (saved && createBackup)
+                {
+                    string backupFolder = BackupFolderPath + ActiveSafeName;
+                    Directory.CreateDirectory(backupFolder);
+                    FileBackupManager backupManager = new FileBackupManager(folder, backupFolder, ActiveSafeName + SafeFileExtension);
+                    backupManager.CreateBackup();
+                    backupManager.DeleteOldestBackup();
+                }
+                return saved;
+            }
+        }
+
+        public ObservableCollection<CategoryEntry> GetCategoryList()
+        {
+            return MainObject._categoryEntries;
+        }
 
         /// <summary>
         /// Replaces the stored entry whose id matches the entry form's current PasswordEntry; if
@@ -131,5 +243,19 @@ namespace KeyDepot.Model
 
 
         #endregion
+    }
+
+    public static class ObservableCollectionExtensions
+    {
+        /// <summary>
+        /// Index of the first item that matches, or -1.
+        /// </summary>
+        public static int FindIndex<T>(this ObservableCollection<T> collection, Func<T, bool> match)
+        {
+            for (int i = 0; i < collection.Count; i++)
+                if (match(collection[i]))
+                    return i;
+            return -1;
+        }
     }
 }

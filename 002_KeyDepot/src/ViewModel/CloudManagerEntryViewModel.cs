@@ -360,8 +360,8 @@ namespace KeyDepot.ViewModel
             {
                 return new DelegateCommand((param) => {
 
-                    // Set before the background test starts. The 1, 401 and 404 branches clear it
-                    // on the UI thread.
+                    // Set before the background test starts. Every outcome clears it on the UI
+                    // thread.
                     MainModel.Instance.ActiveSync = true;
                     System.Threading.ThreadPool.QueueUserWorkItem((object o) =>
                     {
@@ -403,6 +403,16 @@ namespace KeyDepot.ViewModel
                                           MainList.Instance.MainObject._safeEntry.synchronizeActive = false;
                                           CloudActive = false;
                                           WPFMessageBox.Show(Language.Instance.ErrorServerNotAvailable, Language.Instance.ErrorServerNotAvailable);
+                                      }));
+                        }
+                        else
+                        {
+                            System.Windows.Application.Current.Dispatcher.BeginInvoke(
+                            new System.Threading.ThreadStart(
+                                      () =>
+                                      {
+                                          MainModel.Instance.ActiveSync = false;
+                                          WPFMessageBox.Show(Language.Instance.Error, Language.Instance.ErrorHappened);
                                       }));
                         }
                     });

@@ -16,7 +16,6 @@ using KeyDepot.Cloud;
 using KeyDepot.Controls.Request;
 using KeyDepot.Controls.Windows;
 using KeyDepot.CustomDialog;
-using KeyDepot.Enum;
 using KeyDepot.Importer;
 using KeyDepot.Model;
 using KeyDepot.Utils;
@@ -642,6 +641,7 @@ namespace KeyDepot.ViewModel
 						var keepass = new KeePassImporter(openFileDialog.FileName);
 						SecureString password = NewSafePasswordWindow.Prompt();
 						// The new KeePass safe password must be at least 4 characters.
+						if (password == null) break; // cancelled
 						if (password.Length > 3)
 						{
 							// Start the import

@@ -9,13 +9,12 @@ using AbSettings;
 using KeyDepot.CustomDialog;
 using KeyDepot.Model;
 using KeyDepot.Utils;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Tables;
-using MigraDoc.Rendering;
-using PdfSharp.Pdf;
-using Utils;
+using MigraDocCore.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel.Tables;
+using MigraDocCore.Rendering;
+using PdfSharpCore.Pdf;
 using KeyDepot.CoreClasses;
-using Document = MigraDoc.DocumentObjectModel.Document;
+using Document = MigraDocCore.DocumentObjectModel.Document;
 using G = AbSettings.G;
 
 namespace KeyDepot.ViewModel
@@ -100,7 +99,7 @@ namespace KeyDepot.ViewModel
                     // Checks for an empty export before rendering, so no empty PDF is written.
                     if (currentCategory != null && !currentCategory.Equals(Language.Instance.PrintPasswordEntries_CategoryAll))
                     {
-                        if (MainList.Instance.MainObject._passwordEntries.Count(x => x.category_name != null && x.category_name == currentCategory) == 0)
+                        if (MainList.Instance.MainObject._passwordEntries.Count(x => x.category_id != null && MainList.Instance.GetCategoryList().Any(c => c.category_id == x.category_id && c.category_name == currentCategory)) == 0)
                         {
                             WPFMessageBox.Show(Language.Instance.PDFExport_Fails, Language.Instance.PDFExport_FailsCategoryHasNoEntries);
                             return;
@@ -214,9 +213,9 @@ namespace KeyDepot.ViewModel
 
             if (Category != null && !Category.Equals(Language.Instance.PrintPasswordEntries_CategoryAll))
             {
-                // Entries whose category name is null never match a named category; they appear
+                // Entries whose category id is null never match a named category; they appear
                 // only in the "all" export.
-                foreach (var item in MainList.Instance.MainObject._passwordEntries.Where(x => x.category_name != null && x.category_name == Category).OrderBy(x => x.name))
+                foreach (var item in MainList.Instance.MainObject._passwordEntries.Where(x => x.category_id != null && MainList.Instance.GetCategoryList().Any(c => c.category_id == x.category_id && c.category_name == Category)).OrderBy(x => x.name))
                 {
                     row = table.AddRow();
 

@@ -9,9 +9,6 @@ using AbGui;
 using AbGui.CustomMessageBox;
 using AbSettings;
 using KeyDepot.CoreClasses;
-using KeyDepot.Enums;
-using KeyDepot.IO;
-using KeyDepot.KeyDepotRestInterface;
 using KeyDepot.Model;
 using KeyDepot.Utils;
 using Metsys.Bson;
@@ -21,7 +18,6 @@ using KeyDepot.Controls.Windows;
 using System.Windows.Controls;
 using KeyDepot.Controls;
 using AbGui.FormSwitcher;
-using KeyDepot.IO.Network;
 using KeyDepot.CustomDialog;
 using AbCommons.Enums;
 
