@@ -1,6 +1,5 @@
 using AbCommons.Enums;
 using AbGui;
-using AbGui.FormSwitcher;
 using AbSettings;
 using KeyDepot.Controls.Forms;
 using KeyDepot.CoreClasses;

@@ -1,6 +1,6 @@
 using System;
 using System.Threading;
-using AbGui.FormSwitcher;
+using AbGui;
 using AbSettings;
 using KeyDepot.Cloud;
 using KeyDepot.CoreClasses;

@@ -18,6 +18,16 @@ namespace KeyDepot.ViewModel
     class CreateNewSafeViewModel : ViewModelBase
     {
         private static CreateNewSafeViewModel _instance;
+
+        /// <summary>
+        /// Failure codes of CreateNewSafe: 0 for missing input, else the server's error code.
+        /// </summary>
+        public enum ProvisioningResponse
+        {
+            MissingInformation = 0,
+            UsernameAlreadyExists = 402,
+            NoInternetConnection = 404
+        }
         private bool _notValidSafeName = false;
         private bool _safeNameAllreadyExists = false;
         private bool _notValidSafePassword = false;

@@ -12,6 +12,7 @@ using KeyDepot.Utils;
 using MigraDocCore.DocumentObjectModel;
 using MigraDocCore.DocumentObjectModel.Tables;
 using MigraDocCore.Rendering;
+using PdfSharpCore.Drawing;
 using PdfSharpCore.Pdf;
 using KeyDepot.CoreClasses;
 using Document = MigraDocCore.DocumentObjectModel.Document;
@@ -117,7 +118,7 @@ namespace KeyDepot.ViewModel
                     }
                     doc = CreateDocument(currentCategory);
                     doc.UseCmykColor = true;
-                    var renderer = new PdfDocumentRenderer(false, PdfFontEmbedding.Default)
+                    var renderer = new PdfDocumentRenderer(false)
                     {
                         Document = doc
                     };
@@ -165,7 +166,7 @@ namespace KeyDepot.ViewModel
             document.DefaultPageSetup.Orientation = Orientation.Landscape;
             // Must be created before any cell text is added, because AdjustIfTooWideToFitIn
             // measures through _tm.
-            _tm = new TextMeasurement(document.Styles["Normal"].Font.Clone());
+            _tm = new TextMeasurement(XGraphics.CreateMeasureContext(new XSize(2000, 2000), XGraphicsUnit.Point, XPageDirection.Downwards), document.Styles["Normal"].Font.Clone());
 
             // Add a section to the document.
             var sec = document.AddSection();
@@ -426,7 +427,7 @@ namespace KeyDepot.ViewModel
         {
             // Measures with the Normal style font captured in CreateDocument, so it must only run
             // after _tm has been set for the current document.
-            float widthInPoints = _tm.MeasureString(word, UnitType.Point).Width;
+            double widthInPoints = _tm.MeasureString(word, UnitType.Point).Width;
             return widthInPoints > width.Point;
         }
 

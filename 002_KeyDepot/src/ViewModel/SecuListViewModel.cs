@@ -6,7 +6,6 @@ using System.Windows;
 using System.Windows.Input;
 using AbCommons;
 using AbGui;
-using AbGui.CustomMessageBox;
 using AbSettings;
 using KeyDepot.CoreClasses;
 using KeyDepot.Model;
@@ -17,7 +16,6 @@ using KeyDepot.Controls.Forms;
 using KeyDepot.Controls.Windows;
 using System.Windows.Controls;
 using KeyDepot.Controls;
-using AbGui.FormSwitcher;
 using KeyDepot.CustomDialog;
 using AbCommons.Enums;
 

@@ -4,7 +4,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using AbSettingsKeeper;
-using KeyDepot.Core;
 using KeyDepot.CoreClasses;
 using KeyDepot.ViewModel;
 using KeyDepotRestInterface;

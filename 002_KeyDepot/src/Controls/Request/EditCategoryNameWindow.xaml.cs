@@ -5,7 +5,6 @@ using System.Windows.Input;
 using KeyDepot.CoreClasses;
 using System.Windows.Controls.Primitives;
 
-using KeyDepot.DatabaseClasses;
 
 namespace KeyDepot.Controls.Request
 {

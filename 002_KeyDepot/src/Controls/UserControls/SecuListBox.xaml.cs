@@ -1,8 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using KeyDepot.CoreClasses;
-using AbSecuLibs.AbSecuCrypt.KeyDepot.Rest.Client;
-using AbSecuLibs.AbSecuCrypt.KeyDepot.Rest.Data;
 using AbCommons.Internet;
 
 namespace KeyDepot.Controls.UserControls
