@@ -59,7 +59,7 @@ namespace KeyDepot.Utils
                 CryptoStream csEncrypt = new CryptoStream(fsInput, transform, CryptoStreamMode.Read);
 
                 byte[] result = new byte[fsInput.Length];
-                int bytesRead = csEncrypt.Read(result, 0, (int)fsInput.Length);
+                int bytesRead = csEncrypt.ReadAtLeast(result, result.Length, false); // one Read may stop at a block boundary
 
                 FileStream fileOutput = new FileStream(outputFile, FileMode.Create, FileAccess.Write);
                 fileOutput.Write(result, 0, bytesRead);
