@@ -1,5 +1,6 @@
 using AbCommons.Enums;
 using AbGui;
+using AbGui.FormSwitcher;
 using AbSettings;
 using KeyDepot.Controls.Forms;
 using KeyDepot.CoreClasses;

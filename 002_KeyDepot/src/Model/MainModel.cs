@@ -1,6 +1,6 @@
 using System;
 using System.Threading;
-using AbGui;
+using AbGui.FormSwitcher;
 using AbSettings;
 using KeyDepot.Cloud;
 using KeyDepot.CoreClasses;

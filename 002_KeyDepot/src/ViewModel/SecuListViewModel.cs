@@ -12,6 +12,7 @@ using KeyDepot.Model;
 using KeyDepot.Utils;
 using Metsys.Bson;
 using AbGui.Commands;
+using AbGui.FormSwitcher;
 using KeyDepot.Controls.Forms;
 using KeyDepot.Controls.Windows;
 using System.Windows.Controls;
