@@ -116,6 +116,8 @@ namespace KeyDepot
             {
                 n = (NotificationScheduler)FindResource("NotifyIcon");
 
+                // The popup binds the one tray view model, made here the first time.
+                if (ViewModel.TrayPopupViewModel.Instance == null) new ViewModel.TrayPopupViewModel();
                 n.TrayPopup = new KeyDepotTray();
 
                 n.TrayMouseDoubleClick += NotifyIcon_OnTrayMouseDoubleClick;
@@ -363,6 +365,7 @@ namespace KeyDepot
             {
                 MainWindow.WindowState = WindowState.Normal;
             }
+            MainWindow.Show();
         }
 
         private void Click_CloseKeyDepot(object sender, RoutedEventArgs e)

@@ -6,7 +6,7 @@ namespace KeyDepot.Controls
     public partial class SecuOverview
     {
         /// <summary>
-        /// Only loads the XAML, which is an empty grid.
+        /// Only loads the XAML: the entry list of SecuListViewModel.Instance.
         /// </summary>
         public SecuOverview()
         {

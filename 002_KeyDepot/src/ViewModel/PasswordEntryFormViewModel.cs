@@ -622,7 +622,7 @@ namespace KeyDepot.ViewModel
 
                 // The character sets used are exactly the flags that are checked at the moment of
                 // generation.
-                var passwordGenerator = new PasswordLib.PasswordGenerator.PasswordGenerator(_passwordLength)
+                var passwordGenerator = new ImageNexus.BenScharbach.Common.PasswordGenerator.PasswordGenerator(_passwordLength)
                     {
                         UseSymbolSet = _symbolic,
                         UseAlphaUppercaseSet = _alphaCaseUpper,

@@ -259,7 +259,7 @@ namespace KeyDepot.ViewModel
                     }
                     else
                     {
-                        KeyDepotBuyWindow buywindow = new KeyDepotBuyWindow();
+                        BuyFormViewer buywindow = new BuyFormViewer();
                         buywindow.ShowDialog();
                     }
 

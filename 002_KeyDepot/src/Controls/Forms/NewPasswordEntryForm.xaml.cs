@@ -38,6 +38,7 @@ namespace KeyDepot.Controls.Forms
             // The DataContext is the entry itself, not the view model. btn_clickEye casts
             // DataContext back to PasswordEntry, so changing this breaks that cast.
             this.DataContext = PasswordEntryFormViewModel.PasswordEntry;
+            Buttons.DataContext = PasswordEntryFormViewModel;
 
             // The clear-text box starts hidden and is shown only through the eye button.
             ClearPasswordField.Visibility = Visibility.Collapsed;

@@ -30,7 +30,7 @@ namespace KeyDepot.Controls.Forms
             System.Windows.Forms.DialogResult result = folderBrowserDialog.ShowDialog();
             if (result == System.Windows.Forms.DialogResult.OK)
             {
-                PrintViewModel.Instance.ExportLocation = folderBrowserDialog.SelectedPath;
+                ((PrintViewModel)DataContext).ExportLocation = folderBrowserDialog.SelectedPath;
             }
         }
     }

@@ -212,6 +212,9 @@ namespace KeyDepot.Controls.Windows {
       DataContext = new MainModel(m_formSwitcher);
       // with the initialization of the MainModel, load all safe entries
       MainModel.Instance.FormSwitcher.ShowForm(new SecuOverview());
+      if (AbSettings.G.Sk.GetValue("QuickAccess", true)) {
+        App.Instance.SetNotifyIcon(Visibility.Visible);
+      }
     }
 
     private void AllPassword_OnMouseLeftButtonDown(object sender, MouseButtonEventArgs e) {
@@ -353,8 +356,18 @@ namespace KeyDepot.Controls.Windows {
     }
 
     /// <summary>
-    /// Minimizing by any route hides the window completely, leaving only the tray icon.
+    /// Minimizing by any route hides the window completely, leaving only the tray icon; setting
+    /// the state back to normal or maximized (tray, "Open KeyDepot", expand) shows it again.
     /// </summary>
+    protected override void OnPropertyChanged(DependencyPropertyChangedEventArgs e) {
+      base.OnPropertyChanged(e);
+      if (e.Property == WindowStateProperty && WindowState != WindowState.Minimized) {
+        Visibility = Visibility.Visible;
+        ShowInTaskbar = true;
+        Activate();
+      }
+    }
+
     private void Window_StateChanged(object sender, EventArgs e) {
       switch (WindowState) {
         case WindowState.Minimized:

@@ -25,6 +25,16 @@ namespace KeyDepot.Controls.Windows
         private static PasswordEntry _passwordEntry;
 
         /// <summary>
+        /// Registered under the name "PasswordEntry", so XAML bindings use that name rather than
+        /// the field name.
+        /// </summary>
+        public static readonly DependencyProperty PwEntryProperty = DependencyProperty.Register("PasswordEntry", typeof(PasswordEntry), typeof(SelectCategoryWindow), new UIPropertyMetadata());
+
+        public SelectCategoryWindow() : this(null)
+        {
+        }
+
+        /// <summary>
         /// Window for selecting the category.
         /// </summary>
         /// <param name="passwordEntry"></param>
@@ -41,10 +51,10 @@ namespace KeyDepot.Controls.Windows
                 {
                     // Single throws if no category or more than one has this category_id; the
                     // catch then selects the first entry. The guard checks category_name, but the
-                    // lookup uses category_id.
-                    int index =
-                        SecuCategoryListViewModel.Instance.CategoryEntries.IndexOf(SecuCategoryListViewModel.Instance.CategoryEntries.Single(x => x.category_id == passwordEntry.category_id));
-                    SelectCategory.SelectedIndex = index;
+                    // lookup uses category_id. The entry itself is selected, since the box shows
+                    // the categories sorted by position.
+                    SelectCategory.SelectedItem =
+                        SecuCategoryListViewModel.Instance.CategoryEntries.Single(x => x.category_id == passwordEntry.category_id);
                 }
                 catch (Exception ex)
                 {
@@ -62,7 +72,7 @@ namespace KeyDepot.Controls.Windows
         public PasswordEntry PasswordEntry
         {
             get { return _passwordEntry; }
-            set { _passwordEntry = value; }
+            set { _passwordEntry = value; SetValue(PwEntryProperty, value); }
         }
 
 

@@ -72,6 +72,8 @@ namespace KeyDepot.Controls.Wizard
             string safename = SafeName.Text.ToLower();
             safename = safename.Trim();
             safename = safename.Replace(" ", "_");
+            // The safe is created under this normalised name.
+            CreateNewSafeViewModel.Instance.SafeName = safename;
 
             // The existence check below appends the name straight to this path, so it needs a
             // trailing backslash, as the default has.
@@ -153,7 +155,7 @@ namespace KeyDepot.Controls.Wizard
 
 
             // The summary page is filled here because this is the last check before it is shown.
-            Page4_SafeName.Text = SafeName.Text;
+            Page4_SafeName.Text = CreateNewSafeViewModel.Instance.SafeName;
 
             // A username of 3 characters or fewer, including the empty one left by unticking
             // cloud, shows the no-account text.
@@ -200,7 +202,7 @@ namespace KeyDepot.Controls.Wizard
             {
                 System.Threading.Thread.Sleep(400);
                 LoginScreenViewModel.Instance.UpdateSafeNames();
-                LoginScreenViewModel.Instance.LastActiveSafeName = SafeName.Text + ".akd";
+                LoginScreenViewModel.Instance.LastActiveSafeName = CreateNewSafeViewModel.Instance.SafeName + ".akd";
                 _userCreated = true;
             } else if (returnval == (int) CreateNewSafeViewModel.ProvisioningResponse.UsernameAlreadyExists)
             {
