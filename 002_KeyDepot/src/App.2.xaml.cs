@@ -447,7 +447,7 @@ namespace KeyDepot
                 n.Dispose();
 
                 G.log("Automatic close the safe and then restart the application itself.");
-                System.Diagnostics.Process.Start(Current.ResourceAssembly.Location, "/minimize");
+                System.Diagnostics.Process.Start(ResourceAssembly.Location, "/minimize");
 
                 Current.Shutdown();
             }

@@ -164,7 +164,7 @@ namespace KeyDepot.Controls.Wizard
                 Page4_CloudUser.Text = CloudUsername.Text;
             }else
             {
-                Page4_CloudUser.Text = Language.Instance.NoActiveCloudAccount;
+                Page4_CloudUser.Text = KeyDepot.Language.Instance.NoActiveCloudAccount;
             }
 
             
@@ -217,8 +217,8 @@ namespace KeyDepot.Controls.Wizard
             {
                 WizardCreateSafe.CurrentPage = (WizardPage) sender;
                 WPFMessageBox.Show(
-                    Language.Instance.WizardCreateSafe_ErrorMissingInformation,
-                    Language.Instance.WizardCreateSafe_ErrorMissingInformationLong,
+                    KeyDepot.Language.Instance.WizardCreateSafe_ErrorMissingInformation,
+                    KeyDepot.Language.Instance.WizardCreateSafe_ErrorMissingInformationLong,
                     WPFMessageBoxImage.Error);
             }
             else if (returnval == (int) CreateNewSafeViewModel.ProvisioningResponse.NoInternetConnection)
@@ -227,8 +227,8 @@ namespace KeyDepot.Controls.Wizard
                 // unticked.
                 WizardCreateSafe.CurrentPage = Page2;
                 WPFMessageBox.Show(
-                    Language.Instance.NoInternetConnection,
-                    Language.Instance.WizardCreateSafe_ErrorSafeCreateNoInternet,
+                    KeyDepot.Language.Instance.NoInternetConnection,
+                    KeyDepot.Language.Instance.WizardCreateSafe_ErrorSafeCreateNoInternet,
                     WPFMessageBoxImage.Error);
             }
             else
@@ -236,8 +236,8 @@ namespace KeyDepot.Controls.Wizard
                 // Any other failure keeps the summary page so creation can be retried.
                 WizardCreateSafe.CurrentPage = (WizardPage) sender;
                 WPFMessageBox.Show(
-                    Language.Instance.WizardCreateSafe_ErrorSafeCreate,
-                    Language.Instance.WizardCreateSafe_ErrorSafeCreate,
+                    KeyDepot.Language.Instance.WizardCreateSafe_ErrorSafeCreate,
+                    KeyDepot.Language.Instance.WizardCreateSafe_ErrorSafeCreate,
                     WPFMessageBoxImage.Error);
             }
         }
