@@ -254,7 +254,7 @@ namespace KeyDepot.ViewModel
                     }
                     else
                     {
-                        KeyDepotBuyWindow buywindow = new KeyDepotBuyWindow();
+                        BuyFormViewer buywindow = new BuyFormViewer();
                         buywindow.ShowDialog();
                     }
 

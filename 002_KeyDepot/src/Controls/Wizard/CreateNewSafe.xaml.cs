@@ -72,6 +72,8 @@ namespace KeyDepot.Controls.Wizard
             string safename = SafeName.Text.ToLower();
             safename = safename.Trim();
             safename = safename.Replace(" ", "_");
+            // The safe is created under this normalised name.
+            CreateNewSafeViewModel.Instance.SafeName = safename;
 
             // The existence check below appends the name straight to this path, so it needs a
             // trailing backslash, as the default has.
@@ -153,7 +155,7 @@ namespace KeyDepot.Controls.Wizard
 
 
             // The summary page is filled here because this is the last check before it is shown.
-            Page4_SafeName.Text = SafeName.Text;
+            Page4_SafeName.Text = CreateNewSafeViewModel.Instance.SafeName;
 
             // A username of 3 characters or fewer, including the empty one left by unticking
             // cloud, shows the no-account text.
@@ -162,7 +164,7 @@ namespace KeyDepot.Controls.Wizard
                 Page4_CloudUser.Text = CloudUsername.Text;
             }else
             {
-                Page4_CloudUser.Text = Language.Instance.NoActiveCloudAccount;
+                Page4_CloudUser.Text = KeyDepot.Language.Instance.NoActiveCloudAccount;
             }
 
             
@@ -200,7 +202,7 @@ namespace KeyDepot.Controls.Wizard
             {
                 System.Threading.Thread.Sleep(400);
                 LoginScreenViewModel.Instance.UpdateSafeNames();
-                LoginScreenViewModel.Instance.LastActiveSafeName = SafeName.Text + ".akd";
+                LoginScreenViewModel.Instance.LastActiveSafeName = CreateNewSafeViewModel.Instance.SafeName + ".akd";
                 _userCreated = true;
             } else if (returnval == (int) CreateNewSafeViewModel.ProvisioningResponse.UsernameAlreadyExists)
             {
@@ -215,8 +217,8 @@ namespace KeyDepot.Controls.Wizard
             {
                 WizardCreateSafe.CurrentPage = (WizardPage) sender;
                 WPFMessageBox.Show(
-                    Language.Instance.WizardCreateSafe_ErrorMissingInformation,
-                    Language.Instance.WizardCreateSafe_ErrorMissingInformationLong,
+                    KeyDepot.Language.Instance.WizardCreateSafe_ErrorMissingInformation,
+                    KeyDepot.Language.Instance.WizardCreateSafe_ErrorMissingInformationLong,
                     WPFMessageBoxImage.Error);
             }
             else if (returnval == (int) CreateNewSafeViewModel.ProvisioningResponse.NoInternetConnection)
@@ -225,8 +227,8 @@ namespace KeyDepot.Controls.Wizard
                 // unticked.
                 WizardCreateSafe.CurrentPage = Page2;
                 WPFMessageBox.Show(
-                    Language.Instance.NoInternetConnection,
-                    Language.Instance.WizardCreateSafe_ErrorSafeCreateNoInternet,
+                    KeyDepot.Language.Instance.NoInternetConnection,
+                    KeyDepot.Language.Instance.WizardCreateSafe_ErrorSafeCreateNoInternet,
                     WPFMessageBoxImage.Error);
             }
             else
@@ -234,8 +236,8 @@ namespace KeyDepot.Controls.Wizard
                 // Any other failure keeps the summary page so creation can be retried.
                 WizardCreateSafe.CurrentPage = (WizardPage) sender;
                 WPFMessageBox.Show(
-                    Language.Instance.WizardCreateSafe_ErrorSafeCreate,
-                    Language.Instance.WizardCreateSafe_ErrorSafeCreate,
+                    KeyDepot.Language.Instance.WizardCreateSafe_ErrorSafeCreate,
+                    KeyDepot.Language.Instance.WizardCreateSafe_ErrorSafeCreate,
                     WPFMessageBoxImage.Error);
             }
         }
