@@ -24,7 +24,6 @@ using WindowsFormsApplication = System.Windows.Forms.Application;
 using ThreadExceptionEventArgs = System.Threading.ThreadExceptionEventArgs;
 using AbApi;
 using AbWpfRegistration;
-using AbLiteRegistration;
 using Settings = KeyDepot.Properties.Settings;
 
 namespace KeyDepot

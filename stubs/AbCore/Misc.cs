@@ -1,11 +1,5 @@
-// Stand-ins for the maker's small services: autostart manager; bug reporter, lite registration and version tools
-// are only named by using directives, so they hold a marker type that makes the namespace exist.
+// Stand-in for the maker's autostart manager.
 using AbSettings;
-
-namespace AbBugReporter
-{
-    internal static class NamespaceMarker { }
-}
 
 namespace AbAutostartManager
 {
@@ -24,12 +18,4 @@ namespace AbAutostartManager
     }
 }
 
-namespace AbLiteRegistration
-{
-    internal static class NamespaceMarker { }
-}
 
-namespace AbCommons.VersionTools
-{
-    internal static class NamespaceMarker { }
-}

@@ -76,8 +76,3 @@ namespace AbGui.Converters
     }
 }
 
-// AbGui.CustomMessageBox is only named by a using directive: a marker type makes the namespace exist.
-namespace AbGui.CustomMessageBox
-{
-    internal static class NamespaceMarker { }
-}

@@ -15,8 +15,3 @@ namespace Metsys.Bson
     }
 }
 
-// Metsys.Bson.Serialization is only named by a using directive: a marker type makes the namespace exist.
-namespace Metsys.Bson.Serialization
-{
-    internal static class NamespaceMarker { }
-}

@@ -9,7 +9,6 @@ using KeyDepot.Controls.Forms;
 using KeyDepot.Controls.Windows;
 using KeyDepot.CoreClasses;
 using KeyDepot.Utils;
-using Metsys.Bson.Serialization;
 using CopyPasswordEntryView = KeyDepot.Controls.Forms.CopyPasswordEntryView;
 
 namespace KeyDepot.Controls.UserControls
