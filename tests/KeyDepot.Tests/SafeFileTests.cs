@@ -1,6 +1,4 @@
-using System;
 using System.IO;
-using AbSettings;
 using KeyDepot.CoreClasses;
 using KeyDepot.Model;
 using KeyDepot.Utils;
@@ -9,19 +7,39 @@ using Xunit;
 public class SafeFileTests
 {
     [Fact]
-    public void SavedSafeLoadsBackUnderItsPassword()
+    public void SavedSafeLoadsBackUnderItsPasswordOnly()
     {
-        string folder = Path.Combine(Path.GetTempPath(), "kd-" + Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar;
-        Directory.CreateDirectory(folder);
-        G.Sk.SetEntry("SafeFolderPath", folder);
-        var list = MainList.Instance;
-        list.MainObject = new MainObject();
-        list.SafePassword = "secret1".ToSecureString();
-        list.ActiveSafeName = "Home.akd";
-        list.AddCategoryEntry(new CategoryEntry { category_id = "c1", category_name = "Mail" });
+        var list = TestSafe.Fresh();
+        list.AddCategoryEntry(new CategoryEntry { category_id = "c1", category_name = "Mail", safe_id = "s1" });
+        list.AddPasswordEntry(new PasswordEntry { password_id = "p1", category_id = "c1", name = "Webmail", passwordsalt = "salt" });
         Assert.True(list.SaveGlobalSafe(false));
+
         list.MainObject = new MainObject();
         Assert.True(list.LoadPasswordSafe());
-        Assert.Single(list.GetCategoryList());
+        Assert.Equal("Mail", Assert.Single(list.GetCategoryList()).category_name);
+        Assert.Equal("Webmail", Assert.Single(list.GetPasswordList()).name);
+
+        list.SafePassword = "wrong".ToSecureString();
+        Assert.False(list.LoadPasswordSafe());
+    }
+
+    [Fact]
+    public void EmptyOrCorruptSafeFileIsRefused()
+    {
+        var list = TestSafe.Fresh();
+        File.WriteAllBytes(TestSafe.Folder + "Home.akd", new byte[0]);
+        Assert.False(list.LoadPasswordSafe());
+        File.WriteAllBytes(TestSafe.Folder + "Home.akd", new byte[] { 1, 2, 3, 4, 5, 6, 7, 8, 9, 10, 11, 12, 13, 14, 15, 16, 17 });
+        Assert.False(list.LoadPasswordSafe());
+    }
+
+    [Fact]
+    public void EntryFieldEncryptedBySimpleAesDecryptsOnlyWithItsKey()
+    {
+        TestSafe.Fresh();
+        string cipher = SimpleAes.AesEncryption("hunter2", "salt-a");
+        Assert.NotEqual("hunter2", cipher);
+        Assert.Equal("hunter2", SimpleAes.AesDecryption(cipher, "salt-a"));
+        Assert.NotEqual("hunter2", SimpleAes.AesDecryption(cipher, "salt-b"));
     }
 }
