@@ -141,7 +141,7 @@ namespace KeyDepot.ViewModel
                         // export in that folder.
                         renderer.PdfDocument.Save(exportLoc + System.IO.Path.DirectorySeparatorChar + "KeyDepot.pdf");
                         WPFMessageBox.Show(Language.Instance.PDFExport_Success, Language.Instance.PDFExport_SuccessHint);
-                        System.Diagnostics.Process.Start(exportLoc + System.IO.Path.DirectorySeparatorChar + "KeyDepot.pdf");
+                        System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(exportLoc + System.IO.Path.DirectorySeparatorChar + "KeyDepot.pdf") { UseShellExecute = true });
                     }
                     catch (Exception ex)
                     {
