@@ -397,6 +397,8 @@ namespace KeyDepot
                     });
 
                     syncTask2.Wait();
+                    // the sync queued its new entries on this thread: let them arrive, then save again
+                    Dispatcher.Invoke(new Action(() => MainList.Instance.SaveGlobalSafe(false)), DispatcherPriority.Background);
                 }
             }
 

@@ -143,6 +143,8 @@ namespace KeyDepot.Controls.Windows {
               MainModel.Instance.SyncSafeNow();
             });
             t1.Wait();
+            // the sync queued its new entries on this thread: let them arrive, then save again
+            Dispatcher.Invoke(new Action(() => MainList.Instance.SaveGlobalSafe(false)), DispatcherPriority.Background);
           }
         }
       }
