@@ -312,7 +312,7 @@ namespace KeyDepot.Importer
                         try
                         {
                             // Start decrypting.
-                            byteCount = cryptoStream.Read(plainTextBytes, 0, plainTextBytes.Length);
+                            byteCount = cryptoStream.ReadAtLeast(plainTextBytes, plainTextBytes.Length, false); // one Read may stop at a block boundary
                         }
                         catch (Exception ex)
                         {
@@ -341,7 +341,7 @@ namespace KeyDepot.Importer
         private bool CheckHashString()
         {
             String connectionString = _pathToSqlIteDb;
-            String connect = string.Format("Data Source={0};Password={1}", connectionString, null);
+            String connect = "Data Source=" + connectionString; // an empty Password= makes the provider ask for an encryption key
 
             using (SQLiteConnection connection = new SQLiteConnection(connect))
             {
@@ -363,7 +363,7 @@ namespace KeyDepot.Importer
         private bool CheckHashString(String calcPasswordHash)
         {
             String connectionString = _pathToSqlIteDb;
-            String connect = string.Format("Data Source={0};Password={1}", connectionString, null);
+            String connect = "Data Source=" + connectionString; // an empty Password= makes the provider ask for an encryption key
 
             using (SQLiteConnection connection = new SQLiteConnection(connect))
             {
