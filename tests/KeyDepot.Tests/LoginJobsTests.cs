@@ -81,6 +81,12 @@ public class LoginJobsTests
         Assert.Equal("https://forum.test", SimpleAes.AesDecryption(entries[0].domain, entries[0].passwordsalt));
         Assert.Equal("pw-one", SimpleAes.AesDecryption(entries[1].password, entries[1].passwordsalt));
         Assert.Equal("ann", SimpleAes.AesDecryption(entries[1].username, entries[1].passwordsalt));
+
+        // Imported again: the next free name, holding only this import's entries.
+        Assert.True(new KeePassImporter(xml).CreateNewSafeAndImportOldEntries("kp-secret".ToSecureString()));
+        Assert.True(Login("KeePasssImport0.akd", "kp-secret"));
+        Assert.Equal(2, MainList.Instance.GetPasswordList().Count);
+        Assert.Single(MainList.Instance.GetCategoryList());
     }
 
     // The old DalraDex scheme: the password hash chains SHA-1 over its characters; fields are AES-CBC with a derived key.

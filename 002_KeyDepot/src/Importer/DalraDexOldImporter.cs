@@ -43,6 +43,7 @@ namespace KeyDepot.Importer
         /// </summary>
         public bool CreateNewSafeAndImportOldEntries() {
             MainList.Instance.SafePassword = _safePassword;
+            MainList.Instance.MainObject = new MainObject(); // a new safe starts empty, not with the last created or imported one
 
             MainList.Instance.MainObject._userEntry.user_id = (string)ObjectId.NewObjectId();
 

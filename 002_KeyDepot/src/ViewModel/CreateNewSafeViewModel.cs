@@ -142,6 +142,7 @@ namespace KeyDepot.ViewModel
         {
             if (safePassword.Length > 0 && SafeName.Length > 0)
             {
+                MainList.Instance.MainObject = new MainObject(); // a new safe starts empty, not with the last created or imported one
                 MainList.Instance.SafePassword = safePassword;
                 MainList.Instance.ActiveSafeName = SafeName;
                 MainList.Instance.MainObject._userEntry.user_id = ObjectId.NewObjectId();
