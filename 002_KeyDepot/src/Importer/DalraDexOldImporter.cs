@@ -43,6 +43,7 @@ namespace KeyDepot.Importer
         /// </summary>
         public bool CreateNewSafeAndImportOldEntries() {
             MainList.Instance.SafePassword = _safePassword;
+            MainList.Instance.MainObject = new MainObject(); // a new safe starts empty, not with the last created or imported one
 
             MainList.Instance.MainObject._userEntry.user_id = (string)ObjectId.NewObjectId();
 
@@ -312,7 +313,7 @@ namespace KeyDepot.Importer
                         try
                         {
                             // Start decrypting.
-                            byteCount = cryptoStream.Read(plainTextBytes, 0, plainTextBytes.Length);
+                            byteCount = cryptoStream.ReadAtLeast(plainTextBytes, plainTextBytes.Length, false); // one Read may stop at a block boundary
                         }
                         catch (Exception ex)
                         {
@@ -341,7 +342,7 @@ namespace KeyDepot.Importer
         private bool CheckHashString()
         {
             String connectionString = _pathToSqlIteDb;
-            String connect = string.Format("Data Source={0};Password={1}", connectionString, null);
+            String connect = "Data Source=" + connectionString; // an empty Password= makes the provider ask for an encryption key
 
             using (SQLiteConnection connection = new SQLiteConnection(connect))
             {
@@ -363,7 +364,7 @@ namespace KeyDepot.Importer
         private bool CheckHashString(String calcPasswordHash)
         {
             String connectionString = _pathToSqlIteDb;
-            String connect = string.Format("Data Source={0};Password={1}", connectionString, null);
+            String connect = "Data Source=" + connectionString; // an empty Password= makes the provider ask for an encryption key
 
             using (SQLiteConnection connection = new SQLiteConnection(connect))
             {
