@@ -446,7 +446,7 @@ namespace KeyDepot
                 n.Dispose();
 
                 G.log("Automatic close the safe and then restart the application itself.");
-                System.Diagnostics.Process.Start(ResourceAssembly.Location, "/minimize");
+                System.Diagnostics.Process.Start(Environment.ProcessPath, "/minimize");
 
                 Current.Shutdown();
             }

@@ -313,6 +313,7 @@ namespace KeyDepot.ViewModel
                     if (foundedPasswordToEdit != null)
                     {
                         foundedPasswordToEdit.category_id = categoryToEdit.category_id;
+                        foundedPasswordToEdit.category_name = categoryToEdit.category_name;
                     }
                 }
                 catch (Exception ex)
@@ -333,6 +334,7 @@ namespace KeyDepot.ViewModel
             // Categories are deselected and the overview is shown, so the list is rebuilt from the
             // updated data.
             SecuCategoryListViewModel.Instance.SetUnActiveToAllCategory();
+            SecuListViewModel.Instance.PasswordEntries = MainList.Instance.MainObject._passwordEntries;
             MainModel.Instance.FormSwitcher.FlowDirection = FlowDirection.LeftToRight;
             MainModel.Instance.FormSwitcher.ShowForm(new SecuOverview(),
                                                              AbGui.FormSwitcher.MoveingTypes.Left);
@@ -413,6 +415,7 @@ namespace KeyDepot.ViewModel
 		            }
 
                 SecuCategoryListViewModel.Instance.SetUnActiveToAllCategory();
+                SecuListViewModel.Instance.PasswordEntries = MainList.Instance.MainObject._passwordEntries;
                 // PasswordCount is reset from the actual list size instead of being adjusted by
                 // one.
                 SecuListViewModel.Instance.PasswordCount = MainList.Instance.MainObject._passwordEntries.Count;
@@ -495,6 +498,7 @@ namespace KeyDepot.ViewModel
 
                 SecuListViewModel.Instance.MaxPasswordTestversion -= 1;
                 SecuCategoryListViewModel.Instance.SetUnActiveToAllCategory();
+                SecuListViewModel.Instance.PasswordEntries = MainList.Instance.MainObject._passwordEntries;
                 SecuListViewModel.Instance.PasswordCount = MainList.Instance.MainObject._passwordEntries.Count;
                 MainModel.Instance.FormSwitcher.FlowDirection = System.Windows.FlowDirection.LeftToRight;
                 MainModel.Instance.FormSwitcher.ShowForm(new SecuOverview(),

@@ -448,7 +448,7 @@ namespace KeyDepot.ViewModel
                         }
                         // Opens the file with its associated program; any failure, such as a
                         // missing file, is only logged.
-                        Process.Start(path);
+                        Process.Start(new ProcessStartInfo(path) { UseShellExecute = true });
                     }
                     catch (Exception)
                     {

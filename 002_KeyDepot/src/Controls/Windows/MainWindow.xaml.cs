@@ -186,7 +186,7 @@ namespace KeyDepot.Controls.Windows {
                                          var notifyIcon = (NotificationScheduler)this.FindResource("NotifyIcon");
                                          notifyIcon.Dispose();
                                          AbSettings.G.log("Automatic close the safe and then restart the application itself.");
-                                         string resourceAssembly = Application.ResourceAssembly.Location;
+                                         string resourceAssembly = Environment.ProcessPath;
                                          Process.Start(resourceAssembly, "/minimize");
                                          Application.Current.Shutdown();
                                        }));
@@ -356,7 +356,8 @@ namespace KeyDepot.Controls.Windows {
 
     /// <summary>
     /// Minimizing by any route hides the window completely, leaving only the tray icon; setting
-    /// the state back to normal or maximized (tray, "Open KeyDepot", expand) shows it again.
+    /// the state back to normal or maximized (tray, "Open KeyDepot", expand) shows it again and
+    /// stops the auto-close timer started when it was hidden.
     /// </summary>
     protected override void OnPropertyChanged(DependencyPropertyChangedEventArgs e) {
       base.OnPropertyChanged(e);
@@ -364,6 +365,7 @@ namespace KeyDepot.Controls.Windows {
         Visibility = Visibility.Visible;
         ShowInTaskbar = true;
         Activate();
+        _timer?.Stop();
       }
     }
 
