@@ -1,0 +1,63 @@
+using AbCommons.Enums;
+using AbSettings;
+using KeyDepot.CoreClasses;
+using KeyDepot.Utils;
+using KeyDepot.ViewModel;
+using Xunit;
+
+// The main window's jobs on the paths that run without WPF. Search, category filter, delete and
+// generate start by touching the form switcher, message boxes or WPF controls, so they are not run here.
+public class MainWindowJobsTests
+{
+    [Fact]
+    public void NewPasswordIsTakenOnlyWhenBothBoxesMatchAndTheEntrysFieldsReadBackAfterClosing()
+    {
+        var list = TestSafe.Fresh();
+        var enter = new EnterNewPasswordViewModel { NewPassword = "Tr0ub4dor&3".ToSecureString(), RepeatPassword = "Tr0ub4dor&4".ToSecureString() };
+        Assert.False(enter.SaveActive);
+        enter.RepeatPassword = "Tr0ub4dor&3".ToSecureString();
+        Assert.True(enter.SaveActive);
+
+        // As the new entry form, its password window and its save store the entry.
+        string salt = SecurityUtil.GetSalt(6);
+        var entry = new PasswordEntry { password_id = "p1", name = "Bank", passwordsalt = salt,
+            password = SimpleAes.AesEncryption(enter.NewPassword.SecureStringToSting(), salt),
+            username = SimpleAes.AesEncryption("alice", salt), domain = SimpleAes.AesEncryption("https://bank.test", salt) };
+        Assert.NotEqual("alice", entry.username);
+        list.AddPasswordEntry(entry);
+        Assert.True(list.SaveGlobalSafe(true));
+
+        list.MainObject = new KeyDepot.Model.MainObject();
+        Assert.True(list.LoadPasswordSafe());
+        PasswordEntry stored = Assert.Single(list.GetPasswordList());
+        Assert.Equal("Tr0ub4dor&3", SimpleAes.AesDecryption(stored.password, stored.passwordsalt));
+        Assert.Equal("alice", SimpleAes.AesDecryption(stored.username, stored.passwordsalt));
+        Assert.True(new PasswordEntryFormViewModel(stored).IsValidUrl(SimpleAes.AesDecryption(stored.domain, stored.passwordsalt)));
+    }
+
+    [Fact]
+    public void TrialEditionStopsAddingAtThirtyEntries()
+    {
+        LicenseTypeEnum before = G.LicenseType;
+        try
+        {
+            var list = TestSafe.Fresh();
+            for (int i = 0; i < 29; i++)
+                list.AddPasswordEntry(new PasswordEntry { password_id = "p" + i, name = "e" + i });
+            G.LicenseType = LicenseTypeEnum.Testversion;
+            var oneLeft = new SecuListViewModel();
+            Assert.True(oneLeft.ActivePasswordAdd);
+            Assert.Equal(1, oneLeft.MaxPasswordTestversion);
+
+            list.AddPasswordEntry(new PasswordEntry { password_id = "p29", name = "e29" });
+            Assert.False(new SecuListViewModel().ActivePasswordAdd); // "new entry" opens the buy window
+
+            G.LicenseType = LicenseTypeEnum.KeyDepotStarter;
+            Assert.True(new SecuListViewModel().ActivePasswordAdd);
+        }
+        finally
+        {
+            G.LicenseType = before;
+        }
+    }
+}
