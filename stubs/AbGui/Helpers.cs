@@ -56,23 +56,12 @@ namespace AbGui.Commands
 namespace AbGui.Converters
 {
     /// <summary>
-    /// Formats the bound value with the text that the parameter names on the language type's
-    /// static Instance (the parameter itself is the format when the type has no such text).
+    /// The language type whose texts the maker's localized format converter applies; KeyDepot
+    /// only sets it, so that is all this stand-in holds.
     /// </summary>
-    public class StringToLocalizedStringFormatConverter : System.Windows.Data.IValueConverter
+    public class StringToLocalizedStringFormatConverter
     {
         public static Type DefaultLanguageTypeToApplyToConversions { get; set; }
-
-        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
-        {
-            var key = parameter as string;
-            var type = DefaultLanguageTypeToApplyToConversions;
-            var instance = type?.GetProperty("Instance")?.GetValue(null, null);
-            var format = key == null ? "{0}" : instance == null ? key : type.GetProperty(key)?.GetValue(instance, null) as string ?? key;
-            return string.Format(culture, format, value);
-        }
-
-        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture) => System.Windows.Data.Binding.DoNothing;
     }
 }
 

@@ -1,12 +1,51 @@
+using System;
+using System.IO;
 using System.Linq;
+using System.Text;
+using AbSettings;
 using KeyDepot.CoreClasses;
+using KeyDepot.Utils;
 using KeyDepot.ViewModel;
+using PdfSharpCore.Pdf;
+using PdfSharpCore.Pdf.Advanced;
+using PdfSharpCore.Pdf.IO;
 using Xunit;
 
-// The PDF export (PrintViewModel) reads KeyDepot.Language, whose static constructor sets a WPF
-// converter's default type: it cannot run without WPF, so only the tray search is tested here.
 public class PdfAndTrayTests
 {
+    [Fact]
+    public void PdfHoldsTheChosenEntriesDecryptedAndOpensOnlyWithTheSafePassword()
+    {
+        var list = TestSafe.Fresh();
+        list.AddCategoryEntry(new CategoryEntry { category_id = "c1", category_name = "Mail" });
+        list.AddCategoryEntry(new CategoryEntry { category_id = "c2", category_name = "Bank" });
+        foreach (var (name, category, password) in new[] { ("GMail", "c1", "mailpass"), ("Savings", "c2", "bankpass") })
+            list.AddPasswordEntry(new PasswordEntry { password_id = name, name = name, category_id = category, passwordsalt = "s" + name,
+                password = SimpleAes.AesEncryption(password, "s" + name), username = SimpleAes.AesEncryption("me", "s" + name),
+                domain = SimpleAes.AesEncryption("https://x", "s" + name), comment = SimpleAes.AesEncryption("", "s" + name) });
+        G.Sk.SetEntry("ExportLocation", TestSafe.Folder.TrimEnd(Path.DirectorySeparatorChar));
+        string pdf = TestSafe.Folder + "KeyDepot.pdf";
+
+        // PrintCmd saves the PDF, then shows its success message, which needs WPF (not loaded here).
+        Record.Exception(() => new PrintViewModel().PrintCmd.Execute(null));
+        Assert.Contains("mailpass", PdfText(pdf, "secret1"));
+        Assert.Contains("bankpass", PdfText(pdf, "secret1"));
+        Assert.ThrowsAny<Exception>(() => PdfReader.Open(pdf, "wrong", PdfDocumentOpenMode.ReadOnly));
+
+        File.Delete(pdf);
+        Record.Exception(() => new PrintViewModel { CurrentCategoryName = "Bank" }.PrintCmd.Execute(null));
+        string text = PdfText(pdf, "secret1");
+        Assert.Contains("bankpass", text);
+        Assert.DoesNotContain("mailpass", text);
+    }
+
+    static string PdfText(string path, string password)
+    {
+        using var doc = PdfReader.Open(path, password, PdfDocumentOpenMode.ReadOnly);
+        return string.Concat(doc.Pages.Cast<PdfPage>().SelectMany(p => p.Contents.Elements.Cast<PdfReference>()
+            .Select(r => Encoding.Latin1.GetString(((PdfDictionary)r.Value).Stream.UnfilteredValue))));
+    }
+
     [Fact]
     public void TraySearchFindsEntriesByPartOfTheNameIgnoringCase()
     {
