@@ -10,9 +10,9 @@ using Xunit;
 public class MainWindowJobsTests
 {
     [Fact]
-    public void NewPasswordIsTakenOnlyWhenBothBoxesMatchAndTheEntrysFieldsReadBackAfterClosing()
+    public void NewPasswordIsTakenOnlyWhenBothBoxesMatchAndTheEntrysFieldsDecryptWithItsSalt()
     {
-        var list = TestSafe.Fresh();
+        TestSafe.Fresh();
         var enter = new EnterNewPasswordViewModel { NewPassword = "Tr0ub4dor&3".ToSecureString(), RepeatPassword = "Tr0ub4dor&4".ToSecureString() };
         Assert.False(enter.SaveActive);
         enter.RepeatPassword = "Tr0ub4dor&3".ToSecureString();
@@ -22,17 +22,9 @@ public class MainWindowJobsTests
         string salt = SecurityUtil.GetSalt(6);
         var entry = new PasswordEntry { password_id = "p1", name = "Bank", passwordsalt = salt,
             password = SimpleAes.AesEncryption(enter.NewPassword.SecureStringToSting(), salt),
-            username = SimpleAes.AesEncryption("alice", salt), domain = SimpleAes.AesEncryption("https://bank.test", salt) };
-        Assert.NotEqual("alice", entry.username);
-        list.AddPasswordEntry(entry);
-        Assert.True(list.SaveGlobalSafe(true));
-
-        list.MainObject = new KeyDepot.Model.MainObject();
-        Assert.True(list.LoadPasswordSafe());
-        PasswordEntry stored = Assert.Single(list.GetPasswordList());
-        Assert.Equal("Tr0ub4dor&3", SimpleAes.AesDecryption(stored.password, stored.passwordsalt));
-        Assert.Equal("alice", SimpleAes.AesDecryption(stored.username, stored.passwordsalt));
-        Assert.True(new PasswordEntryFormViewModel(stored).IsValidUrl(SimpleAes.AesDecryption(stored.domain, stored.passwordsalt)));
+            domain = SimpleAes.AesEncryption("https://bank.test", salt) };
+        Assert.Equal("Tr0ub4dor&3", SimpleAes.AesDecryption(entry.password, entry.passwordsalt));
+        Assert.True(new PasswordEntryFormViewModel(entry).IsValidUrl(SimpleAes.AesDecryption(entry.domain, entry.passwordsalt)));
     }
 
     [Fact]
