@@ -408,12 +408,7 @@ namespace KeyDepot.ViewModel
                         else
                         {
                             System.Windows.Application.Current.Dispatcher.BeginInvoke(
-                            new System.Threading.ThreadStart(
-                                      () =>
-                                      {
-                                          MainModel.Instance.ActiveSync = false;
-                                          WPFMessageBox.Show(Language.Instance.Error, Language.Instance.ErrorHappened);
-                                      }));
+                            new System.Threading.ThreadStart(() => MainModel.Instance.ActiveSync = false));
                         }
                     });
                 });
