@@ -178,7 +178,7 @@ namespace KeyDepot.ViewModel
 						}
 						// Process.Start opens the file with its associated program. A missing file
 						// or handler lands in the catch below and is only logged.
-						System.Diagnostics.Process.Start(LRPath);
+						System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(LRPath) { UseShellExecute = true });
 					}
 					catch (Exception)
 					{
