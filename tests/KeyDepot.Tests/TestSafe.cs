@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Runtime.CompilerServices;
 using AbSettings;
 using KeyDepot.Model;
 using KeyDepot.Utils;
@@ -11,6 +12,11 @@ using Xunit;
 /// <summary>Points the program's safe and backup folders at a new temporary folder and empties the one MainList.</summary>
 public static class TestSafe
 {
+    /// <summary>The program's settings store and log go to a temporary folder, not the user's own.</summary>
+    [ModuleInitializer]
+    internal static void KeepSettingsApart() =>
+        Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(Path.GetTempPath(), "kd-config-" + Guid.NewGuid().ToString("N")));
+
     public static string Folder { get; private set; }
 
     public static MainList Fresh(string safeName = "Home", string password = "secret1")
