@@ -116,7 +116,10 @@ namespace KeyDepot
                 n = (NotificationScheduler)FindResource("NotifyIcon");
 
                 // The popup binds the one tray view model, made here the first time.
-                if (ViewModel.TrayPopupViewModel.Instance == null) new ViewModel.TrayPopupViewModel();
+                if (ViewModel.TrayPopupViewModel.Instance == null)
+                {
+                    new ViewModel.TrayPopupViewModel();
+                }
                 n.TrayPopup = new KeyDepotTray();
 
                 n.TrayMouseDoubleClick += NotifyIcon_OnTrayMouseDoubleClick;
@@ -397,7 +400,7 @@ namespace KeyDepot
                     });
 
                     syncTask2.Wait();
-                    // the sync queued its new entries on this thread: let them arrive, then save again
+                    // The sync queued its new entries on this thread: let them arrive, then save again.
                     Dispatcher.Invoke(new Action(() => MainList.Instance.SaveGlobalSafe(false)), DispatcherPriority.Background);
                 }
             }

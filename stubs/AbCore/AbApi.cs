@@ -1,7 +1,6 @@
 // Stand-in for the maker's update/command server client AbApi.AbApiCall: no server is asked, the reply holds no commands.
 using System;
 using System.Collections.Generic;
-using System.Threading;
 using System.Xml.Linq;
 using AbSettings;
 
@@ -19,10 +18,9 @@ namespace AbApi
 
         public bool updateWasFound;
 
-        /// <summary>Runs the call (on a pool thread when async): gathers parameters, handles the reply's commands, raises ApiCallFinished.</summary>
+        /// <summary>Runs the call: gathers parameters, handles the reply's commands, raises ApiCallFinished.</summary>
         public void Call(bool async)
         {
-            if (async) { ThreadPool.QueueUserWorkItem(_ => Call(false)); return; }
             data.Clear();
             AddDefaultCallParameters();
             Commands.Clear();

@@ -11,11 +11,9 @@ namespace AbGui.FormSwitcher
 
     public class FormSwitcher : ContentControl
     {
-        /// <summary>The same values under FormSwitcher.MoveingTypes, the name some callers use.</summary>
+        /// <summary>The value some callers name as FormSwitcher.MoveingTypes.</summary>
         public static class MoveingTypes
         {
-            public const AbGui.FormSwitcher.MoveingTypes FadeIn = AbGui.FormSwitcher.MoveingTypes.FadeIn;
-            public const AbGui.FormSwitcher.MoveingTypes Left = AbGui.FormSwitcher.MoveingTypes.Left;
             public const AbGui.FormSwitcher.MoveingTypes SmoothRight = AbGui.FormSwitcher.MoveingTypes.SmoothRight;
         }
 
@@ -27,19 +25,19 @@ namespace AbGui.FormSwitcher
             ClipToBounds = true;
         }
 
-        public void ShowForm(UIElement form) => ShowForm(form, MoveingTypes.FadeIn);
+        public void ShowForm(UIElement form) => ShowForm(form, AbGui.FormSwitcher.MoveingTypes.FadeIn);
 
         /// <summary>Makes form the shown element; Left slides it in from the left, SmoothRight from the right.</summary>
         public void ShowForm(UIElement form, AbGui.FormSwitcher.MoveingTypes moveing)
         {
             Content = form;
             var duration = new Duration(TimeSpan.FromMilliseconds(250));
-            if (moveing == MoveingTypes.FadeIn)
+            if (moveing == AbGui.FormSwitcher.MoveingTypes.FadeIn)
             {
                 BeginAnimation(OpacityProperty, new DoubleAnimation(0, 1, duration));
                 return;
             }
-            double from = (moveing == MoveingTypes.Left ? -1 : 1) * Math.Max(ActualWidth, 1);
+            double from = (moveing == AbGui.FormSwitcher.MoveingTypes.Left ? -1 : 1) * Math.Max(ActualWidth, 1);
             _shift.BeginAnimation(TranslateTransform.XProperty, new DoubleAnimation(from, 0, duration) { DecelerationRatio = 0.8 });
         }
 

@@ -26,15 +26,23 @@ namespace AbGui
     {
         private static Mutex s_mutex;
 
-        /// <summary>Holds a named mutex for this program; a second instance shuts itself down.</summary>
+        /// <summary>Ends the other running instance of this program, then holds the named mutex.</summary>
         public static void Make(string name, Application app)
         {
-            s_mutex = new Mutex(true, name, out bool createdNew);
-            if (!createdNew)
+            using (Process self = Process.GetCurrentProcess())
             {
-                AbSettings.G.log("Another instance of " + name + " is running; shutting down.");
-                app.Shutdown();
+                foreach (Process other in Process.GetProcessesByName(self.ProcessName))
+                {
+                    if (other.Id != self.Id)
+                    {
+                        AbSettings.G.log("Ending the other running instance of " + name + ".");
+                        other.Kill();
+                        other.WaitForExit();
+                    }
+                    other.Dispose();
+                }
             }
+            s_mutex = new Mutex(true, name);
         }
     }
 }

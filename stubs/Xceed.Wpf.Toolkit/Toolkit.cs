@@ -11,7 +11,6 @@ namespace Xceed.Wpf.Toolkit.Core
     public class CancelRoutedEventArgs : RoutedEventArgs
     {
         public CancelRoutedEventArgs(RoutedEvent routedEvent) : base(routedEvent) { }
-        public bool Cancel { get; set; }
     }
 
     public delegate void CancelRoutedEventHandler(object sender, CancelRoutedEventArgs e);
@@ -69,7 +68,7 @@ namespace Xceed.Wpf.Toolkit
         }
 
         /// <summary>
-        /// Raises Next/Previous; unless cancelled (or Next while the page refuses it) the wizard
+        /// Raises Next/Previous; unless it is Next and the page refuses it, the wizard
         /// moves one page and then raises Leave on the page left, whose handler may set CurrentPage back.
         /// </summary>
         private void Move(int step)
@@ -78,7 +77,7 @@ namespace Xceed.Wpf.Toolkit
             RaiseEvent(args);
             var left = CurrentPage;
             int index = Items.IndexOf(left) + step;
-            if (args.Cancel || (step > 0 && left != null && !left.CanSelectNextPage) || index < 0 || index >= Items.Count) return;
+            if ((step > 0 && left != null && !left.CanSelectNextPage) || index < 0 || index >= Items.Count) return;
             CurrentPage = Items[index] as WizardPage;
             left?.RaiseEvent(new RoutedEventArgs(WizardPage.LeaveEvent, left));
         }

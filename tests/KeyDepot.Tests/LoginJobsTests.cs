@@ -57,16 +57,23 @@ public class LoginJobsTests
         Assert.False(File.Exists(TestSafe.Folder + "other.akd"));
     }
 
-    [Fact]
-    public void KeePassGroupWithTwoEntriesBecomesACategoryWithTwoEntries()
+    /// <summary>A KeePass export with one group "Mail" holding two entries.</summary>
+    private static string KeePassExport()
     {
-        TestSafe.Fresh();
-        var login = new LoginScreenViewModel();
         string xml = TestSafe.Folder + "export.xml";
         File.WriteAllText(xml, "<KeePassFile><Meta><Generator>KeePass</Generator></Meta><Root><Group><Name>Root</Name><Group><Name>Mail</Name>"
             + "<Entry><String><Key>Title</Key><Value>Webmail</Value></String><String><Key>UserName</Key><Value>ann</Value></String><String><Key>Password</Key><Value>pw-one</Value></String></Entry>"
             + "<Entry><String><Key>Title</Key><Value>Forum</Value></String><String><Key>Password</Key><Value>pw-two</Value></String><String><Key>URL</Key><Value>https://forum.test</Value></String></Entry>"
             + "</Group></Group></Root></KeePassFile>");
+        return xml;
+    }
+
+    [Fact]
+    public void KeePassGroupWithTwoEntriesBecomesACategoryWithTwoEntries()
+    {
+        TestSafe.Fresh();
+        var login = new LoginScreenViewModel();
+        string xml = KeePassExport();
         var importer = new KeePassImporter(xml);
         Assert.True(importer.CheckFileStructure());
         Assert.True(importer.CreateNewSafeAndImportOldEntries("kp-secret".ToSecureString()));
@@ -87,6 +94,22 @@ public class LoginJobsTests
         Assert.True(Login("KeePasssImport0.akd", "kp-secret"));
         Assert.Equal(2, MainList.Instance.GetPasswordList().Count);
         Assert.Single(MainList.Instance.GetCategoryList());
+    }
+
+    [Fact]
+    public void KeePassImportedSafeGetsItsCloudAccount()
+    {
+        TestSafe.Fresh();
+        var login = new LoginScreenViewModel();
+        Assert.True(new KeePassImporter(KeePassExport()).CreateNewSafeAndImportOldEntries("kp-secret".ToSecureString()));
+        Assert.True(Login(Assert.Single(login.SafeNames), "kp-secret"));
+
+        // The cloud manager's "create account"; after the server's answer it turns to WPF (not loaded here).
+        string mail = "kp" + Guid.NewGuid().ToString("N").Substring(0, 6) + "@example.org";
+        Record.Exception(() => new CloudManagerEntryViewModel { CloudUsername = mail }.CreateCloudUser.Execute(null));
+        var salted = new KeyDepotClient().GetUserSalted(mail);
+        Assert.True(salted.success);
+        Assert.Equal(MainList.Instance.MainObject._userEntry.user_id, salted.user_information.user_id);
     }
 
     // The old DalraDex scheme: the password hash chains SHA-1 over its characters; fields are AES-CBC with a derived key.
@@ -129,10 +152,10 @@ public class LoginJobsTests
             Run("CREATE TABLE user (id TEXT, name TEXT)");
             Run("CREATE TABLE pwcategory (id TEXT, title TEXT)");
             Run("INSERT INTO safe VALUES (@p0, @p1, @p2)", "oldsafe", "", hash);
-            Run("INSERT INTO uri VALUES ('u1', @p0)", DalraEncrypt("bank.test", hash));
-            Run("INSERT INTO user VALUES ('n1', @p0)", DalraEncrypt("bob", hash));
-            Run("INSERT INTO pwcategory VALUES ('c1', @p0)", DalraEncrypt("Money", hash));
-            Run("INSERT INTO pwdata VALUES ('1', @p0, @p1, @p2, 'u1', 'n1', 'c1')", DalraEncrypt("b4nk", hash), DalraEncrypt("Bank", hash), DalraEncrypt(longComment, hash));
+            Run("INSERT INTO uri VALUES (@p0, @p1)", "u1", DalraEncrypt("bank.test", hash));
+            Run("INSERT INTO user VALUES (@p0, @p1)", "n1", DalraEncrypt("bob", hash));
+            Run("INSERT INTO pwcategory VALUES (@p0, @p1)", "c1", DalraEncrypt("Money", hash));
+            Run("INSERT INTO pwdata VALUES (@p0, @p1, @p2, @p3, @p4, @p5, @p6)", "1", DalraEncrypt("b4nk", hash), DalraEncrypt("Bank", hash), DalraEncrypt(longComment, hash), "u1", "n1", "c1");
         }
         SQLiteConnection.ClearAllPools();
 

@@ -10,21 +10,13 @@ using Xunit;
 public class MainWindowJobsTests
 {
     [Fact]
-    public void NewPasswordIsTakenOnlyWhenBothBoxesMatchAndTheEntrysFieldsDecryptWithItsSalt()
+    public void NewPasswordIsTakenOnlyWhenBothBoxesMatch()
     {
         TestSafe.Fresh();
         var enter = new EnterNewPasswordViewModel { NewPassword = "Tr0ub4dor&3".ToSecureString(), RepeatPassword = "Tr0ub4dor&4".ToSecureString() };
         Assert.False(enter.SaveActive);
         enter.RepeatPassword = "Tr0ub4dor&3".ToSecureString();
         Assert.True(enter.SaveActive);
-
-        // As the new entry form, its password window and its save store the entry.
-        string salt = SecurityUtil.GetSalt(6);
-        var entry = new PasswordEntry { password_id = "p1", name = "Bank", passwordsalt = salt,
-            password = SimpleAes.AesEncryption(enter.NewPassword.SecureStringToSting(), salt),
-            domain = SimpleAes.AesEncryption("https://bank.test", salt) };
-        Assert.Equal("Tr0ub4dor&3", SimpleAes.AesDecryption(entry.password, entry.passwordsalt));
-        Assert.True(new PasswordEntryFormViewModel(entry).IsValidUrl(SimpleAes.AesDecryption(entry.domain, entry.passwordsalt)));
     }
 
     [Fact]

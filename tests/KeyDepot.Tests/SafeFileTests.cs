@@ -19,8 +19,16 @@ public class SafeFileTests
         Assert.Equal("Mail", Assert.Single(list.GetCategoryList()).category_name);
         Assert.Equal("Webmail", Assert.Single(list.GetPasswordList()).name);
 
+        // A failed open, then "Close KeyDepot" as App runs it: it saves only with a password left.
         list.SafePassword = "wrong".ToSecureString();
         Assert.False(list.LoadPasswordSafe());
+        if (list.SafePassword != null && list.ActiveSafeName != null)
+        {
+            list.SaveGlobalSafe(true);
+        }
+        list.SafePassword = "secret1".ToSecureString();
+        Assert.True(list.LoadPasswordSafe());
+        Assert.Equal("Webmail", Assert.Single(list.GetPasswordList()).name);
     }
 
     [Fact]
@@ -30,6 +38,7 @@ public class SafeFileTests
         File.WriteAllBytes(TestSafe.Folder + "Home.akd", new byte[0]);
         Assert.False(list.LoadPasswordSafe());
         File.WriteAllBytes(TestSafe.Folder + "Home.akd", new byte[] { 1, 2, 3, 4, 5, 6, 7, 8, 9, 10, 11, 12, 13, 14, 15, 16, 17 });
+        list.SafePassword = "secret1".ToSecureString();
         Assert.False(list.LoadPasswordSafe());
     }
 

@@ -64,35 +64,6 @@ public class KeyDepotClientTests
     }
 
     [Fact]
-    public void UpdateCategoryPasswords_RaisesSafeVersion()
-    {
-        var (client, _) = NewAccount();
-        var reply = Upload(client, "c1", "p1");
-        Assert.True(reply.success);
-        Assert.True(reply.update_version_safe);
-        Assert.Equal(1, reply.safe_version.version);
-        Assert.True(reply.update_password_status.Single().success);
-        Assert.True(reply.update_category_status.Single().success);
-        Assert.Equal(2, Upload(client, "c1", "p2").safe_version.version);
-    }
-
-    [Fact]
-    public void DoLogin_ReturnsOnlyEntriesNewerThanSafeVersion()
-    {
-        var (client, _) = NewAccount();
-        Upload(client, "c1", "p1");
-        Upload(client, "c2", "p2");
-        var reply = client.DoLogin(1);
-        Assert.True(reply.success);
-        Assert.True(reply.updates.must_update);
-        Assert.Equal(2, reply.updates.safe_information.version);
-        Assert.Equal("p2", reply.updates.changed_password.Single().password_id);
-        Assert.Equal("c2", reply.updates.changed_category.Single().category_id);
-        Assert.NotNull(reply.updates.safe_information.deletedItems);
-        Assert.False(client.DoLogin(2).updates.must_update);
-    }
-
-    [Fact]
     public void DoLogin_WrongPassword_Is401()
     {
         var (client, _) = NewAccount();

@@ -43,7 +43,8 @@ namespace KeyDepot.Importer
         /// </summary>
         public bool CreateNewSafeAndImportOldEntries() {
             MainList.Instance.SafePassword = _safePassword;
-            MainList.Instance.MainObject = new MainObject(); // a new safe starts empty, not with the last created or imported one
+            // A new safe starts empty, not with the last created or imported one.
+            MainList.Instance.MainObject = new MainObject();
 
             MainList.Instance.MainObject._userEntry.user_id = (string)ObjectId.NewObjectId();
 
@@ -313,7 +314,8 @@ namespace KeyDepot.Importer
                         try
                         {
                             // Start decrypting.
-                            byteCount = cryptoStream.ReadAtLeast(plainTextBytes, plainTextBytes.Length, false); // one Read may stop at a block boundary
+                            // One Read may stop at a block boundary, so read until the end.
+                            byteCount = cryptoStream.ReadAtLeast(plainTextBytes, plainTextBytes.Length, false);
                         }
                         catch (Exception ex)
                         {
@@ -342,7 +344,8 @@ namespace KeyDepot.Importer
         private bool CheckHashString()
         {
             String connectionString = _pathToSqlIteDb;
-            String connect = "Data Source=" + connectionString; // an empty Password= makes the provider ask for an encryption key
+            // An empty Password= makes the provider ask for an encryption key.
+            String connect = "Data Source=" + connectionString;
 
             using (SQLiteConnection connection = new SQLiteConnection(connect))
             {
@@ -364,7 +367,8 @@ namespace KeyDepot.Importer
         private bool CheckHashString(String calcPasswordHash)
         {
             String connectionString = _pathToSqlIteDb;
-            String connect = "Data Source=" + connectionString; // an empty Password= makes the provider ask for an encryption key
+            // An empty Password= makes the provider ask for an encryption key.
+            String connect = "Data Source=" + connectionString;
 
             using (SQLiteConnection connection = new SQLiteConnection(connect))
             {

@@ -91,9 +91,11 @@ namespace KeyDepot.Importer
                 safefilename =  safefilename + ".akd";
             }
 
+            // A new safe starts empty, not with the last created or imported one.
+            MainList.Instance.MainObject = new MainObject();
+            MainList.Instance.MainObject._userEntry.user_id = ObjectId.NewObjectId();
             // A new salt is made for this safe, and only the salted HMAC-SHA256 of the password is
             // kept.
-            MainList.Instance.MainObject = new MainObject(); // a new safe starts empty, not with the last created or imported one
             MainList.Instance.MainObject._userEntry.salt = SecurityUtil.GetSalt(6);
             MainList.Instance.MainObject._userEntry.password =SecurityUtil.HashItWithHMACSHA256(SecureStringUtil.SecureStringToSting(safePassword),MainList.Instance.MainObject._userEntry.salt);
             MainList.Instance.MainObject._safeEntry.safe_id = ObjectId.NewObjectId();

@@ -39,7 +39,9 @@ namespace KeyDepot.Model
                 lock (_instanceLock)
                 {
                     if (_instance == null)
+                    {
                         new MainList();
+                    }
                 }
                 return _instance; 
             }
@@ -70,7 +72,14 @@ namespace KeyDepot.Model
         public string ActiveSafeName
         {
             get { return _activeSafeName; }
-            set { _activeSafeName = value != null && value.EndsWith(SafeFileExtension) ? value.Substring(0, value.Length - SafeFileExtension.Length) : value; }
+            set
+            {
+                if (value != null && value.EndsWith(SafeFileExtension))
+                {
+                    value = value.Substring(0, value.Length - SafeFileExtension.Length);
+                }
+                _activeSafeName = value;
+            }
         }
 
         public const string SafeFileExtension = ".akd";
@@ -87,7 +96,8 @@ namespace KeyDepot.Model
 
         /// <summary>
         /// Decrypts the active safe's file with SafePassword into a temporary XML file, reads
-        /// MainObject from it and deletes it. False on a wrong password or a bad or empty file.
+        /// MainObject from it and deletes it. False on a wrong password or a bad or empty file;
+        /// then SafePassword is cleared, so no close path saves over the file it could not read.
         /// </summary>
         public bool LoadPasswordSafe()
         {
@@ -95,28 +105,36 @@ namespace KeyDepot.Model
             {
                 string folder = SafeFolderPath;
                 string tempFile = folder + ActiveSafeName + ".tmp";
+                bool loaded = false;
                 try
                 {
-                    if (!FileEncryption.DecryptFile(folder + ActiveSafeName + SafeFileExtension, tempFile, SafePassword))
-                        return false;
-                    using (StreamReader reader = new StreamReader(tempFile))
+                    if (FileEncryption.DecryptFile(folder + ActiveSafeName + SafeFileExtension, tempFile, SafePassword))
                     {
-                        MainObject loaded = new XmlSerializer(typeof(MainObject)).Deserialize(reader) as MainObject;
-                        if (loaded == null)
-                            return false;
-                        MainObject = loaded;
+                        using (StreamReader reader = new StreamReader(tempFile))
+                        {
+                            MainObject safe = new XmlSerializer(typeof(MainObject)).Deserialize(reader) as MainObject;
+                            if (safe != null)
+                            {
+                                MainObject = safe;
+                                loaded = true;
+                            }
+                        }
                     }
-                    return true;
                 }
                 catch (Exception ex)
                 {
                     G.log("LoadPasswordSafe: Can´t read the safe " + ActiveSafeName + ". Error:" + ex.GetBaseException());
-                    return false;
                 }
                 finally
                 {
                     File.Delete(tempFile);
                 }
+
+                if (!loaded)
+                {
+                    SafePassword = null;
+                }
+                return loaded;
             }
         }
 
@@ -135,7 +153,9 @@ namespace KeyDepot.Model
                 try
                 {
                     using (StreamWriter writer = new StreamWriter(tempFile))
+                    {
                         new XmlSerializer(typeof(MainObject)).Serialize(writer, MainObject);
+                    }
                     saved = FileEncryption.EncryptFile(tempFile, folder + ActiveSafeName + SafeFileExtension, SafePassword);
                 }
                 finally
@@ -253,8 +273,12 @@ namespace KeyDepot.Model
         public static int FindIndex<T>(this ObservableCollection<T> collection, Func<T, bool> match)
         {
             for (int i = 0; i < collection.Count; i++)
+            {
                 if (match(collection[i]))
+                {
                     return i;
+                }
+            }
             return -1;
         }
     }

@@ -90,7 +90,13 @@ namespace KeyDepot.Model
                 if (safeEntry.synchronizeActive && safeEntry.synchronizeFreq > 0)
                 {
                     TimeSpan period = TimeSpan.FromMinutes(safeEntry.synchronizeFreq);
-                    _cloudTimer = new Timer(delegate { SyncSafeNow(); }, null, period, period);
+                    _cloudTimer = new Timer(delegate
+                    {
+                        // The sync queues its new entries on the UI thread: save again once they
+                        // have arrived, without waiting for them here.
+                        if (SyncSafeNow() == 1)
+                            System.Windows.Application.Current.Dispatcher.BeginInvoke(new Action(() => MainList.Instance.SaveGlobalSafe(false)), System.Windows.Threading.DispatcherPriority.Background);
+                    }, null, period, period);
                 }
             }
         }

@@ -59,7 +59,8 @@ namespace KeyDepot.Utils
                 CryptoStream csEncrypt = new CryptoStream(fsInput, transform, CryptoStreamMode.Read);
 
                 byte[] result = new byte[fsInput.Length];
-                int bytesRead = csEncrypt.ReadAtLeast(result, result.Length, false); // one Read may stop at a block boundary
+                // One Read may stop at a block boundary, so read until the end.
+                int bytesRead = csEncrypt.ReadAtLeast(result, result.Length, false);
 
                 FileStream fileOutput = new FileStream(outputFile, FileMode.Create, FileAccess.Write);
                 fileOutput.Write(result, 0, bytesRead);

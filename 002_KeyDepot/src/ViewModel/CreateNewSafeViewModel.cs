@@ -142,7 +142,8 @@ namespace KeyDepot.ViewModel
         {
             if (safePassword.Length > 0 && SafeName.Length > 0)
             {
-                MainList.Instance.MainObject = new MainObject(); // a new safe starts empty, not with the last created or imported one
+                // A new safe starts empty, not with the last created or imported one.
+                MainList.Instance.MainObject = new MainObject();
                 MainList.Instance.SafePassword = safePassword;
                 MainList.Instance.ActiveSafeName = SafeName;
                 MainList.Instance.MainObject._userEntry.user_id = ObjectId.NewObjectId();

@@ -439,6 +439,8 @@ namespace KeyDepot.ViewModel
 								}
 								return;
 							}
+							// The cloud safe starts empty, not with a safe created or imported before.
+							MainList.Instance.MainObject = new MainObject();
 							MainList.Instance.MainObject._userEntry.user_id = userSalted.user_information.user_id;
 							MainList.Instance.MainObject._userEntry.username = userSalted.user_information.username;
 							// The salt must be assigned before the next statement, because the
@@ -640,8 +642,12 @@ namespace KeyDepot.ViewModel
 					case ".xml": // KeePass import
 						var keepass = new KeePassImporter(openFileDialog.FileName);
 						SecureString password = NewSafePasswordWindow.Prompt();
+						// Cancel gives no password.
+						if (password == null)
+						{
+							break;
+						}
 						// The new KeePass safe password must be at least 4 characters.
-						if (password == null) break; // cancelled
 						if (password.Length > 3)
 						{
 							// Start the import

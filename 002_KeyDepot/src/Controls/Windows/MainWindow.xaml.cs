@@ -143,7 +143,7 @@ namespace KeyDepot.Controls.Windows {
               MainModel.Instance.SyncSafeNow();
             });
             t1.Wait();
-            // the sync queued its new entries on this thread: let them arrive, then save again
+            // The sync queued its new entries on this thread: let them arrive, then save again.
             Dispatcher.Invoke(new Action(() => MainList.Instance.SaveGlobalSafe(false)), DispatcherPriority.Background);
           }
         }
@@ -357,9 +357,8 @@ namespace KeyDepot.Controls.Windows {
     }
 
     /// <summary>
-    /// Minimizing by any route hides the window completely, leaving only the tray icon; setting
-    /// the state back to normal or maximized (tray, "Open KeyDepot", expand) shows it again and
-    /// stops the auto-close timer started when it was hidden.
+    /// Setting the state back to normal or maximized (tray, "Open KeyDepot", expand) shows the
+    /// hidden window again and stops the auto-close timer started when it was hidden.
     /// </summary>
     protected override void OnPropertyChanged(DependencyPropertyChangedEventArgs e) {
       base.OnPropertyChanged(e);
@@ -367,10 +366,15 @@ namespace KeyDepot.Controls.Windows {
         Visibility = Visibility.Visible;
         ShowInTaskbar = true;
         Activate();
-        _timer?.Stop();
+        if (_timer != null) {
+          _timer.Stop();
+        }
       }
     }
 
+    /// <summary>
+    /// Minimizing by any route hides the window completely, leaving only the tray icon.
+    /// </summary>
     private void Window_StateChanged(object sender, EventArgs e) {
       switch (WindowState) {
         case WindowState.Minimized:

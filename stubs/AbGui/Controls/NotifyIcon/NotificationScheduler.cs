@@ -2,8 +2,10 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Runtime.InteropServices;
 using System.Windows;
 using System.Windows.Controls.Primitives;
+using System.Windows.Interop;
 using System.Windows.Threading;
 using AbGui.NotifyIcon;
 
@@ -38,10 +40,20 @@ namespace AbGui.Controls.NotifyIcon
             _icon.DoubleClick += (s, e) => RaiseEvent(new RoutedEventArgs(TrayMouseDoubleClickEvent, this));
             _icon.MouseUp += (s, e) =>
             {
-                if (e.Button == System.Windows.Forms.MouseButtons.Left && TrayPopup != null) _trayPopup.IsOpen = true;
+                if (e.Button == System.Windows.Forms.MouseButtons.Left && TrayPopup != null) OpenTrayPopup();
                 else if (e.Button == System.Windows.Forms.MouseButtons.Right && ContextMenu != null) ContextMenu.IsOpen = true;
             };
             _icon.Visible = Visibility == Visibility.Visible;
+        }
+
+        [DllImport("user32.dll")]
+        private static extern bool SetForegroundWindow(IntPtr hWnd);
+
+        /// <summary>Opens the tray popup and brings its window to the foreground, so typing goes to it.</summary>
+        private void OpenTrayPopup()
+        {
+            _trayPopup.IsOpen = true;
+            if (PresentationSource.FromVisual(TrayPopup) is HwndSource source) SetForegroundWindow(source.Handle);
         }
 
         /// <summary>While true, balloons wait in the Queue; setting false shows the next one.</summary>
