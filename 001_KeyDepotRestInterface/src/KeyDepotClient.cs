@@ -195,9 +195,9 @@ namespace KeyDepotRestInterface
 
 
 
-            // Checked before the status code, so any server reply that parses is returned as is,
-            // including one that carries success = false.
-            if ( responses.ResponseStatus == ResponseStatus.Completed )
+            // Any server reply other than 401 that parses is returned as is, including one that
+            // carries success = false.
+            if ( responses.ResponseStatus == ResponseStatus.Completed && !responses.StatusCode.Equals( System.Net.HttpStatusCode.Unauthorized ) )
             {
                 // Null when the body was empty or did not match the LoginObject shape.
                 if ( responses.Data != null )
@@ -216,8 +216,7 @@ namespace KeyDepotRestInterface
                 }
             }
 
-            // Reached only when the exchange did not complete, in which case StatusCode is taken
-            // as it stands.
+            // A 401 gives the authorization error whatever its body holds.
             if ( responses.StatusCode.Equals( System.Net.HttpStatusCode.Unauthorized ) )
             {
                 response = new LoginObject();

@@ -111,9 +111,9 @@ namespace KeyDepot
 
         public void SetNotifyIcon(Visibility visibility)
         {
+            n = (NotificationScheduler)FindResource("NotifyIcon");
             if (G.Sk.GetValue("QuickAccess", true))
             {
-                n = (NotificationScheduler)FindResource("NotifyIcon");
 
                 // The popup binds the one tray view model, made here the first time.
                 if (ViewModel.TrayPopupViewModel.Instance == null)
@@ -164,7 +164,7 @@ namespace KeyDepot
             Dispatcher.UnhandledException += Dispatcher_UnhandledException;
             WindowsFormsApplication.ThreadException += Application_ThreadException;
 
-            G.log("Static initialization took: " + (DateTime.Now - startupTime).Milliseconds + "ms");
+            G.log("Static initialization took: " + (DateTime.Now - startupTime).TotalMilliseconds + "ms");
 
             if (!G.IsPortable)
             {
@@ -197,7 +197,7 @@ namespace KeyDepot
                     }
                 });
 
-            G.log("AbAPICall initialization finished after: " + (DateTime.Now - startupTime).Milliseconds + "ms");
+            G.log("AbAPICall initialization finished after: " + (DateTime.Now - startupTime).TotalMilliseconds + "ms");
             G.log(G.Language.GetEntry("AbCore.AbUpdater.MessageConnect"));
 
             if (String.IsNullOrEmpty(G.S.AppName))

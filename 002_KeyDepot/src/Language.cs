@@ -386,13 +386,13 @@ namespace KeyDepot {
         [DefaultValue("Delete the Category?")]
         public string CategoryDelete { get; set; }
         /// <summary>
-        /// part1 and part2 surround the category name. In German the quotes around the name live in
-        /// these two texts: "Möchten Sie die Kategorie '" + name + "' löschen?".
+        /// part1 and part2 surround the category name, and the quotes around the name live in these
+        /// two texts: "Möchten Sie die Kategorie '" + name + "' löschen?".
         /// </summary>
-        [DefaultValue("Do you want to delete this Category")]
+        [DefaultValue("Do you want to delete the Category '")]
         [German("Möchten Sie die Kategorie '")]
         public string CategoryDelete_part1 { get; set; }
-        [DefaultValue("?")]
+        [DefaultValue("'?")]
         [German("' löschen?")]
         public string CategoryDelete_part2 { get; set; }
         [German("Passwort hinzufügen")]
@@ -671,7 +671,7 @@ namespace KeyDepot {
         [German("E-Mailadresse")]
         public string WizardCreateSafe_Page2Username { get; set; }
         [German("E-Mailadresse ist zu kurz oder ungültig. Bitte tragen Sie eine korrekte E-Mailadresse ein.")]
-        [DefaultValue("Safe Password is too short or too simple.")]
+        [DefaultValue("E-mail address is too short or invalid. Please enter a correct e-mail address.")]
         public string WizardCreateSafe_Page2NotValidUsername { get; set; }
 
         [DefaultValue("Define safe password.")]
@@ -1309,7 +1309,7 @@ namespace KeyDepot {
         [DefaultValue("Error")]
         public string Error { get; set; }
         [German("Server nicht verfügbar")]
-        [DefaultValue("Server not unavailable")]
+        [DefaultValue("Server not available")]
         public string ErrorServerNotAvailable { get; set; }
 
         [German("Ihr Cloud-Konto konnte nicht gelöscht werden")]

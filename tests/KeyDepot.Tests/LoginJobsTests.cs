@@ -38,6 +38,11 @@ public class LoginJobsTests
         Assert.False(Login("my_safe.akd", "tr0ub4dor&3"));
         Assert.True(Login("my_safe.akd", "Tr0ub4dor&3"));
         Assert.Equal("my_safe", MainList.Instance.MainObject._safeEntry.safeName);
+
+        // A safe folder that cannot be made is reported, not taken for a created safe.
+        File.WriteAllText(TestSafe.Folder + "a-file", "");
+        G.Sk.SetEntry("SafeFolderPath", TestSafe.Folder + "a-file" + Path.DirectorySeparatorChar);
+        Assert.NotEqual(1, new CreateNewSafeViewModel { SafeName = "lost_safe" }.CreateNewSafe("Tr0ub4dor&3".ToSecureString()));
     }
 
     [Fact]
@@ -187,6 +192,9 @@ public class LoginJobsTests
 
         File.WriteAllBytes(TestSafe.Folder + "Home.akd", new byte[0]);
         Assert.False(Login("Home.akd", "secret1"));
+        // A backup that is not there leaves the current safe file in place.
+        Assert.False(new FileBackupManager().RestoreBackup("missing.zip"));
+        Assert.True(File.Exists(TestSafe.Folder + "Home.akd"));
         // As LoginCmd: the newest zip in Backup/<safe name>, restored by its file name.
         FileInfo newest = new DirectoryInfo(backupFolder).GetFiles("*.zip").Aggregate((x, c) => x.CreationTime > c.CreationTime ? x : c);
         Assert.True(new FileBackupManager().RestoreBackup(newest.Name));

@@ -23,6 +23,8 @@ public class PdfAndTrayTests
             list.AddPasswordEntry(new PasswordEntry { password_id = name, name = name, category_id = category, passwordsalt = "s" + name,
                 password = SimpleAes.AesEncryption(password, "s" + name), username = SimpleAes.AesEncryption("me", "s" + name),
                 domain = SimpleAes.AesEncryption("https://x", "s" + name), comment = SimpleAes.AesEncryption("", "s" + name) });
+        // An entry whose name cannot be laid out is marked in its row; the entries after it still follow.
+        list.AddPasswordEntry(new PasswordEntry { password_id = "unnamed", passwordsalt = "s" });
         G.Sk.SetEntry("ExportLocation", TestSafe.Folder.TrimEnd(Path.DirectorySeparatorChar));
         string pdf = TestSafe.Folder + "KeyDepot.pdf";
 

@@ -1,5 +1,6 @@
 using System.IO;
 using KeyDepot.CoreClasses;
+using KeyDepot.Importer;
 using KeyDepot.Model;
 using KeyDepot.Utils;
 using Xunit;
@@ -40,6 +41,12 @@ public class SafeFileTests
         File.WriteAllBytes(TestSafe.Folder + "Home.akd", new byte[] { 1, 2, 3, 4, 5, 6, 7, 8, 9, 10, 11, 12, 13, 14, 15, 16, 17 });
         list.SafePassword = "secret1".ToSecureString();
         Assert.False(list.LoadPasswordSafe());
+
+        // A file that decrypts but holds no safe is refused, and its decrypted copy is gone.
+        File.WriteAllText(TestSafe.Folder + "plain.xml", "not a safe");
+        Assert.True(FileEncryption.EncryptFile(TestSafe.Folder + "plain.xml", TestSafe.Folder + "old.akd", "secret1".ToSecureString()));
+        Assert.False(new KeyDepotImporter(TestSafe.Folder + "old.akd").BeginnImport("secret1".ToSecureString()));
+        Assert.False(File.Exists(TestSafe.Folder + "NewSafeList.xml"));
     }
 
     [Fact]

@@ -510,8 +510,8 @@ namespace KeyDepot.Cloud
         /// </summary>
         /// <returns>Return 1 if operation finished without errors. Else return a errorcode from ErrorsServer.cs</returns>
         public int SendLocalChangestotheServer(int currentSafeVersion) {
-            // Deletions are sent only while localChange is set. A failed deletion is only logged
-            // and does not stop the updates below.
+            // Deletions are sent only while localChange is set. A failed deletion is logged and
+            // returned like a failed update, so localChange stays set and it is sent again.
             if (MainList.Instance.MainObject._safeEntry.localChange) {
                 StatusDeletePassword deletePasswordStatus = DeletePasswords(MainList.Instance.MainObject._safeEntry.deletedItems);
                 if (!deletePasswordStatus.success) {
@@ -524,6 +524,7 @@ namespace KeyDepot.Cloud
                     {
                         G.log("Error on deleting passwords on the server. Error:" + ex.GetBaseException());
                     }
+                    return deletePasswordStatus.error != null ? deletePasswordStatus.error.errorcode : 0;
                 }
 
                 StatusDeleteCategory deleteCategoryStatus = DeleteCategories(MainList.Instance.MainObject._safeEntry.deletedCategories);
@@ -535,6 +536,7 @@ namespace KeyDepot.Cloud
                     {
                         G.log("Error on deleting categories on the server. Error:" + ex.GetBaseException());
                     }
+                    return deleteCategoryStatus.error != null ? deleteCategoryStatus.error.errorcode : 0;
 
                 }
 

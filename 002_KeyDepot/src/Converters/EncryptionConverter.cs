@@ -43,7 +43,7 @@ namespace KeyDepot.Converters
             {
                 Console.WriteLine("ConverterBack excute....");
                 var sourceText = value as String;
-                var password = parameter.ToString();
+                var password = parameter as String;
 
                 if (!string.IsNullOrEmpty(sourceText) && !string.IsNullOrEmpty(password))
                 {

@@ -62,7 +62,7 @@ namespace KeyDepot.Importer
                         String safeName;
                         try {
                             safeName = sqlRead.GetString(0);
-                            sqlRead.GetString(1);
+                            sqlRead.GetValue(1);
                         } catch (Exception ex) {
                             AbSettings.G.log("Can´t read the Name and the CloudUser from the local DB. Error:" + ex.GetBaseException());
                             safeName = "DalraDexImport";
@@ -79,7 +79,9 @@ namespace KeyDepot.Importer
                             AbSettings.G.Sk.SetEntry("LastActiveSafeName", safeName + ".akd");
                             ViewModel.LoginScreenViewModel.Instance.AddSafeName(safeName + ".akd");
 
-                            MainList.Instance.SaveGlobalSafe(false);
+                            if (!MainList.Instance.SaveGlobalSafe(false)) {
+                                return false;
+                            }
                             ViewModel.LoginScreenViewModel.Instance.LastActiveSafeName = safeName + ".akd";
                             return true;
                         } else {
@@ -105,7 +107,7 @@ namespace KeyDepot.Importer
                     String sql = "SELECT [id], [password], [title], [comment], [uriid], [userid], [categoryid] FROM pwdata";
 
                     using (SQLiteCommand command = new SQLiteCommand(sql, connection)) {
-                        SQLiteDataReader dataReader = command.ExecuteReader();
+                        using SQLiteDataReader dataReader = command.ExecuteReader();
                         int count = 0;
                         while (dataReader.Read()) {
 
@@ -139,7 +141,7 @@ namespace KeyDepot.Importer
                                 String sql2 = "SELECT [address] FROM uri WHERE [id] = @id LIMIT 1";
                                 using (SQLiteCommand command2 = new SQLiteCommand(sql2, connection)) {
                                     command2.Parameters.AddWithValue("@id", uriid);
-                                    SQLiteDataReader dataReader2 = command2.ExecuteReader();
+                                    using SQLiteDataReader dataReader2 = command2.ExecuteReader();
                                     dataReader2.Read();
                                     String domain = dataReader2.GetString(0);
                                     if (!String.IsNullOrEmpty(domain)) {
@@ -152,7 +154,7 @@ namespace KeyDepot.Importer
                                 String sql2 = "SELECT [name] FROM user WHERE [id] = @id LIMIT 1";
                                 using (SQLiteCommand command2 = new SQLiteCommand(sql2, connection)) {
                                     command2.Parameters.AddWithValue("@id", userid);
-                                    SQLiteDataReader dataReader2 = command2.ExecuteReader();
+                                    using SQLiteDataReader dataReader2 = command2.ExecuteReader();
                                     dataReader2.Read();
                                     String username = dataReader2.GetString(0);
                                     if (!String.IsNullOrEmpty(username)) {
@@ -165,7 +167,7 @@ namespace KeyDepot.Importer
                                 String sql2 = "SELECT [title] FROM pwcategory WHERE [id] = @id LIMIT 1";
                                 using (SQLiteCommand command2 = new SQLiteCommand(sql2, connection)) {
                                     command2.Parameters.AddWithValue("@id", categoryid);
-                                    SQLiteDataReader dataReader2 = command2.ExecuteReader();
+                                    using SQLiteDataReader dataReader2 = command2.ExecuteReader();
                                     dataReader2.Read();
                                     String encCategoryname = dataReader2.GetString(0);
                                     if (encCategoryname != null && !String.IsNullOrEmpty(encCategoryname)) {

@@ -74,13 +74,10 @@ namespace KeyDepot.Importer
             	var i = 0;
             	var temp = safefilename;
                 // This picks the first free numbered name. If "KeePasssImport.akd" exists it tries
-                // "KeePasssImport0", then cuts the last digit and tries "KeePasssImport1", and so
-                // on.
+                // "KeePasssImport0", then "KeePasssImport1", and so on.
                 while (File.Exists(folder + temp + ".akd"))
                 {
-                    if (i != 0)
-                        temp = temp.Substring(0, temp.Length - 1);
-                    temp = temp + i;
+                    temp = safefilename + i;
                     i++;
                 }
                 // The stored safe name includes the ".akd" extension.
@@ -113,8 +110,12 @@ namespace KeyDepot.Importer
             
             if(success)
             {
-                // The safe is written only when at least one titled entry was imported.
-                MainList.Instance.SaveGlobalSafe(false);
+                // The safe is written only when at least one titled entry was imported, and a
+                // failed save fails the import.
+                if (!MainList.Instance.SaveGlobalSafe(false))
+                {
+                    return false;
+                }
                 LoginScreenViewModel.Instance.UpdateSafeNames();
                 LoginScreenViewModel.Instance.LastActiveSafeName = safefilename;
                 return true;

@@ -79,6 +79,9 @@ namespace KeyDepot.Importer
                 {
                     AbSettings.G.log("LoadPasswordSafe:Can´t read the xml File. Error:" +
                                      exception.GetBaseException());
+                    // The decrypted file holds the passwords in plain text, so it goes here too.
+                    File.Delete(temPath + "NewSafeList.xml");
+                    return false;
                 }
             }
             else
@@ -86,7 +89,6 @@ namespace KeyDepot.Importer
                 AbSettings.G.log("LoadPasswordSafe:Load Safe fails, seems that the password was incorrect.");
                 return false;
             }
-            // Also returns true when reading the file failed and was only logged.
             return true;
         }
     }

@@ -19,8 +19,7 @@ using System.Xml.Serialization;
 namespace KeyDepot.Model
 {
     /// <summary>
-    /// Holds the in-memory safe; every mutating method except SwapCategoryEntries flags a pending
-    /// sync change.
+    /// Holds the in-memory safe; every mutating method flags a pending sync change.
     /// </summary>
     public class MainList: ViewModelBase
     {
@@ -182,7 +181,7 @@ namespace KeyDepot.Model
 
         /// <summary>
         /// Replaces the stored entry whose id matches the entry form's current PasswordEntry; if
-        /// none matches, index is -1 and the indexer throws.
+        /// none matches, only the user entry changes.
         /// </summary>
         public void UpdateUser(UserEntry userEntry)
         { 
@@ -190,7 +189,10 @@ namespace KeyDepot.Model
 
             int index = MainObject._passwordEntries.FindIndex(x => x.password_id == PasswordEntryView.DataContext<PasswordEntryFormViewModel>().PasswordEntry.password_id);
 
-            MainObject._passwordEntries[index] = PasswordEntryView.DataContext<PasswordEntryFormViewModel>().PasswordEntry;
+            if (index != -1)
+            {
+                MainObject._passwordEntries[index] = PasswordEntryView.DataContext<PasswordEntryFormViewModel>().PasswordEntry;
+            }
 
             SecuSaverSync.SetHasChange();
         }
@@ -250,14 +252,12 @@ namespace KeyDepot.Model
             SecuSaverSync.SetHasChange();
         }
 
-        /// <summary>
-        /// Unlike the other edits this does not call SetHasChange, so a rename alone is not flagged
-        /// for sync.
-        /// </summary>
         public void SwapCategoryEntries(CategoryEntry editetCategoryEntry)
         {
             int index = MainObject._categoryEntries.FindIndex(x => x.category_id == editetCategoryEntry.category_id);
             MainObject._categoryEntries[index] = editetCategoryEntry;
+
+            SecuSaverSync.SetHasChange();
         }
 
 

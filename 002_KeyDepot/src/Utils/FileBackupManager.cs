@@ -81,29 +81,36 @@ namespace KeyDepot.Utils
         {
             ThreadPool.QueueUserWorkItem(_ =>
             {
-                DirectoryInfo backupDirInfo = new DirectoryInfo(_backupFolder);
-                int backups = backupDirInfo.GetFiles().Count();
-                // if backups more then reqired, delete the oldest file
-                if (backups > _maxBackups)
+                try
                 {
-                    FileInfo oldestBackupFileInfo = null;
-                    foreach (FileInfo fi in backupDirInfo.GetFiles())
+                    DirectoryInfo backupDirInfo = new DirectoryInfo(_backupFolder);
+                    int backups = backupDirInfo.GetFiles().Count();
+                    // if backups more then reqired, delete the oldest file
+                    if (backups > _maxBackups)
                     {
-                        if (oldestBackupFileInfo == null)
+                        FileInfo oldestBackupFileInfo = null;
+                        foreach (FileInfo fi in backupDirInfo.GetFiles())
                         {
-                            oldestBackupFileInfo = fi;
+                            if (oldestBackupFileInfo == null)
+                            {
+                                oldestBackupFileInfo = fi;
+                            }
+                            else if (fi.CreationTime < oldestBackupFileInfo.CreationTime)
+                            {
+                                oldestBackupFileInfo = fi;
+                            }
                         }
-                        else if (fi.CreationTime < oldestBackupFileInfo.CreationTime)
-                        {
-                            oldestBackupFileInfo = fi;
-                        }
-                    }
 
-                    if (oldestBackupFileInfo != null)
-                    {
-                        String filePath = oldestBackupFileInfo.Directory + @"\" + oldestBackupFileInfo.Name;
-                        File.Delete(filePath);
+                        if (oldestBackupFileInfo != null)
+                        {
+                            String filePath = oldestBackupFileInfo.Directory + @"\" + oldestBackupFileInfo.Name;
+                            File.Delete(filePath);
+                        }
                     }
+                }
+                catch (Exception ex)
+                {
+                    AbSettings.G.log("Can´t delete the oldest Backup: " + ex.GetBaseException());
                 }
             });
         }
@@ -118,26 +125,16 @@ namespace KeyDepot.Utils
             string backupFolder = AbSettings.G.Sk.GetValue("BackupFolderPath",
                                     AbSettings.G.GetAppDataPath() + "\\Backup\\");
             String safeFolder = AbSettings.G.Sk.GetValue("SafeFolderPath", AbSettings.G.GetAppDataPath() + "\\Safe\\");
-            string safeFileName = KeyDepot.Model.MainList.Instance.ActiveSafeName + ".akd";
 
-            try
-            {
-                File.Delete(safeFolder + safeFileName);
-            }
-            catch (Exception ex)
-            {
-                AbSettings.G.log("Restore Backup: Can´t delete the current safe. Error:" + ex.GetBaseException());
-                return false;
-            }
-
-            // unzip backup-file and save in the location of the current safe
+            // unzip backup-file and save in the location of the current safe; the current safe is
+            // replaced only once its backup has been extracted
             try
             {
                 string absolutePath = backupFolder + KeyDepot.Model.MainList.Instance.ActiveSafeName + Path.DirectorySeparatorChar + backupFile;
                 using (ZipFile zip = Ionic.Zip.ZipFile.Read(absolutePath))
                 {
                     zip.Password = _zipPassword;
-                    zip.ExtractAll(safeFolder);
+                    zip.ExtractAll(safeFolder, ExtractExistingFileAction.OverwriteSilently);
                 }
             }
             catch (Exception ex)

@@ -21,11 +21,11 @@ namespace KeyDepot.Utils
                 ICryptoTransform transform = algo.CreateEncryptor();
 
                 // Setup file streams to handle input and output.
-                FileStream fsInput = new FileStream(inputFile, FileMode.Open, FileAccess.Read);
+                using FileStream fsInput = new FileStream(inputFile, FileMode.Open, FileAccess.Read);
                 byte[] data2 = new byte[fsInput.Length];
                 fsInput.Read(data2, 0, (int)fsInput.Length);
-                FileStream fsEncryptedOutput = new FileStream(outputFile, FileMode.Create, FileAccess.Write);
-                CryptoStream csEncrypt = new CryptoStream(fsEncryptedOutput, transform, CryptoStreamMode.Write);
+                using FileStream fsEncryptedOutput = new FileStream(outputFile, FileMode.Create, FileAccess.Write);
+                using CryptoStream csEncrypt = new CryptoStream(fsEncryptedOutput, transform, CryptoStreamMode.Write);
                 csEncrypt.Write(data2, 0, (int)fsInput.Length);
                 csEncrypt.FlushFinalBlock();
                 algo.Clear();
@@ -55,14 +55,14 @@ namespace KeyDepot.Utils
                 ICryptoTransform transform = algo.CreateDecryptor();
 
                 // Setup file streams to handle input and output.
-                FileStream fsInput = new FileStream(inputFile, FileMode.Open, FileAccess.Read);
-                CryptoStream csEncrypt = new CryptoStream(fsInput, transform, CryptoStreamMode.Read);
+                using FileStream fsInput = new FileStream(inputFile, FileMode.Open, FileAccess.Read);
+                using CryptoStream csEncrypt = new CryptoStream(fsInput, transform, CryptoStreamMode.Read);
 
                 byte[] result = new byte[fsInput.Length];
                 // One Read may stop at a block boundary, so read until the end.
                 int bytesRead = csEncrypt.ReadAtLeast(result, result.Length, false);
 
-                FileStream fileOutput = new FileStream(outputFile, FileMode.Create, FileAccess.Write);
+                using FileStream fileOutput = new FileStream(outputFile, FileMode.Create, FileAccess.Write);
                 fileOutput.Write(result, 0, bytesRead);
                 fileOutput.Flush();
                 algo.Clear();

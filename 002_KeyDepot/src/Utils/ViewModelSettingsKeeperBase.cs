@@ -1,10 +1,12 @@
 using System;
 using System.Diagnostics;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using AbSettings;
 
 namespace KeyDepot.Utils {
     public class ViewModelSettingsKeeperBase : ViewModelBase {
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public void InvokeSkPropertyChanged(string value) {
             try {
                 string         propertyName = GetPropertyName();
@@ -23,6 +25,7 @@ namespace KeyDepot.Utils {
             }
         }
 
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public void InvokeSkPropertyChanged(bool value) {
             try {
                 string         propertyName = GetPropertyName();
@@ -39,6 +42,7 @@ namespace KeyDepot.Utils {
             }
         }
 
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public void InvokeSkPropertyChanged(int value) {
             try {
                 string         propertyName = GetPropertyName();
@@ -55,6 +59,12 @@ namespace KeyDepot.Utils {
             }
         }
 
+        /// <summary>
+        /// The name of the property accessor two frames up, without its get_ or set_ prefix. That
+        /// frame is the accessor only while neither this method nor the one that called it is
+        /// inlined, hence NoInlining on both.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public string GetPropertyName() {
             StackFrame    stackFrame   = new StackFrame(2);
             MethodBase methodBase   = stackFrame.GetMethod();
@@ -62,18 +72,22 @@ namespace KeyDepot.Utils {
             return        methodName;
         }
 
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public object GetSkValue() {
             return G.Sk.GetValue(GetPropertyName(), string.Empty);
         }
 
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public string GetSkValue(string defaultValue) {
             return G.Sk.GetValue(GetPropertyName(), defaultValue);
         }
 
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public bool GetSkValue(bool defaultValue) {
             return G.Sk.GetValue(GetPropertyName(), defaultValue);
         }
 
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public int GetSkValue(int defaultValue) {
             return G.Sk.GetValue(GetPropertyName(), defaultValue);
         }

@@ -151,6 +151,12 @@ namespace KeyDepot.ViewModel
         /// <param name="entry">CategoryEntry to Change</param>
         void EditCategory(CategoryEntry entry)
         {
+            // As in delete, no selected category gives a message instead of an edit.
+            if (entry == null)
+            {
+                WPFMessageBox.Show(Language.Instance.Operation_Fails, Language.Instance.NoCategorySelected);
+                return;
+            }
             // A null or empty result from the prompt leaves the name unchanged.
             string Name = EditCategoryNameWindow.Prompt(entry.category_name);
             if (Name != null && Name.Length > 0)
@@ -175,8 +181,9 @@ namespace KeyDepot.ViewModel
         /// <param name="entry">CategoryEntry to move upwards</param>
         void UpCategory(CategoryEntry entry)
         {
-            // Position 1 is the top, so the top entry does not move.
-            if (entry.position > 1)
+            // Position 1 is the top, so the top entry does not move. Without a selected category
+            // nothing moves.
+            if (entry != null && entry.position > 1)
             {
                 try
                 {
@@ -211,7 +218,7 @@ namespace KeyDepot.ViewModel
         void DownCategory(CategoryEntry entry)
         {
             // An entry whose position equals the count is last, so it does not move down.
-            if (MainList.Instance.MainObject._categoryEntries.Count != entry.position)
+            if (entry != null && MainList.Instance.MainObject._categoryEntries.Count != entry.position)
             {
                 try
                 {

@@ -27,6 +27,7 @@ namespace KeyDepot.ViewModel
         RelayCommand _copyPasswordCmd;
         private int _heightOfCounter = 106;
         private int _inMemoryHeight = 106;
+        private int _ticks;
         /// <summary>
         /// Read once at construction, so a changed setting applies only to later instances. A value
         /// of zero would make the per-second height step divide by zero.
@@ -65,14 +66,19 @@ namespace KeyDepot.ViewModel
         {
             _tokenCounter = new CancellationTokenSource();
             CancellationToken ct = _tokenCounter.Token;
+            _ticks = 0;
             _timer = new System.Timers.Timer(1000);
             _timer.Elapsed += ReduceHeightItemInMemory;
             _timer.Enabled = true;
 
-            // The token is checked only before the sleep begins, so a running wait is not
-            // interrupted and the continuation still runs after the delay.
+            // A running wait is not interrupted, but once a newer copy has cancelled the token its
+            // continuation leaves the newer countdown alone.
             _counterTask = Task.Factory.StartNew(() => Thread.Sleep(_secondstoCopy * 1000), ct).ContinueWith(t =>
                 {
+                    if (ct.IsCancellationRequested)
+                    {
+                        return;
+                    }
                     Console.WriteLine("Kill the Timer for the Counter");
                     _timer.Dispose();
                     ActiveMemory = false;
@@ -90,10 +96,14 @@ namespace KeyDepot.ViewModel
             _tokenClipboard = new CancellationTokenSource();
             CancellationToken ct = _tokenClipboard.Token;
 
-            // Each copy starts a fresh wait. An earlier wait that is still pending also clears the
-            // clipboard when it ends, which can be before the new full interval has passed.
+            // Each copy starts a fresh wait. An earlier wait that is still pending has been
+            // cancelled, so it does not clear the newer copy.
             _clipboardTask =Task.Factory.StartNew(() => Thread.Sleep(_secondstoCopy*1000), ct).ContinueWith(t =>
                 {
+                    if (ct.IsCancellationRequested)
+                    {
+                        return;
+                    }
                     Console.WriteLine("Clear the clipboard...");
                     Clipboard.Clear();
                 },TaskScheduler.FromCurrentSynchronizationContext());
@@ -106,6 +116,7 @@ namespace KeyDepot.ViewModel
             if (_counterTask != null && _counterTask.Status == TaskStatus.WaitingForActivation)
             {
                 _timer.Dispose();
+                _tokenCounter.Cancel();
                 _tokenCounter.Dispose();
                 InMemoryHeight = _heightOfCounter;
             }
@@ -117,6 +128,7 @@ namespace KeyDepot.ViewModel
                 if (_clipboardTask != null && _clipboardTask.Status == TaskStatus.WaitingForActivation)
                 {
                     Console.WriteLine("Kill the Tread for Clearing Clipboard");
+                    _tokenClipboard.Cancel();
                     _tokenClipboard.Dispose();    
                 }
                 
@@ -138,14 +150,13 @@ namespace KeyDepot.ViewModel
         }
 
         /// <summary>
-        /// Runs on a thread-pool thread from System.Timers.Timer. The step uses integer division:
-        /// 106 / 60 = 1 per tick, so after 60 ticks the bar is at 46, not 0.
+        /// Runs on a thread-pool thread from System.Timers.Timer. The height follows the seconds
+        /// counted so far, so the bar is empty when the interval ends.
         /// </summary>
         private void ReduceHeightItemInMemory(object sender, ElapsedEventArgs e)
         {
-            int heightForOneSecond;
-            heightForOneSecond = _heightOfCounter / _secondstoCopy;
-            InMemoryHeight -= heightForOneSecond;
+            _ticks++;
+            InMemoryHeight = _heightOfCounter - _heightOfCounter * _ticks / _secondstoCopy;
         }
 
         private void DoCopyUsername(PasswordEntry parameter)

@@ -127,16 +127,15 @@ namespace KeyDepot.ViewModel
 
         public static double DateTimeToUnixTimestamp(DateTime dateTime)
         {
-            // Subtracts the epoch converted to local time, so a local DateTime.Now gives seconds
-            // since 1970.
-            System.TimeSpan diff = dateTime - new DateTime(1970, 1, 1).ToLocalTime();
+            // Both sides in UTC, so a local DateTime.Now gives seconds since 1970 in any season.
+            System.TimeSpan diff = dateTime.ToUniversalTime() - new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
             return diff.TotalSeconds;    
         }
 
         /// <summary>
         /// Returns 1 on success and 0 when the password or name is empty. When the cloud account
-        /// fails it returns the server's error code, or 400 on an exception. SafeName must not be
-        /// null.
+        /// fails it returns the server's error code, or 400 on an exception or a failed save.
+        /// SafeName must not be null.
         /// </summary>
         public int CreateNewSafe(SecureString safePassword)
         {
@@ -193,16 +192,19 @@ namespace KeyDepot.ViewModel
 
                 }
 
-                // A failure while saving locally is only logged, and the method still reports
-                // success with 1.
+                // A failure while saving locally returns 400, as an exception does above.
                 try
                 {
-                    MainList.Instance.SaveGlobalSafe(false);
+                    if (!MainList.Instance.SaveGlobalSafe(false))
+                    {
+                        return 400;
+                    }
                 }
                 catch (Exception ex)
                 {
 
                     G.log("Can´t create the Safe.Error:" + ex.GetBaseException());
+                    return 400;
                 }
                 
                 // Points the login screen at the new vault file by its name plus the .akd

@@ -78,8 +78,8 @@ namespace KeyDepot.ViewModel
             get { return _newPassword; }
             set
             {
-                // An empty input resets the score and disables Save without storing the value, so
-                // _newPassword keeps the previous non-empty password.
+                // An empty input is stored too, resets the score and disables Save, so a cleared
+                // field cannot match the repeat field later.
                 if (value.Length > 0)
                 {
                     _newPassword = value;
@@ -97,6 +97,7 @@ namespace KeyDepot.ViewModel
                 }
                 else
                 {
+                    _newPassword = value;
                     Score = PasswordStrengthMeter.PasswordScore.Blank;
                     SaveActive = false;
                 }

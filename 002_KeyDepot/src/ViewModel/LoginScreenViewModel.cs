@@ -495,18 +495,13 @@ namespace KeyDepot.ViewModel
 								messagesShow = true;
 								string newname = safename;
 								int i = 0;
-								// Appends a counter until the name is free. Each pass after the
-								// first strips one trailing character before appending the new
-								// counter. For example, "Home" becomes "Home0", then "Home1", then
-								// "Home2" while those names exist.
+								// Appends a counter until the name is free. For example, "Home"
+								// becomes "Home0", then "Home1", then "Home2" while those names
+								// exist.
 								while (File.Exists(
 									safeFolder + newname + ".akd"))
 								{
-									if (i != 0)
-									{
-										newname = newname.Substring(0, (newname.Length - 1));
-									}
-									newname = newname + i;
+									newname = safename + i;
 									i++;
 								}
 								Application.Current.Dispatcher.BeginInvoke(
@@ -563,6 +558,7 @@ namespace KeyDepot.ViewModel
 							Application.Current.Dispatcher.BeginInvoke(
 											new ThreadStart(delegate
 											{
+												ActiveLogin = false;
 												WPFMessageBox.Show(Language.Instance.Operation_Fails,
 																						Language.Instance.ErrorHappened);
 												CloudLoginScreenWindow.Instance.Close(); // Close the CloudWindow
@@ -715,11 +711,7 @@ namespace KeyDepot.ViewModel
 							while (File.Exists(
 									safeFolder + newname + ".akd"))
 							{
-								if (i != 0)
-								{
-									newname = newname.Substring(0, (newname.Length - 1));
-								}
-								newname = newname + i;
+								newname = newfilename + i;
 								i++;
 							}
 							newfilename = newname + ".akd";

@@ -52,9 +52,8 @@ namespace KeyDepot.ViewModel
             get { return _exportLocation; }
             set
             {
-                // Adds a trailing separator so later code can append a file name. An empty value
-                // would make Substring throw here.
-                if (value.Substring(value.Length - 1, 1) != "\\")
+                // Adds a trailing separator so later code can append a file name.
+                if (!value.EndsWith("\\"))
                 {
                     value = value + System.IO.Path.DirectorySeparatorChar;
                 }
@@ -239,8 +238,9 @@ namespace KeyDepot.ViewModel
                         cell = row.Cells[1];
                         cell.AddParagraph("Invalid Entry");
                         // If the name cannot be laid out, the row is marked invalid and the export
-                        // stops there, so later entries are left out of the PDF.
-                        break;
+                        // goes on with the next entry.
+                        index++;
+                        continue;
                     }
 
                     // domain
@@ -327,9 +327,10 @@ namespace KeyDepot.ViewModel
                         // name
                         cell = row.Cells[1];
                         cell.AddParagraph("Invalid Entry");
-                        // As in the category branch, a failing name ends the whole loop after
-                        // marking this row.
-                        break;
+                        // As in the category branch, a failing name marks this row and the loop
+                        // goes on.
+                        index++;
+                        continue;
                     }
 
                     // domain

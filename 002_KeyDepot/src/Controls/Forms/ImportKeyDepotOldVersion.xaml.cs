@@ -21,8 +21,8 @@ namespace KeyDepot.Controls.Forms
         }
 
         /// <summary>
-        /// Runs on KeyDown, which fires before the key reaches the PasswordBox, so the copied
-        /// password lags the typed text by one keystroke.
+        /// Runs on KeyUp, after the key has reached the PasswordBox, so the copied password holds
+        /// the typed text.
         /// </summary>
         private void EnterPassword(object sender, KeyEventArgs e)
         {

@@ -159,7 +159,7 @@ namespace KeyDepot.Controls.Forms
                         Uri myUri = new Uri(url);
                         if (myUri.Authority.StartsWith("www."))
                         {
-                            host = myUri.Authority.Replace("www.", "");
+                            host = myUri.Authority.Substring(4);
                         }
                         else
                         {

@@ -26,7 +26,7 @@ namespace KeyDepot.Controls.Forms
         {
             // This is a WinForms dialog inside a WPF window. Only OK writes the path; cancelling
             // keeps the previous ExportLocation.
-            FolderBrowserDialog folderBrowserDialog = new FolderBrowserDialog();
+            using FolderBrowserDialog folderBrowserDialog = new FolderBrowserDialog();
             System.Windows.Forms.DialogResult result = folderBrowserDialog.ShowDialog();
             if (result == System.Windows.Forms.DialogResult.OK)
             {

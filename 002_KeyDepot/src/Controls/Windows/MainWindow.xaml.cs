@@ -44,7 +44,7 @@ namespace KeyDepot.Controls.Windows {
 
 
     public MainWindow() {
-      AbSettings.G.log("MainWindow constructor called after static initialization: " + (DateTime.Now - App.startupTime).Milliseconds + "ms");
+      AbSettings.G.log("MainWindow constructor called after static initialization: " + (DateTime.Now - App.startupTime).TotalMilliseconds + "ms");
       Instance = this;
       InitializeComponent();
       WindowState = WindowState.Normal;
@@ -102,7 +102,7 @@ namespace KeyDepot.Controls.Windows {
         if ((int)Height < ScreenHelper.Primary.WorkingArea.Height && (int)Height > MinHeight) {
           AbSettings.G.Sk.SetEntry("Defaults.MainWindowHeight", (int)Height);
         }
-        if ((int)Height < ScreenHelper.Primary.WorkingArea.Height) {
+        if ((int)Width < ScreenHelper.Primary.WorkingArea.Width) {
           AbSettings.G.Sk.SetEntry("Defaults.MainWindowPositionX", (int)Left);
         }
         if ((int)Height < ScreenHelper.Primary.WorkingArea.Height) {
@@ -117,7 +117,8 @@ namespace KeyDepot.Controls.Windows {
       }
 
       // if there is a custom balloon and the popup is open: Mainwindow will not be closed!
-      if (C.N.Queue.Count != 0 || (C.N != null && C.N.CustomBalloon != null && C.N.CustomBalloon.IsOpen == true)) {
+      if (C.N != null && (C.N.Queue.Count != 0 || (C.N.CustomBalloon != null && C.N.CustomBalloon.IsOpen == true))) {
+        e.Cancel = true;
         return;
       }
 
@@ -167,6 +168,10 @@ namespace KeyDepot.Controls.Windows {
     /// </summary>
     private void SetAutoCloseTimer() {
       int i = AbSettings.G.Sk.GetValue("SafeAutoCloseMinutes", 30);
+      // A timer from an earlier minimize must not fire later on its own.
+      if (_timer != null) {
+        _timer.Stop();
+      }
       if (i != -1) {
         _timer = new DispatcherTimer(new TimeSpan(0, i, 0),
                                      DispatcherPriority.Normal,
@@ -203,7 +208,7 @@ namespace KeyDepot.Controls.Windows {
       // shown before it.
       Application.Current.MainWindow = (Window)this;
         AppReady();
-        AbSettings.G.log("MainWindow Loaded finished after calling Regscreen-Test after: " + (DateTime.Now - App.startupTime).Milliseconds + "ms (" + closedBecauseDoesntWantToRegister + ")");
+        AbSettings.G.log("MainWindow Loaded finished after calling Regscreen-Test after: " + (DateTime.Now - App.startupTime).TotalMilliseconds + "ms (" + closedBecauseDoesntWantToRegister + ")");
     }
 
     /// <summary>

@@ -117,7 +117,9 @@ namespace KeyDepot.Controls.Wizard
 
             
             // The address is checked only while cloud is ticked. Unticked, the page always lets
-            // the user leave.
+            // the user leave. The flag is cleared first so that a corrected address drops the
+            // earlier error.
+            CreateNewSafeViewModel.Instance.NotValidUsername = false;
             if (CloudActive.IsChecked == true && !IsValidEmail(CloudUsername.Text))
             {
                 CloudUsername.BorderBrush = Brushes.Red;
