@@ -7,15 +7,15 @@ namespace USBStarter {
       // Paths resolve against the current directory, not the launcher's own location.
       var startingDir = Directory.GetCurrentDirectory();
       var keyDepotDir = Path.Combine(startingDir, "KeyDepot");
-      var keyDepotEXE = "KeyDepot.exe";
+      var keyDepotExe = "KeyDepot.exe";
 
       // When a KeyDepot folder exists but lacks the executable, the subfolder search is skipped
       // and the not-found message appears.
       if (Directory.Exists(keyDepotDir)) {
-        if (File.Exists(Path.Combine(keyDepotDir, "KeyDepot.exe"))) {
+        if (File.Exists(Path.Combine(keyDepotDir, keyDepotExe))) {
           var info = new ProcessStartInfo {
             UseShellExecute = false,
-            FileName = Path.Combine(keyDepotDir, "KeyDepot.exe"),
+            FileName = Path.Combine(keyDepotDir, keyDepotExe),
             WorkingDirectory = keyDepotDir
           };
           Process.Start(info);
@@ -26,10 +26,10 @@ namespace USBStarter {
         // first folder holding the executable wins.
         var dirs = Directory.GetDirectories(startingDir);
         foreach (var item in dirs) {
-          if (File.Exists(Path.Combine(item, keyDepotEXE))) {
+          if (File.Exists(Path.Combine(item, keyDepotExe))) {
             var info = new ProcessStartInfo {
               UseShellExecute = false,
-              FileName = Path.Combine(item, "KeyDepot.exe"),
+              FileName = Path.Combine(item, keyDepotExe),
               WorkingDirectory = item
             };
             Process.Start(info);
