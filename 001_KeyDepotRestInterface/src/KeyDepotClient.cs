@@ -68,10 +68,7 @@ namespace KeyDepotRestInterface
         {
             // UTF-8 keeps non-ASCII characters in a user name or password intact. For example,
             // "a:b" becomes the bytes 61 3A 62 and then "YTpi".
-            byte[] toEncodeAsBytes = System.Text.Encoding.UTF8.GetBytes(toEncode);
-            string returnValue = System.Convert.ToBase64String(toEncodeAsBytes);
-            
-            return returnValue;
+            return Convert.ToBase64String(Encoding.UTF8.GetBytes(toEncode));
         }
         #endregion
 

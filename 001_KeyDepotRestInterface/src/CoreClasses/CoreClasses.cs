@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using RestSharp;
 using System;
 
 namespace KeyDepotRestInterface.CoreClasses

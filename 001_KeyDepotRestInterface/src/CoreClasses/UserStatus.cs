@@ -1,6 +1,3 @@
-using AbSettings;
-using RestSharp;
-
 namespace KeyDepotRestInterface.CoreClasses
 {
     /// <summary>
