@@ -109,23 +109,23 @@ api.MapPost("updateall", (HttpContext c, UpdateAllRequest r) => Authorized(c, a 
     int next = a.Safe.version + 1;
     var pwStatus = new List<object>();
     var catStatus = new List<object>();
-    foreach (var p in r.updatepasswords ?? new List<Password>())
+    foreach (var password in r.updatepasswords ?? new List<Password>())
     {
-        if (string.IsNullOrEmpty(p.password_id)) { pwStatus.Add(EntryFail(null, false)); continue; }
-        p.safe_id = a.Safe.safe_id;
-        p.version = next;
-        a.Passwords[p.password_id] = p;
-        a.Safe.deletedItems.Remove(p.password_id);
-        pwStatus.Add(new { p.password_id, success = true, error = (object)null, password_information = p });
+        if (string.IsNullOrEmpty(password.password_id)) { pwStatus.Add(EntryFail(null, false)); continue; }
+        password.safe_id = a.Safe.safe_id;
+        password.version = next;
+        a.Passwords[password.password_id] = password;
+        a.Safe.deletedItems.Remove(password.password_id);
+        pwStatus.Add(new { password.password_id, success = true, error = (object)null, password_information = password });
     }
-    foreach (var k in r.updatecategorys ?? new List<Category>())
+    foreach (var category in r.updatecategorys ?? new List<Category>())
     {
-        if (string.IsNullOrEmpty(k.category_id)) { catStatus.Add(EntryFail(null, true)); continue; }
-        k.safe_id = a.Safe.safe_id;
-        k.version = next;
-        a.Categories[k.category_id] = k;
-        a.Safe.deletedCategories.Remove(k.category_id);
-        catStatus.Add(new { k.category_id, success = true, error = (object)null, category_information = k });
+        if (string.IsNullOrEmpty(category.category_id)) { catStatus.Add(EntryFail(null, true)); continue; }
+        category.safe_id = a.Safe.safe_id;
+        category.version = next;
+        a.Categories[category.category_id] = category;
+        a.Safe.deletedCategories.Remove(category.category_id);
+        catStatus.Add(new { category.category_id, success = true, error = (object)null, category_information = category });
     }
     bool raised = a.Passwords.Values.Any(x => x.version == next) || a.Categories.Values.Any(x => x.version == next);
     if (raised) a.Safe.version = next;
