@@ -17,5 +17,3 @@ namespace AbAutostartManager
             G.log("Autostart of " + _appName + " (" + _appPath + " " + _arguments + "): " + (enabled ? "on" : "off"));
     }
 }
-
-
