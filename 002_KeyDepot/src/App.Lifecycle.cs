@@ -35,7 +35,7 @@ namespace KeyDepot
     {
         #region Properties
 
-        NotificationScheduler n;
+        NotificationScheduler _notifyIcon;
 
         private CloudManager _cloudManager;
 
@@ -111,7 +111,7 @@ namespace KeyDepot
 
         public void SetNotifyIcon(Visibility visibility)
         {
-            n = (NotificationScheduler)FindResource("NotifyIcon");
+            _notifyIcon = (NotificationScheduler)FindResource("NotifyIcon");
             if (G.Sk.GetValue("QuickAccess", true))
             {
 
@@ -120,31 +120,31 @@ namespace KeyDepot
                 {
                     new ViewModel.TrayPopupViewModel();
                 }
-                n.TrayPopup = new KeyDepotTray();
+                _notifyIcon.TrayPopup = new KeyDepotTray();
 
-                n.TrayMouseDoubleClick += NotifyIcon_OnTrayMouseDoubleClick;
-                n.PauseNotifications = false;
+                _notifyIcon.TrayMouseDoubleClick += NotifyIcon_OnTrayMouseDoubleClick;
+                _notifyIcon.PauseNotifications = false;
             }
 
-            n.Visibility = visibility;
+            _notifyIcon.Visibility = visibility;
         }
 
         public void SetNotifyIconOnLogin(Visibility visibility)
         {
-            n = (NotificationScheduler)FindResource("NotifyIcon");
+            _notifyIcon = (NotificationScheduler)FindResource("NotifyIcon");
 
-            n.Visibility = visibility;
+            _notifyIcon.Visibility = visibility;
         }
 
         public void UnSetNotifyIcon()
         {
-            n = (NotificationScheduler)FindResource("NotifyIcon");
+            _notifyIcon = (NotificationScheduler)FindResource("NotifyIcon");
 
-            if (n != null
-                && n.IsInitialized)
+            if (_notifyIcon != null
+                && _notifyIcon.IsInitialized)
             {
-                n.Visibility = Visibility.Hidden;
-                n.PauseNotifications = true;
+                _notifyIcon.Visibility = Visibility.Hidden;
+                _notifyIcon.PauseNotifications = true;
             }
         }
 
@@ -154,11 +154,9 @@ namespace KeyDepot
             CommandLineParameters = DictionaryHelper.CommandLineArgsToDictionary(e.Args, new List<string>() { "expectedKeyValueKeyName1", "anotherExpectedKey" });
             
             Instance = this;
-            Language LA = (Language)FindResource("static_language");
-            NotificationScheduler NS = (NotificationScheduler)FindResource("NotifyIcon");
-
-            //TEST
-            G.log(LA.Beispiel + NS.IsVisible);
+            // Creating these resources now sets Language.Instance and NotificationScheduler.Instance.
+            FindResource("static_language");
+            FindResource("NotifyIcon");
 
             AppDomain.CurrentDomain.UnhandledException += CurrentDomain_UnhandledException;
             Dispatcher.UnhandledException += Dispatcher_UnhandledException;
@@ -212,10 +210,10 @@ namespace KeyDepot
             G.log("Logging initialize");
 
 
-            var veryFirstTimeInstallDate = G.Sk.GetValue("SettingKeyIsVeryFirstTimeInstall", true);
+            var isVeryFirstTimeInstall = G.Sk.GetValue("SettingKeyIsVeryFirstTimeInstall", true);
 
 
-            if (veryFirstTimeInstallDate)
+            if (isVeryFirstTimeInstall)
             {
                 G.Sk.SetEntry("SettingKeyVeryFirstTimeInstallDate", DateTime.Now);
                 G.Sk.SetEntry("SettingKeyIsVeryFirstTimeInstall", false);
@@ -333,8 +331,8 @@ namespace KeyDepot
 
         private void Application_Exit(object sender, ExitEventArgs e)
         {
-            NotificationScheduler n = (NotificationScheduler)FindResource("NotifyIcon");
-            n.Dispose();
+            NotificationScheduler notifyIcon = (NotificationScheduler)FindResource("NotifyIcon");
+            notifyIcon.Dispose();
 
             ForceQuitNow();
         }
@@ -394,12 +392,12 @@ namespace KeyDepot
 
                 if (res == WPFMessageBoxResult.Yes)
                 {
-                    var syncTask2 = System.Threading.Tasks.Task.Factory.StartNew(() =>
+                    var syncNowTask = System.Threading.Tasks.Task.Factory.StartNew(() =>
                     {
                         MainModel.Instance.SyncSafeNow(); //sync of the new uploaded safe to the server
                     });
 
-                    syncTask2.Wait();
+                    syncNowTask.Wait();
                     // The sync queued its new entries on this thread: let them arrive, then save again.
                     Dispatcher.Invoke(new Action(() => MainList.Instance.SaveGlobalSafe(false)), DispatcherPriority.Background);
                 }
@@ -447,8 +445,8 @@ namespace KeyDepot
 
             if (G.Sk.GetValue("SafeExitOnSessionExit", true))
             {
-                NotificationScheduler n = (NotificationScheduler)FindResource("NotifyIcon");
-                n.Dispose();
+                NotificationScheduler notifyIcon = (NotificationScheduler)FindResource("NotifyIcon");
+                notifyIcon.Dispose();
 
                 G.log("Automatic close the safe and then restart the application itself.");
                 System.Diagnostics.Process.Start(Environment.ProcessPath, "/minimize");
