@@ -79,8 +79,8 @@ namespace KeyDepot
                 this.m_title.Text = this.m_mainWindow.Title;
                 // Re-syncs the button on activation to catch state changes made outside these
                 // buttons, such as from the taskbar.
-                this.m_mainWindow.Activated += (s, e) => { this.check(); };
-                this.check();
+                this.m_mainWindow.Activated += (s, e) => { this.UpdateMinMaxButton(); };
+                this.UpdateMinMaxButton();
             }
         }
 
@@ -95,7 +95,7 @@ namespace KeyDepot
         /// <summary>
         /// Sets the min/max button to match the window state
         /// </summary>
-        private void check()
+        private void UpdateMinMaxButton()
         {
             // Only Maximized shows the Minimize mode, which restores the window; every other
             // state, including Minimized, shows Maximize.
@@ -136,7 +136,7 @@ namespace KeyDepot
         /// <param name="e"></param>
         private void m_minMaxBox_MouseDown(object sender, MouseButtonEventArgs e)
         {
-            // Toggles by the button's Modus, not by WindowState, so it depends on check() keeping
+            // Toggles by the button's Modus, not by WindowState, so it depends on UpdateMinMaxButton() keeping
             // the two in step.
             if (this.m_minMaxBox.Modus == MinMaxButton.ModusTyps.Maximize)
             {
@@ -161,7 +161,7 @@ namespace KeyDepot
             // refreshed while moving.
             if (e.LeftButton == MouseButtonState.Pressed)
             {
-                this.check();
+                this.UpdateMinMaxButton();
             }
         }
 
