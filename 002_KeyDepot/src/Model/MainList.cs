@@ -217,20 +217,20 @@ namespace KeyDepot.Model
 
         public void DeletePasswordEntry(PasswordEntry deletePasswordEntry)
         {
-            // When no id matches, cs is null and Remove simply returns false, yet a change is
+            // When no id matches, storedEntry is null and Remove simply returns false, yet a change is
             // still flagged.
-            PasswordEntry cs = MainObject._passwordEntries.FirstOrDefault<PasswordEntry>(s => s.password_id == deletePasswordEntry.password_id);
-            MainObject._passwordEntries.Remove(cs);
+            PasswordEntry storedEntry = MainObject._passwordEntries.FirstOrDefault<PasswordEntry>(s => s.password_id == deletePasswordEntry.password_id);
+            MainObject._passwordEntries.Remove(storedEntry);
 
             SecuSaverSync.SetHasChange();
         }
 
-        public void SwapPasswordEntries(PasswordEntry editetPasswordEntry)
+        public void SwapPasswordEntries(PasswordEntry editedPasswordEntry)
         {
             // FindIndex returns -1 for an unknown id, so the assignment below throws instead of
             // appending.
-            int index = MainObject._passwordEntries.FindIndex(x => x.password_id == editetPasswordEntry.password_id);
-            MainObject._passwordEntries[index] = editetPasswordEntry;
+            int index = MainObject._passwordEntries.FindIndex(x => x.password_id == editedPasswordEntry.password_id);
+            MainObject._passwordEntries[index] = editedPasswordEntry;
 
             SecuSaverSync.SetHasChange();
         }
@@ -246,16 +246,16 @@ namespace KeyDepot.Model
 
         public void DeleteCategoryEntry(CategoryEntry deleteCategoryEntry)
         {
-            CategoryEntry cs = MainObject._categoryEntries.FirstOrDefault<CategoryEntry>(s => s.category_id == deleteCategoryEntry.category_id);
-            MainObject._categoryEntries.Remove(cs);
+            CategoryEntry storedEntry = MainObject._categoryEntries.FirstOrDefault<CategoryEntry>(s => s.category_id == deleteCategoryEntry.category_id);
+            MainObject._categoryEntries.Remove(storedEntry);
 
             SecuSaverSync.SetHasChange();
         }
 
-        public void SwapCategoryEntries(CategoryEntry editetCategoryEntry)
+        public void SwapCategoryEntries(CategoryEntry editedCategoryEntry)
         {
-            int index = MainObject._categoryEntries.FindIndex(x => x.category_id == editetCategoryEntry.category_id);
-            MainObject._categoryEntries[index] = editetCategoryEntry;
+            int index = MainObject._categoryEntries.FindIndex(x => x.category_id == editedCategoryEntry.category_id);
+            MainObject._categoryEntries[index] = editedCategoryEntry;
 
             SecuSaverSync.SetHasChange();
         }
