@@ -41,7 +41,6 @@ namespace KeyDepot.Converters
         {
             try
             {
-                Console.WriteLine("ConverterBack excute....");
                 var sourceText = value as String;
                 var password = parameter as String;
 
