@@ -1472,7 +1472,7 @@ namespace KeyDepot {
             if (AbSettings.G.Language == null || AbSettings.G.Language.LanguageCultureName == null) {
                 return null;
             }
-            return AbSettings.G.Language.LanguageCultureName.ToLower(); ;
+            return AbSettings.G.Language.LanguageCultureName.ToLower();
         }
 
 
@@ -1557,19 +1557,19 @@ namespace KeyDepot {
 
                     object[] myAttributesDefault = typeof(Language).GetProperty(item).GetCustomAttributes(typeof(System.ComponentModel.DefaultValueAttribute), false);
                     object[] myAttributesGerman = typeof(Language).GetProperty(item).GetCustomAttributes(typeof(AbSettings.GermanAttribute), false);
-                    string DefaultValueAttribute = null;
+                    string defaultValue = null;
                     // Attributes are read without inheritance, and exactly one is expected. A
                     // property with no DefaultValue stays out of the English map and keeps
                     // whatever GetEntry returned, even if that is empty.
                     if (myAttributesDefault.Length == 1) {
-                        System.ComponentModel.DefaultValueAttribute myAttribute0 = ((System.ComponentModel.DefaultValueAttribute)myAttributesDefault[0]);
-                        DefaultValueAttribute = (string)myAttribute0.Value;
+                        System.ComponentModel.DefaultValueAttribute defaultAttribute = ((System.ComponentModel.DefaultValueAttribute)myAttributesDefault[0]);
+                        defaultValue = (string)defaultAttribute.Value;
                         // An empty or null text from the active language is replaced by the
                         // English built-in text. This way a property that has a DefaultValue does
                         // not stay blank on the running instance.
                         if (String.IsNullOrEmpty(value)) {
-                            AbSettings.G.log(String.Format("PROPERTY {0} NOT SET! Replacing with DefaultValue ", DefaultValueAttribute));
-                            typeof(Language).GetProperty(item).SetValue(this, DefaultValueAttribute, null);
+                            AbSettings.G.log(String.Format("PROPERTY {0} NOT SET! Replacing with DefaultValue ", defaultValue));
+                            typeof(Language).GetProperty(item).SetValue(this, defaultValue, null);
                         }
                         // Dictionary.Add throws on a repeated key. Property names within one type
                         // are unique, so each key arrives once.
@@ -1643,22 +1643,22 @@ namespace KeyDepot {
             // may be written while the other is skipped.
             if (GermanAttributeEntries.Count > 0 && System.IO.File.Exists(langFile)) {
                 string filenameDe = System.IO.Directory.GetCurrentDirectory() + @"\lang\de.lang";
-                LanguageInfo currnetDeSettings = AbFlexTrans.AbFlexTrans.LoadFromFile(filenameDe);
+                LanguageInfo currentDeSettings = AbFlexTrans.AbFlexTrans.LoadFromFile(filenameDe);
                 foreach (KeyValuePair<string, string> kvp in GermanAttributeEntries) {
                     if (kvp.Key.ToLower().EndsWith("immutable") || kvp.Key.ToLower().EndsWith("nochange")) {
-                        string existingEntry = currnetDeSettings.GetEntry(kvp.Key);// Do not overwrite existing entries with nochange/immutable
+                        string existingEntry = currentDeSettings.GetEntry(kvp.Key);// Do not overwrite existing entries with nochange/immutable
                         if (string.IsNullOrEmpty(existingEntry)) {
-                            currnetDeSettings.Entries.Add(kvp.Key, kvp.Value);
+                            currentDeSettings.Entries.Add(kvp.Key, kvp.Value);
                         }
                     } else {
-                        currnetDeSettings.Entries[kvp.Key] = kvp.Value;
+                        currentDeSettings.Entries[kvp.Key] = kvp.Value;
                     }
                 }
 
                 // Same split as for English: with a current directory of ...\proj\bin\Debug, the
                 // read is ...\proj\bin\Debug\lang\de.lang and the write goes to ...\proj\de.lang.
                 string pathDe = "../../de.lang";
-                AbFlexTrans.AbFlexTrans.WriteToFile(currnetDeSettings, pathDe);
+                AbFlexTrans.AbFlexTrans.WriteToFile(currentDeSettings, pathDe);
             }
 
 
