@@ -1383,8 +1383,7 @@ namespace KeyDepot {
         public string GetManualName() {
             try {
                 string strName = ("ManualName_" + this.GetLanguageShortLettersLowercase());
-                string strValue = (string)typeof(Properties.Settings).GetProperty(strName).GetValue(C.S, null);
-                return strValue;
+                return (string)typeof(Properties.Settings).GetProperty(strName).GetValue(C.S, null);
             } catch (Exception) {
                 return string.Empty;
             }
