@@ -37,12 +37,11 @@ namespace KeyDepot.Cloud
 
 
         /// <summary>
-        /// CHeck the api and its version on the server
+        /// Check the api and its version on the server
         /// </summary>
         public ApiObject CheckApi() {
 
-            ApiObject obj = client.ApiCheck();
-            return obj;
+            return client.ApiCheck();
         }
 
         /// <summary>
@@ -55,8 +54,7 @@ namespace KeyDepot.Cloud
             // its own.
             client.Username = _username;
             client.Password = SecureStringUtil.SecureStringToSting(_password);
-            LoginObject obj = client.DoLogin(safe_version);
-            return obj;
+            return client.DoLogin(safe_version);
         }
 
         /// <summary>
@@ -66,15 +64,14 @@ namespace KeyDepot.Cloud
         public UserStatus DeleteUser() {
             client.Username = _username;
             client.Password = SecureStringUtil.SecureStringToSting(_password);
-            UserStatus st = client.DeleteUser();
-            return st;
+            return client.DeleteUser();
         }
 
         /// <summary>
         /// Change the password of the current user.
         /// <para>The last successful login is required.</para>
         /// </summary>
-        public UserStatus ChangeUserpasword(CoreClasses.UserEntry updatedUser) {
+        public UserStatus ChangeUserPassword(CoreClasses.UserEntry updatedUser) {
             client.Username = _username;
             client.Password = SecureStringUtil.SecureStringToSting(_password);
 
@@ -83,8 +80,7 @@ namespace KeyDepot.Cloud
             KeyDepotRestInterface.CoreClasses.UserEntry usr = new KeyDepotRestInterface.CoreClasses.UserEntry() { user_id = updatedUser.user_id, username = updatedUser.username, password = updatedUser.password, comment = "Changed Password" + DateTime.Now.ToLocalTime(), salt = updatedUser.salt, createTS = updatedUser.createTS };
 
 
-            UserStatus st = client.UpdateUser(usr);
-            return st;
+            return client.UpdateUser(usr);
         }
 
 
@@ -131,8 +127,7 @@ namespace KeyDepot.Cloud
                 passwords.Add(itm);
             }
 
-            UpdatedCategoryPasswords up = client.UpdateCategoryPasswords(categories, passwords);
-            return up;
+            return client.UpdateCategoryPasswords(categories, passwords);
         }
 
         /// <summary>
@@ -142,8 +137,7 @@ namespace KeyDepot.Cloud
             client.Username = _username;
             client.Password = SecureStringUtil.SecureStringToSting(_password);
 
-            StatusDeleteCategory obj = client.DeleteCategories(deletedCategories);
-            return obj;
+            return client.DeleteCategories(deletedCategories);
         }
 
 
@@ -151,8 +145,7 @@ namespace KeyDepot.Cloud
             client.Username = _username;
             client.Password = SecureStringUtil.SecureStringToSting(_password);
 
-            StatusDeletePassword obj = client.DeletePasswords(deletedItems);
-            return obj;
+            return client.DeletePasswords(deletedItems);
         }
 
         /// <summary>
