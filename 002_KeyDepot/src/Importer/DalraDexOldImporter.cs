@@ -18,15 +18,15 @@ namespace KeyDepot.Importer
     class DalraDexOldImporter
     {
         private SecureString _safePassword;
-        private string _pathToSqlIteDb;
+        private string _pathToSqliteDb;
         private string _passwordHash;
 
         #region Status-Flags
         #endregion
 
-        public DalraDexOldImporter(String seucStarOldFile, SecureString safePassword) {
-            if (!String.IsNullOrWhiteSpace(seucStarOldFile))
-                _pathToSqlIteDb = seucStarOldFile;
+        public DalraDexOldImporter(String oldSafeFile, SecureString safePassword) {
+            if (!String.IsNullOrWhiteSpace(oldSafeFile))
+                _pathToSqliteDb = oldSafeFile;
             else
                 throw new ApplicationException("Illegale Safe-Path.");
 
@@ -52,7 +52,7 @@ namespace KeyDepot.Importer
             foreach (char c in charArray)
                 _passwordHash = GetHashString(c + _passwordHash);
 
-            String connectionString = "Data Source=" + _pathToSqlIteDb;
+            String connectionString = "Data Source=" + _pathToSqliteDb;
             using (SQLiteConnection connection = new SQLiteConnection(connectionString)) {
                 connection.Open();
                 String sql = "SELECT [name], [cloudusername] FROM safe";
@@ -96,10 +96,10 @@ namespace KeyDepot.Importer
             try {
                 string password = null; // no pass yet
 
-                String connectionString = _pathToSqlIteDb;
-                String connect = "Data Source=" + connectionString;
+                String databasePath = _pathToSqliteDb;
+                String connect = "Data Source=" + databasePath;
                 if (!String.IsNullOrEmpty(password)) {
-                    connect = string.Format("Data Source={0};Password={1}", connectionString, password);
+                    connect = string.Format("Data Source={0};Password={1}", databasePath, password);
                 }
 
                 using (SQLiteConnection connection = new SQLiteConnection(connect)) {
@@ -111,7 +111,7 @@ namespace KeyDepot.Importer
                         int count = 0;
                         while (dataReader.Read()) {
 
-                            String id0 = dataReader.GetString(0);
+                            String id = dataReader.GetString(0);
                             String encPassword = dataReader.GetString(1);
                             String title = dataReader.GetString(2);
                             String comment = dataReader.GetString(3);
@@ -120,9 +120,6 @@ namespace KeyDepot.Importer
                             String categoryid = "";
                             if (!dataReader.IsDBNull(6))
                                 categoryid = dataReader.GetString(6);
-
-                            Console.WriteLine(id0);
-                            Console.WriteLine(Decrypt(title, _passwordHash));
 
                             PasswordEntry newPasswordEntry = new PasswordEntry();
                             newPasswordEntry.passwordsalt = SecurityUtil.GetSalt(6);
@@ -279,7 +276,7 @@ namespace KeyDepot.Importer
             // passphrase and salt value. The password will be created using
             // the specified hash algorithm. Password creation can be done in
             // several iterations.
-            PasswordDeriveBytes password1 = new PasswordDeriveBytes(
+            PasswordDeriveBytes derivedPassword = new PasswordDeriveBytes(
                                                             password,
                                                             saltValueBytes,
                                                             hashAlgorithm,
@@ -287,7 +284,7 @@ namespace KeyDepot.Importer
 
             // Use the password to generate pseudo-random bytes for the encryption
             // key. Specify the size of the key in bytes (instead of bits).
-            byte[] keyBytes = password1.GetBytes(keySize / 8);
+            byte[] keyBytes = derivedPassword.GetBytes(keySize / 8);
 
             // Create uninitialized Rijndael encryption object.
             RijndaelManaged symmetricKey = new RijndaelManaged();
@@ -345,9 +342,9 @@ namespace KeyDepot.Importer
 
         private bool CheckHashString()
         {
-            String connectionString = _pathToSqlIteDb;
+            String databasePath = _pathToSqliteDb;
             // An empty Password= makes the provider ask for an encryption key.
-            String connect = "Data Source=" + connectionString;
+            String connect = "Data Source=" + databasePath;
 
             using (SQLiteConnection connection = new SQLiteConnection(connect))
             {
@@ -368,9 +365,9 @@ namespace KeyDepot.Importer
         
         private bool CheckHashString(String calcPasswordHash)
         {
-            String connectionString = _pathToSqlIteDb;
+            String databasePath = _pathToSqliteDb;
             // An empty Password= makes the provider ask for an encryption key.
-            String connect = "Data Source=" + connectionString;
+            String connect = "Data Source=" + databasePath;
 
             using (SQLiteConnection connection = new SQLiteConnection(connect))
             {
@@ -410,10 +407,9 @@ namespace KeyDepot.Importer
         }
 
         private char[] GetCharArray() {
-            // Decrypt the string and store the decrypted text into new secure string;
+            // Turn the secure string back into plain text and return its characters.
             string originalString = SecureStringUtil.SecureStringToSting(_safePassword);
-            char[] charArray = originalString.ToCharArray();
-            return charArray;
+            return originalString.ToCharArray();
         }
     }
 }
