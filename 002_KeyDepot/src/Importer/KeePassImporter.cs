@@ -28,7 +28,7 @@ namespace KeyDepot.Importer
             _importFileName = xmlFileName;
         }
 
-        private bool CheckFileExits()
+        private bool CheckFileExists()
         {
             if(File.Exists(_importFileName))
             {
@@ -40,7 +40,7 @@ namespace KeyDepot.Importer
 
         public bool CheckFileStructure()
         {
-            if(CheckFileExits())
+            if(CheckFileExists())
             {
                 XmlDocument document = new XmlDocument();
                 // With no resolver, the loader does not fetch DTDs or external entities that the
@@ -50,8 +50,8 @@ namespace KeyDepot.Importer
 
                 // Only files whose Meta/Generator text is exactly "KeePass" are accepted.
                 // Surrounding whitespace or another generator name makes this return false.
-                XmlNode mez = document.SelectSingleNode("/KeePassFile/Meta/Generator");
-                if(mez!=null &&  mez.InnerXml=="KeePass")
+                XmlNode generatorNode = document.SelectSingleNode("/KeePassFile/Meta/Generator");
+                if(generatorNode!=null &&  generatorNode.InnerXml=="KeePass")
                 {
                     return true;
                 }
@@ -139,15 +139,15 @@ namespace KeyDepot.Importer
                 {
                     counter = counter + AddEntries(passwordEntriesNotGroup, "Main");
                 }
-                var passworGroups = document.SelectNodes("/KeePassFile/Root/Group/Group");
-                if (passworGroups != null)
+                var passwordGroups = document.SelectNodes("/KeePassFile/Root/Group/Group");
+                if (passwordGroups != null)
                 {
                     // This counts every subgroup, including empty ones. An unnamed group is named
                     // by its 1-based position, so the third group becomes "KeePass_3".
                     int i = 1;
-                    foreach (XmlNode passwrodGroup in passworGroups)
+                    foreach (XmlNode passwordGroup in passwordGroups)
                     {
-                        var nameNode = passwrodGroup.SelectSingleNode("./Name");
+                        var nameNode = passwordGroup.SelectSingleNode("./Name");
                         string name = null;
                         if(nameNode !=null)
                         {
@@ -155,7 +155,7 @@ namespace KeyDepot.Importer
                         }
 
                        
-                        var passwordEntries = passwrodGroup.SelectNodes("Entry");
+                        var passwordEntries = passwordGroup.SelectNodes("Entry");
 
                         // A group with no entries creates no category.
                         if (passwordEntries != null && passwordEntries.Count > 0)
@@ -193,16 +193,16 @@ namespace KeyDepot.Importer
         /// </summary>
         private int AddEntries(XmlNodeList xmlNodeList, string categoryName)
         {
-            int i = 0;
+            int added = 0;
             CategoryEntry category = null;
             if (xmlNodeList != null)
             {
 
                 foreach (XmlNode node in xmlNodeList)
                 {
-                    var passwrodElementWithPw = new PasswordEntry();
+                    var passwordEntry = new PasswordEntry();
                     // One salt per entry is used for all of that entry's encrypted fields.
-                    passwrodElementWithPw.passwordsalt = SecurityUtil.GetSalt(6);
+                    passwordEntry.passwordsalt = SecurityUtil.GetSalt(6);
 
                     var unicodeStringNodes = node.SelectNodes("String");           
                     if (unicodeStringNodes != null && unicodeStringNodes.Count>0)
@@ -219,35 +219,35 @@ namespace KeyDepot.Importer
                                 // Other keys are ignored, and for a repeated key the last one
                                 // wins.
                                 if (keyNode != null && valueNode != null &&  keyNode.InnerText == "UserName")
-                                    passwrodElementWithPw.username = SimpleAes.AesEncryption(valueNode.InnerText, passwrodElementWithPw.passwordsalt); 
+                                    passwordEntry.username = SimpleAes.AesEncryption(valueNode.InnerText, passwordEntry.passwordsalt); 
 
                                 if (keyNode != null && valueNode != null &&  keyNode.InnerText == "Password")
-                                    passwrodElementWithPw.password = SimpleAes.AesEncryption(valueNode.InnerText, passwrodElementWithPw.passwordsalt);
+                                    passwordEntry.password = SimpleAes.AesEncryption(valueNode.InnerText, passwordEntry.passwordsalt);
 
                                 // The title is stored unencrypted.
                                 if (keyNode != null && valueNode != null &&  keyNode.InnerText == "Title")
-                                    passwrodElementWithPw.name = valueNode.InnerText;  
+                                    passwordEntry.name = valueNode.InnerText;  
 
                                 if (keyNode != null && valueNode != null &&  keyNode.InnerText == "URL")
-                                    passwrodElementWithPw.domain = SimpleAes.AesEncryption(valueNode.InnerText, passwrodElementWithPw.passwordsalt);   
+                                    passwordEntry.domain = SimpleAes.AesEncryption(valueNode.InnerText, passwordEntry.passwordsalt);   
                                            
                                 if (keyNode != null && valueNode != null && keyNode.InnerText == "Notes")
-                                    passwrodElementWithPw.comment = SimpleAes.AesEncryption(valueNode.InnerText, passwrodElementWithPw.passwordsalt);
+                                    passwordEntry.comment = SimpleAes.AesEncryption(valueNode.InnerText, passwordEntry.passwordsalt);
                                 
                             }
                         }
 
 
                         // Entries without a Title are skipped and not counted.
-                        if (!string.IsNullOrEmpty(passwrodElementWithPw.name))
+                        if (!string.IsNullOrEmpty(passwordEntry.name))
                         {
                             if (category ==null )
                             {
-                                var categorieList =
+                                var categoryList =
                                     MainList.Instance.MainObject._categoryEntries.Where(
                                         x => x.category_name == "KeePass_"+categoryName).ToList();
-                                if (categorieList.Count > 0)
-                                    category = categorieList.First();
+                                if (categoryList.Count > 0)
+                                    category = categoryList.First();
                                 else
                                 {
                                     category = new CategoryEntry();
@@ -263,13 +263,13 @@ namespace KeyDepot.Importer
                                     MainList.Instance.MainObject._categoryEntries.Add(category);
                                 }
                             }
-                            if (AddNewPassword(passwrodElementWithPw,category))
-                                i++;
+                            if (AddNewPassword(passwordEntry,category))
+                                added++;
                         }
                     }
                 }
             }
-            return i;
+            return added;
         }
         /// <summary>
         /// Returns false for an untitled entry, which repeats the caller's check.
