@@ -25,25 +25,25 @@ namespace KeyDepot.Importer
             _importFileName = xmlFileName;
         }
 
-        bool CheckFileExits()
+        bool CheckFileExists()
         {
             return File.Exists(_importFileName);
         }
 
         public bool CheckFileStructure()
         {
-            return CheckFileExits();
+            return CheckFileExists();
         }
 
         public bool BeginnImport(SecureString safePassword)
         {
-            var temPath = AbSettings.G.Sk.GetValue("SafeFolderPath", AbSettings.G.GetAppDataPath() +  @"\Safe\");
+            var safeFolder = AbSettings.G.Sk.GetValue("SafeFolderPath", AbSettings.G.GetAppDataPath() +  @"\Safe\");
             bool success;
 
             try
             {
                 // Any decryption exception is treated as a wrong password.
-                success = FileEncryption.DecryptFile(_importFileName, temPath + "NewSafeList.xml", safePassword);
+                success = FileEncryption.DecryptFile(_importFileName, safeFolder + "NewSafeList.xml", safePassword);
 
             }
             catch (Exception)
@@ -53,16 +53,16 @@ namespace KeyDepot.Importer
             }
             // Both the success flag and the file are required, so a leftover file alone is not
             // enough.
-            if (File.Exists(temPath + "NewSafeList.xml") && success)
+            if (File.Exists(safeFolder + "NewSafeList.xml") && success)
             {
                 try
                 {
                     
                     // The serializer uses the runtime type of the current main object.
-                    XmlSerializer temSerializer = new XmlSerializer(MainList.Instance.MainObject.GetType());
-                    using (StreamReader reader = new StreamReader(temPath + "NewSafeList.xml"))
+                    XmlSerializer serializer = new XmlSerializer(MainList.Instance.MainObject.GetType());
+                    using (StreamReader reader = new StreamReader(safeFolder + "NewSafeList.xml"))
                     {
-                        var alteredSafe = temSerializer.Deserialize(reader) as MainObject;
+                        var alteredSafe = serializer.Deserialize(reader) as MainObject;
 
                         if (alteredSafe != null)
                         {
@@ -72,7 +72,7 @@ namespace KeyDepot.Importer
                         }
                     }
                     
-                    File.Delete(temPath + "NewSafeList.xml");
+                    File.Delete(safeFolder + "NewSafeList.xml");
 
                 }
                 catch (Exception exception)
@@ -80,7 +80,7 @@ namespace KeyDepot.Importer
                     AbSettings.G.log("LoadPasswordSafe:Can´t read the xml File. Error:" +
                                      exception.GetBaseException());
                     // The decrypted file holds the passwords in plain text, so it goes here too.
-                    File.Delete(temPath + "NewSafeList.xml");
+                    File.Delete(safeFolder + "NewSafeList.xml");
                     return false;
                 }
             }
