@@ -76,15 +76,15 @@ namespace KeyDepot.Utils {
 
         public byte[] GetHashSha256(string text) {
             byte[]        bytes  = Encoding.Unicode.GetBytes(text);
-            SHA256Managed hashstring = new SHA256Managed();
-            byte[]        hash   = hashstring.ComputeHash(bytes);
+            SHA256Managed sha256 = new SHA256Managed();
+            byte[]        hash   = sha256.ComputeHash(bytes);
             return hash;
         }
 
         public byte[] GetHashSha256Test(string text) {
             byte[]        bytes  = Encoding.Unicode.GetBytes(text);
-            SHA256Managed hashstring = new SHA256Managed();
-            byte[]        hash   = hashstring.ComputeHash(bytes);
+            SHA256Managed sha256 = new SHA256Managed();
+            byte[]        hash   = sha256.ComputeHash(bytes);
             return hash;
         }
     }

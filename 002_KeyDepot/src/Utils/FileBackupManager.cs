@@ -61,7 +61,7 @@ namespace KeyDepot.Utils
                     }
                     else if (newestBackupFileInfo == null)
                     {
-                        // Es gibt noch kein Backup also erstell eines
+                        // There is no backup yet, so create one
                         using (ZipFile zip = new ZipFile())
                         {
                             zip.Password = _zipPassword;

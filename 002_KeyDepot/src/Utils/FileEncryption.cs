@@ -12,7 +12,7 @@ namespace KeyDepot.Utils
         {
             try
             {
-                // Create a file stream
+                // Derive key and IV from the password
                 byte[] pw = Encoding.Unicode.GetBytes(SecureStringUtil.SecureStringToSting(safePassword));
                 Rfc2898DeriveBytes pdb = new Rfc2898DeriveBytes(SecureStringUtil.SecureStringToSting(safePassword), pw);
                 RijndaelManaged algo = new RijndaelManaged();
@@ -22,11 +22,11 @@ namespace KeyDepot.Utils
 
                 // Setup file streams to handle input and output.
                 using FileStream fsInput = new FileStream(inputFile, FileMode.Open, FileAccess.Read);
-                byte[] data2 = new byte[fsInput.Length];
-                fsInput.Read(data2, 0, (int)fsInput.Length);
+                byte[] data = new byte[fsInput.Length];
+                fsInput.Read(data, 0, (int)fsInput.Length);
                 using FileStream fsEncryptedOutput = new FileStream(outputFile, FileMode.Create, FileAccess.Write);
                 using CryptoStream csEncrypt = new CryptoStream(fsEncryptedOutput, transform, CryptoStreamMode.Write);
-                csEncrypt.Write(data2, 0, (int)fsInput.Length);
+                csEncrypt.Write(data, 0, (int)fsInput.Length);
                 csEncrypt.FlushFinalBlock();
                 algo.Clear();
                 // close all files
@@ -56,18 +56,18 @@ namespace KeyDepot.Utils
 
                 // Setup file streams to handle input and output.
                 using FileStream fsInput = new FileStream(inputFile, FileMode.Open, FileAccess.Read);
-                using CryptoStream csEncrypt = new CryptoStream(fsInput, transform, CryptoStreamMode.Read);
+                using CryptoStream csDecrypt = new CryptoStream(fsInput, transform, CryptoStreamMode.Read);
 
                 byte[] result = new byte[fsInput.Length];
                 // One Read may stop at a block boundary, so read until the end.
-                int bytesRead = csEncrypt.ReadAtLeast(result, result.Length, false);
+                int bytesRead = csDecrypt.ReadAtLeast(result, result.Length, false);
 
                 using FileStream fileOutput = new FileStream(outputFile, FileMode.Create, FileAccess.Write);
                 fileOutput.Write(result, 0, bytesRead);
                 fileOutput.Flush();
                 algo.Clear();
                 // close all files
-                csEncrypt.Close();
+                csDecrypt.Close();
                 fsInput.Close();
                 fileOutput.Close();
                 return true;

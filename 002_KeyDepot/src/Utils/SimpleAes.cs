@@ -18,14 +18,14 @@ namespace KeyDepot.Utils
             return engine;
         }
 
-        public static string AesEncryption(string text, string key)
+        public static string AesEncryption(string text, string salt)
         {
-            return CreateEngine().Encrypt(text, MainList.Instance.SafePassword, key);
+            return CreateEngine().Encrypt(text, MainList.Instance.SafePassword, salt);
         }
 
-        public static string AesDecryption(string text, string key)
+        public static string AesDecryption(string text, string salt)
         {
-            return CreateEngine().Decrypt(text, MainList.Instance.SafePassword, key);
+            return CreateEngine().Decrypt(text, MainList.Instance.SafePassword, salt);
         }
     }
 }
