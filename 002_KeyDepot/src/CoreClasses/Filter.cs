@@ -7,9 +7,9 @@ namespace KeyDepot.CoreClasses
         /// <summary>
         /// The safe version is fixed at construction; category fields start null until assigned.
         /// </summary>
-        public Filter( int safeversion  )
+        public Filter( int safeVersion  )
         {
-            safe_version = safeversion;
+            safe_version = safeVersion;
         }
         public string category_name { get; set; }
         public string version { get; set; }
@@ -27,7 +27,7 @@ namespace KeyDepot.CoreClasses
         /// <summary>
         /// Throws if convertToByteA has not run first, since category_id_bytes is then still null.
         /// </summary>
-        public void convertTostringId()
+        public void convertToStringId()
         {
             category_id = UTF8Encoding.UTF8.GetString(category_id_bytes);
         }
