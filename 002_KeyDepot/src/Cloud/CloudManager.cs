@@ -491,8 +491,8 @@ namespace KeyDepot.Cloud
         private void UpdateLocalCountOfCategory() {
             if (MainList.Instance.MainObject._categoryEntries.Count > 0) {
                 foreach (CoreClasses.CategoryEntry categoryEntry in MainList.Instance.MainObject._categoryEntries) {
-                    IEnumerable<CoreClasses.PasswordEntry> countEntry = MainList.Instance.MainObject._passwordEntries.Where(x => x.category_id == categoryEntry.category_id);
-                    categoryEntry.passwordEntries = countEntry.Count();
+                    IEnumerable<CoreClasses.PasswordEntry> categoryPasswords = MainList.Instance.MainObject._passwordEntries.Where(x => x.category_id == categoryEntry.category_id);
+                    categoryEntry.passwordEntries = categoryPasswords.Count();
                 }
             }
         }
