@@ -147,9 +147,9 @@ namespace KeyDepot.ViewModel
 			}
 		}
 
-		public void AddSafeName(string NewSafeName)
+		public void AddSafeName(string newSafeName)
 		{
-			SafeNames.Add(NewSafeName);
+			SafeNames.Add(newSafeName);
 		}
 
 		#region ICommands
@@ -165,20 +165,20 @@ namespace KeyDepot.ViewModel
 					try
 					{
 
-						string LRPath = null;
+						string manualPath = null;
 						// Only "de" gets the German manual. Every other language opens the English
 						// one.
 						if (language == "de")
 						{
-							LRPath = String.Format("{0}\\{1}\\{2}", AppDomain.CurrentDomain.BaseDirectory, "Manual", G.S.ManualName_de);
+							manualPath = String.Format("{0}\\{1}\\{2}", AppDomain.CurrentDomain.BaseDirectory, "Manual", G.S.ManualName_de);
 						}
 						else
 						{
-							LRPath = String.Format("{0}\\{1}\\{2}", AppDomain.CurrentDomain.BaseDirectory, "Manual", G.S.ManualName_en);
+							manualPath = String.Format("{0}\\{1}\\{2}", AppDomain.CurrentDomain.BaseDirectory, "Manual", G.S.ManualName_en);
 						}
 						// Process.Start opens the file with its associated program. A missing file
 						// or handler lands in the catch below and is only logged.
-						System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(LRPath) { UseShellExecute = true });
+						System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(manualPath) { UseShellExecute = true });
 					}
 					catch (Exception)
 					{
@@ -254,17 +254,17 @@ namespace KeyDepot.ViewModel
 								DirectoryInfo dirInfo = new DirectoryInfo(backupFolder + "\\" +
 																									Path.GetFileNameWithoutExtension(safeFolder + ActiveSafeName));
 								FileInfo[] filesInfo = dirInfo.GetFiles("*.zip");
-								FileInfo lastestBackup = null;
+								FileInfo latestBackup = null;
 								if (filesInfo.Any())
 								{
 									// Picks the backup with the newest CreationTime. On a tie the
 									// later file in the array wins, because the comparison is
 									// strictly greater. For example, with creation times 10:00,
 									// 12:00 and 11:00, the 12:00 file is chosen.
-									lastestBackup = filesInfo.Aggregate((x, c) => x.CreationTime > c.CreationTime ? x : c);
+									latestBackup = filesInfo.Aggregate((x, c) => x.CreationTime > c.CreationTime ? x : c);
 								}
 
-								if (lastestBackup != null)
+								if (latestBackup != null)
 								{
 									G.log("Found a Backup that can automatically restore.");
 									// Wait blocks this worker thread until the UI thread has run
@@ -279,7 +279,7 @@ namespace KeyDepot.ViewModel
 																						WPFMessageBoxImage.Alert);
 											})).Wait();
 									FileBackupManager backupManager = new FileBackupManager();
-									backupManager.RestoreBackup(lastestBackup.Name);
+									backupManager.RestoreBackup(latestBackup.Name);
 								}
 								else
 								{
@@ -586,21 +586,21 @@ namespace KeyDepot.ViewModel
 				}
 				// If the registry has no DefaultSafesPath value, the folder under the roaming
 				// AppData path is used instead.
-				string Safenamespath = sk.GetValue("DefaultSafesPath", null) ?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Obrotia\\dalradex\\Password Safes");
-				if (Directory.Exists(Safenamespath))
+				string safesPath = sk.GetValue("DefaultSafesPath", null) ?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Obrotia\\dalradex\\Password Safes");
+				if (Directory.Exists(safesPath))
 				{
 					// Only the top folder is searched. The prompt appears only when at least one
 					// .aps file is present.
-					string[] Safenames = Directory.GetFiles(Safenamespath, "*.aps", SearchOption.TopDirectoryOnly);
-					if (Safenames.Length > 0)
+					string[] safeFiles = Directory.GetFiles(safesPath, "*.aps", SearchOption.TopDirectoryOnly);
+					if (safeFiles.Length > 0)
 					{
-						WPFMessageBoxResult Answer = WPFMessageBox.Show(Language.Instance.FirstStart_DalraDexDetected,
+						WPFMessageBoxResult answer = WPFMessageBox.Show(Language.Instance.FirstStart_DalraDexDetected,
 														Language.Instance.FirstStart_DalraDexImportAsk,
 														WPFMessageBoxButtons.YesNo,
 														WPFMessageBoxImage.Question);
-						if (Answer == WPFMessageBoxResult.Yes)
+						if (answer == WPFMessageBoxResult.Yes)
 						{
-							StartToImport(Safenamespath);
+							StartToImport(safesPath);
 						}
 					}
 				}
@@ -611,16 +611,16 @@ namespace KeyDepot.ViewModel
 			}
 		}
 
-		public void StartToImport(string defaultpath = null)
+		public void StartToImport(string defaultPath = null)
 		{
 			OpenFileDialog openFileDialog;
-			if (defaultpath != null)
+			if (defaultPath != null)
 			{
 				openFileDialog = new OpenFileDialog
 				{
 					Filter = "(*.aps,*.akd,*.xml)|*.aps;*.akd;*.xml|KeyDepot Safe (*.akd)|*.akd|KeyDepot Sicherung|*.zip",
 					// Set filter for aps,akd and xml
-					InitialDirectory = defaultpath // Set the folder to start in
+					InitialDirectory = defaultPath // Set the folder to start in
 				};
 			}
 			else
@@ -722,10 +722,10 @@ namespace KeyDepot.ViewModel
 						Instance.UpdateSafeNames();
 						break;
 					case ".zip": // KeyDepot Backup
-						var backupManger = new FileBackupManager();
+						var backupManager = new FileBackupManager();
 						// The zip restore reports success as a bool. The list is refreshed only
 						// when it succeeds.
-						bool result = backupManger.RestoreBackupFromSeletedFile(openFileDialog.FileName);
+						bool result = backupManager.RestoreBackupFromSeletedFile(openFileDialog.FileName);
 						if (result)
 						{
 							Instance.UpdateSafeNames();
