@@ -29,10 +29,10 @@ namespace KeyDepot.ViewModel
             NoInternetConnection = 404
         }
         private bool _notValidSafeName = false;
-        private bool _safeNameAllreadyExists = false;
+        private bool _safeNameAlreadyExists = false;
         private bool _notValidSafePassword = false;
         private bool _notValidUsername = false;
-        private bool _UsernameAllreadyExists = false;
+        private bool _usernameAlreadyExists = false;
         private PasswordStrengthMeter.PasswordScore _passwordScore;
         private bool _safePasswordEqual;
 
@@ -91,8 +91,8 @@ namespace KeyDepot.ViewModel
 
         public bool SafeNameAllreadyExists
         {
-            get { return _safeNameAllreadyExists; }
-            set { _safeNameAllreadyExists = value;
+            get { return _safeNameAlreadyExists; }
+            set { _safeNameAlreadyExists = value;
             InvokePropertyChanged("SafeNameAllreadyExists"); }
         }
 
@@ -112,8 +112,8 @@ namespace KeyDepot.ViewModel
 
         public bool UsernameAllreadyExists
         {
-            get { return _UsernameAllreadyExists; }
-            set { _UsernameAllreadyExists = value;
+            get { return _usernameAlreadyExists; }
+            set { _usernameAlreadyExists = value;
             InvokePropertyChanged("UsernameAllreadyExists"); }
         }
         public CreateNewSafeViewModel()
@@ -213,7 +213,7 @@ namespace KeyDepot.ViewModel
                 return 1;
             }
 
-            return 0;
+            return (int)ProvisioningResponse.MissingInformation;
         }
 
         public void Clear()
