@@ -142,16 +142,16 @@ namespace KeyDepot.ViewModel
         {
             get
             {
-                return new DelegateCommand((param0) =>
+                return new DelegateCommand((param) =>
                 {
                     try
                     {
-                        var view = PasswordEntryFormViewModel.Instance;
+                        var formViewModel = PasswordEntryFormViewModel.Instance;
                         // The new password is encrypted with the entry's existing salt, and the
                         // edited entry is notified so bindings refresh before the window closes.
-                        view.PasswordEntry.password = SimpleAes.AesEncryption(NewPassword.SecureStringToSting(),
-                            view.PasswordEntry.passwordsalt);
-                        view.InvokePropertyChanged("password");
+                        formViewModel.PasswordEntry.password = SimpleAes.AesEncryption(NewPassword.SecureStringToSting(),
+                            formViewModel.PasswordEntry.passwordsalt);
+                        formViewModel.InvokePropertyChanged("password");
                         EnterNewPasswordWindow.Instance.Close();
                     }
                     catch (Exception ex)

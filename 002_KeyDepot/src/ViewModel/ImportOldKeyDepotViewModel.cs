@@ -65,7 +65,7 @@ namespace KeyDepot.ViewModel
         {
             get
             {
-                return new DelegateCommand((param0) =>
+                return new DelegateCommand((param) =>
                     {
                         OpenFileDialog dialog = new OpenFileDialog();
                         dialog.Filter = "KeyDepot (2011 - 2014) (*.aps)|*.aps";
@@ -86,7 +86,7 @@ namespace KeyDepot.ViewModel
         {
             get
             {
-                return new DelegateCommand((param0) =>
+                return new DelegateCommand((param) =>
                 {
                     // SafePath and OldSafePassword are passed through as they are. A false result
                     // from the importer only shows an error dialog.
