@@ -171,8 +171,8 @@ namespace KeyDepot.ViewModel
                     KeyDepotRestInterface.KeyDepotClient client = new KeyDepotRestInterface.KeyDepotClient();
                     // The account and the safe record are created in one call. The local password
                     // and salt are passed on as they are.
-                    KeyDepotRestInterface.CoreClasses.UserStatus createuser = client.CreateUser(entry, safe);
-                    if (createuser != null && createuser.success == true)
+                    KeyDepotRestInterface.CoreClasses.UserStatus userStatus = client.CreateUser(entry, safe);
+                    if (userStatus != null && userStatus.success == true)
                     {
                         // Categories and passwords are uploaded only after the account exists,
                         // using the new username and the local password as credentials.
@@ -180,7 +180,7 @@ namespace KeyDepot.ViewModel
                         var passwords = MainList.Instance.MainObject._passwordEntries;
 
                         //Transform CategoryEntry
-                        List<KeyDepotRestInterface.CoreClasses.CategoryEntry> transformedcategories =
+                        List<KeyDepotRestInterface.CoreClasses.CategoryEntry> transformedCategories =
                             new List<KeyDepotRestInterface.CoreClasses.CategoryEntry>();
 
                         // Only id, name, safe, version and position are sent. passwordEntries is
@@ -193,11 +193,11 @@ namespace KeyDepot.ViewModel
                             send.safe_id = category.safe_id;
                             send.version = category.version;
                             send.position = category.position;
-                            transformedcategories.Add(send);
+                            transformedCategories.Add(send);
                         }
 
                         //Transform PwEntry
-                        List<KeyDepotRestInterface.CoreClasses.PasswordEntry> transformedpasswords =
+                        List<KeyDepotRestInterface.CoreClasses.PasswordEntry> transformedPasswords =
                             new List<KeyDepotRestInterface.CoreClasses.PasswordEntry>();
                         foreach (PasswordEntry pass in passwords)
                         {
@@ -213,13 +213,13 @@ namespace KeyDepot.ViewModel
                             send.name = pass.name;
                             send.username = pass.username;
                             send.user_fields = pass.user_fields;
-                            transformedpasswords.Add(send);
+                            transformedPasswords.Add(send);
                         }
                         client.Username = CloudUsername;
                         client.Password = MainList.Instance.MainObject._userEntry.password;
                         // Its result is not checked. Local state is switched to cloud mode below
                         // regardless of the outcome.
-                        client.UpdateCategoryPasswords(transformedcategories, transformedpasswords);
+                        client.UpdateCategoryPasswords(transformedCategories, transformedPasswords);
 
                         //Save done
                         MainList.Instance.MainObject._userEntry.username = CloudUsername;
@@ -235,17 +235,17 @@ namespace KeyDepot.ViewModel
                     }
                     else
                     {
-                        G.log("Can´t create the User on the Server. ErrorCode:" + createuser.error.errorcode + " ErroMessages:" + createuser.error.errormsg);
+                        G.log("Can´t create the User on the Server. ErrorCode:" + userStatus.error.errorcode + " ErroMessages:" + userStatus.error.errormsg);
                         // Error code 402 means the account already exists. The username is cleared
                         // and sync turned off so a different name can be entered.
-                        if (createuser.error.errorcode == 402)
+                        if (userStatus.error.errorcode == 402)
                         {
                             CloudActive = false;
                             CloudUsername = "";
                             WPFMessageBox.Show(Language.Instance.CloudManagerForm_CloudAllreadyExits, Language.Instance.CloudManagerForm_CloudAllreadyExitsLong,
                                 WPFMessageBoxImage.Error);
                         }
-                        else if (createuser.error.errorcode == 404)
+                        else if (userStatus.error.errorcode == 404)
                         {
                             // Error code 404 is reported as the server being unavailable, and
                             // local state is left unchanged.
@@ -288,10 +288,10 @@ namespace KeyDepot.ViewModel
             {
                 return new DelegateCommand((param) => {
 
-                    WPFMessageBoxResult delcloudresult = WPFMessageBox.Show(
+                    WPFMessageBoxResult deleteAnswer = WPFMessageBox.Show(
                         Language.Instance.CloudManagerForm_AskCloudDelete, Language.Instance.CloudManagerForm_AskCloudDeleteLong,
                         WPFMessageBoxButtons.YesNo);
-                    if (delcloudresult == WPFMessageBoxResult.Yes)
+                    if (deleteAnswer == WPFMessageBoxResult.Yes)
                     {
 
                         // ActiveSync is set before the work is queued. Each handled outcome below
@@ -303,13 +303,13 @@ namespace KeyDepot.ViewModel
                             // Runs on a thread pool thread using the stored username and password,
                             // not the values shown in the form.
                             Cloud.CloudManager cloud = new Cloud.CloudManager(MainList.Instance.MainObject._userEntry.username, MainList.Instance.MainObject._userEntry.password);
-                            KeyDepotRestInterface.CoreClasses.UserStatus delstatus = cloud.DeleteUser();
-                            if (delstatus.success == false)
+                            KeyDepotRestInterface.CoreClasses.UserStatus deleteStatus = cloud.DeleteUser();
+                            if (deleteStatus.success == false)
                             {
                                 // Error code 404 keeps the account settings, since the server
                                 // could not be reached. The message is shown through the
                                 // dispatcher on the UI thread.
-                                if (delstatus.error.errorcode == 404)
+                                if (deleteStatus.error.errorcode == 404)
                                 {
                                     System.Windows.Application.Current.Dispatcher.BeginInvoke(
                                         new System.Threading.ThreadStart(
