@@ -69,11 +69,11 @@ namespace KeyDepot.ViewModel
 
         public PasswordEntry PasswordEntry { get; set; }
 
-		bool _passwordUnCrypted;
+		bool _passwordUnEncrypted;
 		public bool PasswordUnEncrypted
 		{
-			get { return _passwordUnCrypted; }
-			set { _passwordUnCrypted = value; }
+			get { return _passwordUnEncrypted; }
+			set { _passwordUnEncrypted = value; }
 		}
 
         /// <summary>
@@ -117,19 +117,19 @@ namespace KeyDepot.ViewModel
             {
                 // The domain is stored encrypted with the entry's own salt and must be decrypted
                 // before it can be checked or opened.
-                string domainstring = SimpleAes.AesDecryption(parameter.domain, parameter.passwordsalt);
+                string domain = SimpleAes.AesDecryption(parameter.domain, parameter.passwordsalt);
 
-                if (!domainstring.StartsWith("http://") && !domainstring.StartsWith("https://"))
+                if (!domain.StartsWith("http://") && !domain.StartsWith("https://"))
                 {
-                    domainstring = "http://" + domainstring;
+                    domain = "http://" + domain;
                 }
 
-                if (IsValidUrl(domainstring))
+                if (IsValidUrl(domain))
                 {
                     // The main window is minimized so the browser and the modal copy dialog come
                     // to the front.
                     MainWindow.Instance.WindowState = System.Windows.WindowState.Minimized;
-                    InternetTools.OpenURL(domainstring);
+                    InternetTools.OpenURL(domain);
                     var copyPasswordEntryView = new CopyPasswordEntryView(parameter);
                     copyPasswordEntryView.ShowDialog();
                 }
@@ -252,36 +252,36 @@ namespace KeyDepot.ViewModel
                 return;
             }
 
-            PasswordEntry foundedPasswordToEdit = null;
+            PasswordEntry passwordToEdit = null;
             try
             {
                 // Single throws on zero matches as well as on duplicates. Both cases end up with a
                 // null target, and then only the category counts below are touched.
-                foundedPasswordToEdit =
+                passwordToEdit =
                     MainList.Instance.MainObject._passwordEntries.Single(x => x.password_id == parameter.password_id);
             }
             catch (Exception ex)
             {
                 G.log("DoSavePasswordEntry: Found more than one object, that use the same ID password_id. Error:" + ex.GetBaseException());
-                foundedPasswordToEdit = null;
+                passwordToEdit = null;
             }
 
-            if (foundedPasswordToEdit != null)
+            if (passwordToEdit != null)
             {
                 // Marks the safe as locally changed so the edit is picked up as a pending change.
                 MainList.Instance.MainObject._safeEntry.localChange = true;
                 // The entry's version is set one above the safe's current version. For example, a
                 // safe at version 7 gives the edited entry version 8.
-                foundedPasswordToEdit.version = MainList.Instance.MainObject._safeEntry.version + 1;
+                passwordToEdit.version = MainList.Instance.MainObject._safeEntry.version + 1;
                 // The salt is copied together with the encrypted fields, because the fields can
                 // only be decrypted with the salt they were encrypted with.
-                foundedPasswordToEdit.passwordsalt = parameter.passwordsalt;
-                foundedPasswordToEdit.password = parameter.password;
-                foundedPasswordToEdit.username = parameter.username;
-                foundedPasswordToEdit.domain = parameter.domain;
-                foundedPasswordToEdit.comment = parameter.comment;
-                foundedPasswordToEdit.name = parameter.name;
-                foundedPasswordToEdit.user_fields = parameter.user_fields;
+                passwordToEdit.passwordsalt = parameter.passwordsalt;
+                passwordToEdit.password = parameter.password;
+                passwordToEdit.username = parameter.username;
+                passwordToEdit.domain = parameter.domain;
+                passwordToEdit.comment = parameter.comment;
+                passwordToEdit.name = parameter.name;
+                passwordToEdit.user_fields = parameter.user_fields;
             }
 
             // decrease count of passwords for the category, to which the password was assigned before, if such an category exists
@@ -310,10 +310,10 @@ namespace KeyDepot.ViewModel
                     var categoryToEdit =
                         MainList.Instance.MainObject._categoryEntries.Single(x => x.category_id == parameter.category_id);
                     categoryToEdit.passwordEntries += 1;
-                    if (foundedPasswordToEdit != null)
+                    if (passwordToEdit != null)
                     {
-                        foundedPasswordToEdit.category_id = categoryToEdit.category_id;
-                        foundedPasswordToEdit.category_name = categoryToEdit.category_name;
+                        passwordToEdit.category_id = categoryToEdit.category_id;
+                        passwordToEdit.category_name = categoryToEdit.category_name;
                     }
                 }
                 catch (Exception ex)
@@ -324,10 +324,10 @@ namespace KeyDepot.ViewModel
             }
             else
             {
-                if (foundedPasswordToEdit != null)
+                if (passwordToEdit != null)
                 {
                     // With no category chosen, the entry is detached from any category.
-                    foundedPasswordToEdit.category_id = null;
+                    passwordToEdit.category_id = null;
                 }
             }
 
@@ -357,25 +357,25 @@ namespace KeyDepot.ViewModel
         /// </summary>
         void DoDeletePasswordEntry(PasswordEntry parameter)
         {
-            var confirmd = WPFMessageBox.Show(Language.Instance.Confirmation,
+            var response = WPFMessageBox.Show(Language.Instance.Confirmation,
                                               Language.Instance.Confirmation_DeleteEntry,
                                               WPFMessageBoxButtons.YesNo, WPFMessageBoxImage.Question);
-            if (confirmd == WPFMessageBoxResult.Yes)
+            if (response == WPFMessageBoxResult.Yes)
             {
-                PasswordEntry foundedPasswordToEdit = null;
+                PasswordEntry passwordToDelete = null;
 
                 try
                 {
-                    foundedPasswordToEdit =
+                    passwordToDelete =
                         MainList.Instance.MainObject._passwordEntries.Single(x => x.password_id == parameter.password_id);
                 }
                 catch (Exception ex)
                 {
                     G.log("DoDeletePasswordEntry:Found more than one object, that use the same ID password_id. Error:" + ex.GetBaseException());
-                    foundedPasswordToEdit = null;
+                    passwordToDelete = null;
                 }
 
-                if (foundedPasswordToEdit == null)
+                if (passwordToDelete == null)
                 {
                     G.log(
                         "Error on delete Password: The Password was not in the List, seems that the entry allready was deleted..");
@@ -391,8 +391,8 @@ namespace KeyDepot.ViewModel
                 
                 // The id is recorded in deletedItems before the entry is removed from the list, so
                 // the deletion stays known after the entry itself is gone.
-                MainList.Instance.MainObject._safeEntry.deletedItems.Add(foundedPasswordToEdit.password_id);
-                MainList.Instance.MainObject._passwordEntries.Remove(foundedPasswordToEdit);
+                MainList.Instance.MainObject._safeEntry.deletedItems.Add(passwordToDelete.password_id);
+                MainList.Instance.MainObject._passwordEntries.Remove(passwordToDelete);
 
                 // decrease count of passwords for the category, to which the password was assigned, if such an category exists
                 if (!string.IsNullOrEmpty(Instance.OldCategoryId))
@@ -488,7 +488,7 @@ namespace KeyDepot.ViewModel
             // unique password_id.
             parameter.version = MainList.Instance.MainObject._safeEntry.version + 1;
             parameter.safe_id = MainList.Instance.MainObject._safeEntry.safe_id;
-            parameter.password_id = (string)ObjectId.NewObjectId();
+            parameter.password_id = ObjectId.NewObjectId();
 
             // Adding to the list and switching forms are queued on the UI dispatcher, so any list
             // bound to the UI is changed on its own thread.
@@ -633,10 +633,9 @@ namespace KeyDepot.ViewModel
                         UseAlphaLowercaseSet = _alphaCaseLower,
                         UseNumericSet = _numeric
                     };
-                var password = passwordGenerator.Generate();
                 // Assigning through the property raises PropertyChanged, so the generated text
                 // appears in the bound field.
-                Password = password;
+                Password = passwordGenerator.Generate();
             }
             else
             {
