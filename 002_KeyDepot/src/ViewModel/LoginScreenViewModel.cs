@@ -483,25 +483,25 @@ namespace KeyDepot.ViewModel
 
 							#region Test if the a local safe with the same name exits
 
-							string safename = userSalted.safe_information.safeName;
+							string safeName = userSalted.safe_information.safeName;
 							string safeFolder = G.Sk.GetValue("SafeFolderPath", G.GetAppDataPath() + "\\Safe\\");
 							if (safeFolder.Substring(0, safeFolder.Length - 1) != "\\")
 							{
 								safeFolder = safeFolder + Path.DirectorySeparatorChar;
 							}
 							if (
-								File.Exists(safeFolder + safename + ".akd"))
+								File.Exists(safeFolder + safeName + ".akd"))
 							{
 								messagesShow = true;
-								string newname = safename;
+								string newName = safeName;
 								int i = 0;
 								// Appends a counter until the name is free. For example, "Home"
 								// becomes "Home0", then "Home1", then "Home2" while those names
 								// exist.
 								while (File.Exists(
-									safeFolder + newname + ".akd"))
+									safeFolder + newName + ".akd"))
 								{
-									newname = safename + i;
+									newName = safeName + i;
 									i++;
 								}
 								Application.Current.Dispatcher.BeginInvoke(
@@ -510,17 +510,17 @@ namespace KeyDepot.ViewModel
 													WPFMessageBox.Show(Language.Instance.SafeNameAllreadyExitsShort,
 																							string.Format(Language.Instance.SafeNameAllreadyExitsPart1 + "'{0}'" +
 																														Language.Instance.SafeNameAllreadyExitsPart2 + " '{1}' " +
-																														Language.Instance.SafeNameAllreadyExitsPart3, safename, newname),
+																														Language.Instance.SafeNameAllreadyExitsPart3, safeName, newName),
 																							WPFMessageBoxImage.Information);
 
 												}));
-								safename = newname;
+								safeName = newName;
 							}
 							#endregion
-							MainList.Instance.ActiveSafeName = safename;
+							MainList.Instance.ActiveSafeName = safeName;
 							// The extension is appended here so the stored value matches the file
 							// names listed in SafeNames, as the local login does.
-							G.Sk.SetEntry("LastActiveSafeName", safename + _fileExtension);
+							G.Sk.SetEntry("LastActiveSafeName", safeName + _fileExtension);
 
 							MainList.Instance.MainObject._safeEntry.cretedCloudUser = true;
 							MainList.Instance.MainObject._safeEntry.synchronizeActive = true;
@@ -534,7 +534,7 @@ namespace KeyDepot.ViewModel
 												if (!messagesShow)
 													WPFMessageBox.Show(Language.Instance.Operation_Success,
 																							string.Format(Language.Instance.CloudLoginSuccessfullPart1 + " '{0}'" +
-																														Language.Instance.CloudLoginSuccessfullPart2, safename),
+																														Language.Instance.CloudLoginSuccessfullPart2, safeName),
 																							WPFMessageBoxImage.Information);
 
 												MainWindow main = new MainWindow();
@@ -701,23 +701,23 @@ namespace KeyDepot.ViewModel
 						else
 						{
 							// Key exits, test for filename
-							string newfilename = Path.GetFileNameWithoutExtension(openFileDialog.FileName);
+							string newFileName = Path.GetFileNameWithoutExtension(openFileDialog.FileName);
 							string safeFolder = G.Sk.GetValue("SafeFolderPath", G.GetAppDataPath() + "\\Safe\\");
-							string newname = newfilename;
+							string newName = newFileName;
 							int i = 0;
 							// Same renaming scheme as the cloud login: "Work" tries "Work0",
 							// "Work1" and so on until no .akd with that name exists in the safe
 							// folder.
 							while (File.Exists(
-									safeFolder + newname + ".akd"))
+									safeFolder + newName + ".akd"))
 							{
-								newname = newfilename + i;
+								newName = newFileName + i;
 								i++;
 							}
-							newfilename = newname + ".akd";
+							newFileName = newName + ".akd";
 							File.Copy(openFileDialog.FileName,
 										  G.Sk.GetValue("SafeFolderPath", G.GetAppDataPath() + "\\Safe\\") +
-										  Path.GetFileName(newfilename)); // Copy
+										  Path.GetFileName(newFileName)); // Copy
 						}
 						Instance.UpdateSafeNames();
 						break;
