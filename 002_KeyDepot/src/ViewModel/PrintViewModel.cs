@@ -157,15 +157,15 @@ namespace KeyDepot.ViewModel
         
         #endregion
 
-        private static TextMeasurement _tm;
+        private static TextMeasurement _textMeasurement;
 
-        private static Document CreateDocument(string Category)
+        private static Document CreateDocument(string categoryName)
         {
             var document = new Document();
             document.DefaultPageSetup.Orientation = Orientation.Landscape;
             // Must be created before any cell text is added, because AdjustIfTooWideToFitIn
-            // measures through _tm.
-            _tm = new TextMeasurement(XGraphics.CreateMeasureContext(new XSize(2000, 2000), XGraphicsUnit.Point, XPageDirection.Downwards), document.Styles["Normal"].Font.Clone());
+            // measures through _textMeasurement.
+            _textMeasurement = new TextMeasurement(XGraphics.CreateMeasureContext(new XSize(2000, 2000), XGraphicsUnit.Point, XPageDirection.Downwards), document.Styles["Normal"].Font.Clone());
 
             // Add a section to the document.
             var sec = document.AddSection();
@@ -211,11 +211,11 @@ namespace KeyDepot.ViewModel
             cell.AddParagraph(Language.Instance.PDFExport_Comment);
             var index = 1;
 
-            if (Category != null && !Category.Equals(Language.Instance.PrintPasswordEntries_CategoryAll))
+            if (categoryName != null && !categoryName.Equals(Language.Instance.PrintPasswordEntries_CategoryAll))
             {
                 // Entries whose category id is null never match a named category; they appear
                 // only in the "all" export.
-                foreach (var item in MainList.Instance.MainObject._passwordEntries.Where(x => x.category_id != null && MainList.Instance.GetCategoryList().Any(c => c.category_id == x.category_id && c.category_name == Category)).OrderBy(x => x.name))
+                foreach (var item in MainList.Instance.MainObject._passwordEntries.Where(x => x.category_id != null && MainList.Instance.GetCategoryList().Any(c => c.category_id == x.category_id && c.category_name == categoryName)).OrderBy(x => x.name))
                 {
                     row = table.AddRow();
 
@@ -412,14 +412,14 @@ namespace KeyDepot.ViewModel
             var availableWidth = column.Width - column.Table.Borders.Width - cell.Borders.Width;
             // Distinct keeps a repeated long word from being split twice, because the first
             // Replace already rewrites every occurrence of it.
-            var toobigwords = text.Split(" ".ToCharArray()).Distinct().Where(s => TooWide(s, availableWidth));
+            var tooWideWords = text.Split(" ".ToCharArray()).Distinct().Where(s => TooWide(s, availableWidth));
             var sb = new StringBuilder(text);
-            foreach (var biggie in toobigwords)
+            foreach (var tooWideWord in tooWideWords)
             {
-                var replacement = MakeFit(biggie, availableWidth);
+                var replacement = MakeFit(tooWideWord, availableWidth);
                 // Replace works on substrings, so a long word that also occurs inside a longer
                 // word is broken there as well.
-                sb.Replace(biggie, replacement);
+                sb.Replace(tooWideWord, replacement);
             }
             return sb.ToString();
         }
@@ -427,8 +427,8 @@ namespace KeyDepot.ViewModel
         private static bool TooWide(string word, Unit width)
         {
             // Measures with the Normal style font captured in CreateDocument, so it must only run
-            // after _tm has been set for the current document.
-            double widthInPoints = _tm.MeasureString(word, UnitType.Point).Width;
+            // after _textMeasurement has been set for the current document.
+            double widthInPoints = _textMeasurement.MeasureString(word, UnitType.Point).Width;
             return widthInPoints > width.Point;
         }
 
@@ -440,19 +440,19 @@ namespace KeyDepot.ViewModel
         private static string MakeFit(string word, Unit width)
         {
             var sb = new StringBuilder();
-            var partialword = string.Empty;
+            var partialWord = string.Empty;
             foreach (var c in word)
             {
-                if (TooWide(partialword + c, width))
+                if (TooWide(partialWord + c, width))
                 {
-                    sb.Append(partialword);
+                    sb.Append(partialWord);
                     sb.Append('\r');
-                    partialword = c.ToString();
+                    partialWord = c.ToString();
                     continue;
                 }
-                partialword += c;
+                partialWord += c;
             }
-            sb.Append(partialword);
+            sb.Append(partialWord);
             return sb.ToString();
         }
     }
