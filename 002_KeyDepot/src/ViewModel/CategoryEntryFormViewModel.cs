@@ -76,7 +76,7 @@ namespace KeyDepot.ViewModel
                         entry.passwordEntries = 0;
                         // Positions are 1-based and run without gaps, so the new entry goes last.
                         // With 3 categories it gets position 4.
-                        entry.position = MainList.Instance.MainObject._categoryEntries.Count + 1; ;
+                        entry.position = MainList.Instance.MainObject._categoryEntries.Count + 1;
                         entry.safe_id = MainList.Instance.MainObject._safeEntry.safe_id;
                         // Without this flag the addition is not picked up as a local change to
                         // sync.
@@ -109,15 +109,15 @@ namespace KeyDepot.ViewModel
                     // Closes the gap left by the deleted entry. With positions 1..5 and entry 3
                     // deleted, 4 and 5 become 3 and 4. The deleted entry is not matched because
                     // the test is strictly greater.
-                    IEnumerable<CategoryEntry> upperentries =
+                    IEnumerable<CategoryEntry> upperEntries =
                         MainList.Instance.MainObject._categoryEntries.Where(x => x.position > entry.position);
 
                     // The Where query is lazy and runs during this loop, so it sees the list
                     // before the Remove below.
-                    foreach (CategoryEntry upentry in upperentries)
+                    foreach (CategoryEntry upperEntry in upperEntries)
                     {
-                        upentry.position = upentry.position - 1;
-                        upentry.version = MainList.Instance.MainObject._safeEntry.version + 1;
+                        upperEntry.position = upperEntry.position - 1;
+                        upperEntry.version = MainList.Instance.MainObject._safeEntry.version + 1;
                     }
 
                     // Passwords in the deleted category are kept but left without a category. Both
@@ -158,17 +158,17 @@ namespace KeyDepot.ViewModel
                 return;
             }
             // A null or empty result from the prompt leaves the name unchanged.
-            string Name = EditCategoryNameWindow.Prompt(entry.category_name);
-            if (Name != null && Name.Length > 0)
+            string newName = EditCategoryNameWindow.Prompt(entry.category_name);
+            if (newName != null && newName.Length > 0)
             {
                 // Looks the entry up by id in the main list, so the change lands on the stored
                 // entry rather than only on the passed instance.
-                CategoryEntry change =
+                CategoryEntry storedEntry =
                   MainList.Instance.MainObject._categoryEntries.SingleOrDefault(x => x.category_id == entry.category_id);
-                if (change != null)
+                if (storedEntry != null)
                 {
-                    change.version = MainList.Instance.MainObject._safeEntry.version + 1;
-                    change.category_name = Name;
+                    storedEntry.version = MainList.Instance.MainObject._safeEntry.version + 1;
+                    storedEntry.category_name = newName;
                     MainList.Instance.MainObject._safeEntry.localChange = true;
                     ManageCategoryEntryForm.Instance.RefreshList();
                 }
@@ -189,14 +189,14 @@ namespace KeyDepot.ViewModel
                 {
                     // SingleOrDefault throws if two entries share the target position. The
                     // exception is caught and logged below, and the list is refreshed anyway.
-                    CategoryEntry change =
+                    CategoryEntry neighbour =
                     MainList.Instance.MainObject._categoryEntries.SingleOrDefault(x => x.position == entry.position - 1);
-                    if (change != null)
+                    if (neighbour != null)
                     {
                         // Swap: the neighbour above moves down into this entry's slot. Both
                         // entries get a new version so both positions sync.
-                        change.position = change.position + 1;
-                        change.version = MainList.Instance.MainObject._safeEntry.version + 1;
+                        neighbour.position = neighbour.position + 1;
+                        neighbour.version = MainList.Instance.MainObject._safeEntry.version + 1;
                     }
                     // The entry moves up even if no neighbour was found at the position above.
                     entry.version = MainList.Instance.MainObject._safeEntry.version + 1;
@@ -224,12 +224,12 @@ namespace KeyDepot.ViewModel
                 {
                     // Mirror of UpCategory: the neighbour below moves up and this entry moves
                     // down.
-                    CategoryEntry change =
+                    CategoryEntry neighbour =
                     MainList.Instance.MainObject._categoryEntries.SingleOrDefault(x => x.position == entry.position + 1);
-                    if (change != null)
+                    if (neighbour != null)
                     {
-                        change.position = change.position - 1;
-                        change.version = MainList.Instance.MainObject._safeEntry.version + 1;
+                        neighbour.position = neighbour.position - 1;
+                        neighbour.version = MainList.Instance.MainObject._safeEntry.version + 1;
                     }
                     entry.position = entry.position + 1;
                     entry.version = MainList.Instance.MainObject._safeEntry.version + 1;
@@ -308,8 +308,8 @@ namespace KeyDepot.ViewModel
             {
                 if (_editCategoryCmd == null)
                 {
-                    // The parameter is cast here. Unlike delete, EditCategory has no null check
-                    // and reads entry.category_name directly.
+                    // The parameter is cast here; as in delete, EditCategory itself handles a null
+                    // entry.
                     _editCategoryCmd = new RelayCommand((o) => { DoEditCategory((CategoryEntry)o); });
                 }
                 return _editCategoryCmd;
@@ -319,10 +319,10 @@ namespace KeyDepot.ViewModel
         /// <summary>
         /// Calls the EditCategory method to change the name of the given CategoryEntry
         /// </summary>
-        /// <param name="entry">object param</param>
+        /// <param name="entry">CategoryEntry param</param>
         private void DoEditCategory(CategoryEntry entry)
         {
-            EditCategory(entry as CategoryEntry);
+            EditCategory(entry);
         }
 
         /// <summary>
@@ -344,10 +344,10 @@ namespace KeyDepot.ViewModel
         /// <summary>
         /// Calls the UpCategory method to move the given CategoryEntry one position up
         /// </summary>
-        /// <param name="entry">object param</param>
+        /// <param name="entry">CategoryEntry param</param>
         private void DoUpCategory(CategoryEntry entry)
         {
-            UpCategory(entry as CategoryEntry);
+            UpCategory(entry);
         }
 
         /// <summary>
@@ -369,10 +369,10 @@ namespace KeyDepot.ViewModel
         /// <summary>
         /// Calls the DownCategory method to move the given CategoryEntry one position down
         /// </summary>
-        /// <param name="entry">object param</param>
+        /// <param name="entry">CategoryEntry param</param>
         private void DoDownCategory(CategoryEntry entry)
         {
-            DownCategory(entry as CategoryEntry);
+            DownCategory(entry);
         }
         #endregion Commands
 
