@@ -11,7 +11,7 @@ using KeyDepot.Utils;
 namespace KeyDepot.ViewModel
 {
     /// <summary>
-    /// Copies a decrypted username or password to the clipboard and clears it after _secondstoCopy
+    /// Copies a decrypted username or password to the clipboard and clears it after _secondsToCopy
     /// seconds, while InMemoryHeight counts down once per second for the visual countdown.
     /// </summary>
     class CopyPasswordEntryFormViewModel : ViewModelBase
@@ -32,7 +32,7 @@ namespace KeyDepot.ViewModel
         /// Read once at construction, so a changed setting applies only to later instances. A value
         /// of zero would make the per-second height step divide by zero.
         /// </summary>
-        readonly int _secondstoCopy = G.Sk.GetValue("SecondsToCopy", 60);
+        readonly int _secondsToCopy = G.Sk.GetValue("SecondsToCopy", 60);
         #endregion
 
         #region Properties
@@ -56,7 +56,6 @@ namespace KeyDepot.ViewModel
             }
         }
 
-        static Action<Task> er;
         #endregion
         /// <summary>
         /// The timer shrinks the bar every second, and the continuation runs on the UI context
@@ -73,7 +72,7 @@ namespace KeyDepot.ViewModel
 
             // A running wait is not interrupted, but once a newer copy has cancelled the token its
             // continuation leaves the newer countdown alone.
-            _counterTask = Task.Factory.StartNew(() => Thread.Sleep(_secondstoCopy * 1000), ct).ContinueWith(t =>
+            _counterTask = Task.Factory.StartNew(() => Thread.Sleep(_secondsToCopy * 1000), ct).ContinueWith(t =>
                 {
                     if (ct.IsCancellationRequested)
                     {
@@ -98,7 +97,7 @@ namespace KeyDepot.ViewModel
 
             // Each copy starts a fresh wait. An earlier wait that is still pending has been
             // cancelled, so it does not clear the newer copy.
-            _clipboardTask =Task.Factory.StartNew(() => Thread.Sleep(_secondstoCopy*1000), ct).ContinueWith(t =>
+            _clipboardTask =Task.Factory.StartNew(() => Thread.Sleep(_secondsToCopy*1000), ct).ContinueWith(t =>
                 {
                     if (ct.IsCancellationRequested)
                     {
@@ -156,7 +155,7 @@ namespace KeyDepot.ViewModel
         private void ReduceHeightItemInMemory(object sender, ElapsedEventArgs e)
         {
             _ticks++;
-            InMemoryHeight = _heightOfCounter - _heightOfCounter * _ticks / _secondstoCopy;
+            InMemoryHeight = _heightOfCounter - _heightOfCounter * _ticks / _secondsToCopy;
         }
 
         private void DoCopyUsername(PasswordEntry parameter)
