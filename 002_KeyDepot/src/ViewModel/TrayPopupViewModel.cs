@@ -97,14 +97,14 @@ namespace KeyDepot.ViewModel
                 // An invalid domain still shows the copy window, just without opening a browser.
                 G.log("Domain is not valid or not set.");
                 
-                var window1 = new CopyPasswordEntryView(parameter);
-                window1.ShowDialog();
+                var invalidDomainWindow = new CopyPasswordEntryView(parameter);
+                invalidDomainWindow.ShowDialog();
 
                 return;
             }
 
-            var window2 = new CopyPasswordEntryView(parameter);
-            window2.ShowDialog();
+            var noDomainWindow = new CopyPasswordEntryView(parameter);
+            noDomainWindow.ShowDialog();
         }
 
         public bool IsValidUrl(string url)
@@ -165,8 +165,6 @@ namespace KeyDepot.ViewModel
         {
             // Setter raises PropertyChanged, so bound views pick up the new list.
             PasswordEntries = MainList.Instance.GetPasswordList();
-
-            return;
         }
 
         public void SearchByName(string name)
@@ -178,9 +176,6 @@ namespace KeyDepot.ViewModel
                 // unchanged.
                 PasswordEntries = new ObservableCollection<PasswordEntry>(MainList.Instance.MainObject._passwordEntries.Where(x => x.name.ToUpper().Contains(name.ToUpper())));
                 InvokePropertyChanged("PasswordEntries");
-
-                return;
-
             }
             catch (Exception e)
             {
@@ -197,7 +192,6 @@ namespace KeyDepot.ViewModel
                 // later changes to it.
                 PasswordEntries = MainList.Instance.MainObject._passwordEntries;
                 InvokePropertyChanged("PasswordEntries");
-                return;
             }
             catch (Exception e)
             {
