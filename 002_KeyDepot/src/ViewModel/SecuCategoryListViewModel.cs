@@ -17,13 +17,13 @@ namespace KeyDepot.ViewModel
             get { return _instance; }
         }
 
-        private ObservableCollection<CategoryEntry> _categoriesEntries = new ObservableCollection<CategoryEntry>();
+        private ObservableCollection<CategoryEntry> _categoryEntries = new ObservableCollection<CategoryEntry>();
         public ObservableCollection<CategoryEntry> CategoryEntries
         {
-            get { return _categoriesEntries; }
+            get { return _categoryEntries; }
             set
             {
-                _categoriesEntries = value;
+                _categoryEntries = value;
                 InvokePropertyChanged("CategoryEntries");
             }
 
@@ -34,9 +34,9 @@ namespace KeyDepot.ViewModel
         /// </summary>
         public void SetUnActiveToAllCategory()
         {
-            foreach (var cat in _categoriesEntries)
+            foreach (var category in _categoryEntries)
             {
-                cat.active = false;
+                category.active = false;
             }
         }
 
@@ -46,7 +46,7 @@ namespace KeyDepot.ViewModel
             _instance = this;
             // The field is assigned directly, so no CategoryEntries change notification is raised
             // during construction.
-            _categoriesEntries = Model.MainList.Instance.GetCategoryList();
+            _categoryEntries = Model.MainList.Instance.GetCategoryList();
         }
 
           

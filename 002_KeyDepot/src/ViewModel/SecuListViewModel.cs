@@ -322,12 +322,12 @@ namespace KeyDepot.ViewModel
             try
             {
 
-                ObservableCollection<PasswordEntry> temp=  MainList.Instance.MainObject._passwordEntries;
+                ObservableCollection<PasswordEntry> passwordEntries=  MainList.Instance.MainObject._passwordEntries;
 
                 // Builds a detached copy, so entries added later to the model do not appear until
                 // the filter is applied again.
                 PasswordEntries = new ObservableCollection<PasswordEntry>(
-                    temp.Where(x => x.category_id == categoryId));
+                    passwordEntries.Where(x => x.category_id == categoryId));
 
                 InvokePropertyChanged("PasswordEntries");
             }
