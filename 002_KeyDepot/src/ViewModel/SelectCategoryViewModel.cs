@@ -34,10 +34,10 @@ namespace KeyDepot.ViewModel
             {
                 return new DelegateCommand(delegate
                 {
-                    ComboBox list = SelectCategoryWindow.Instance.SelectCategory;
+                    ComboBox categoryBox = SelectCategoryWindow.Instance.SelectCategory;
 
                     // Nothing is changed and the window stays open until a category is chosen.
-                    if (list.SelectedItem == null)
+                    if (categoryBox.SelectedItem == null)
                     {
                         WPFMessageBox.Show(
                              Language.Instance.CategorySelectWindow_ErrorMSG,
