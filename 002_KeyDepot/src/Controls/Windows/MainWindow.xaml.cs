@@ -53,25 +53,25 @@ namespace KeyDepot.Controls.Windows {
       // Saved coordinates are used only if they fall inside some screen's working area, so a
       // window saved on a monitor that is now disconnected is not placed off-screen. X and Y are
       // checked separately; a coordinate that fails keeps the XAML default.
-      int ii = AbSettings.G.Sk.GetValue("Defaults.MainWindowPositionX", 10);
-      int jj = AbSettings.G.Sk.GetValue("Defaults.MainWindowPositionY", 10);
+      int savedX = AbSettings.G.Sk.GetValue("Defaults.MainWindowPositionX", 10);
+      int savedY = AbSettings.G.Sk.GetValue("Defaults.MainWindowPositionY", 10);
       bool setX = false;
       bool setY = false;
-      foreach (var scr in ScreenHelper.AllScreens()) {
-        if (scr.WorkingArea.Left <= ii &&
-            ii < scr.WorkingArea.Right) {
+      foreach (var screen in ScreenHelper.AllScreens()) {
+        if (screen.WorkingArea.Left <= savedX &&
+            savedX < screen.WorkingArea.Right) {
           setX = true;
         }
-        if (scr.WorkingArea.Top <= jj &&
-            jj < scr.WorkingArea.Bottom) {
+        if (screen.WorkingArea.Top <= savedY &&
+            savedY < screen.WorkingArea.Bottom) {
           setY = true;
         }
       }
       if (setX) {
-        Left = ii;
+        Left = savedX;
       }
       if (setY) {
-        Top = jj;
+        Top = savedY;
       }
       // read and set width and height
       int w = AbSettings.G.Sk.GetValue("Defaults.MainWindowWidth", -1);
@@ -136,14 +136,14 @@ namespace KeyDepot.Controls.Windows {
         // here an automatic sync of global safe would be fine
         if (MainList.Instance.MainObject._safeEntry.localChange &&
             MainList.Instance.MainObject._safeEntry.synchronizeActive) {
-          var _messageQuestion = WPFMessageBox.Show(KeyDepot.Language.Instance.MainWindow_ExitProgrammMissingSnyc,
+          var answer = WPFMessageBox.Show(KeyDepot.Language.Instance.MainWindow_ExitProgrammMissingSnyc,
                                                     KeyDepot.Language.Instance.MainWindow_ExitProgrammMissingSnycAsk,
                                                     WPFMessageBoxButtons.YesNo);
-          if (_messageQuestion == WPFMessageBoxResult.Yes) {
-            Task t1 = Task.Factory.StartNew(() => {
+          if (answer == WPFMessageBoxResult.Yes) {
+            Task syncTask = Task.Factory.StartNew(() => {
               MainModel.Instance.SyncSafeNow();
             });
-            t1.Wait();
+            syncTask.Wait();
             // The sync queued its new entries on this thread: let them arrive, then save again.
             Dispatcher.Invoke(new Action(() => MainList.Instance.SaveGlobalSafe(false)), DispatcherPriority.Background);
           }
@@ -167,13 +167,13 @@ namespace KeyDepot.Controls.Windows {
     /// locked in the tray. The current process then shuts down.
     /// </summary>
     private void SetAutoCloseTimer() {
-      int i = AbSettings.G.Sk.GetValue("SafeAutoCloseMinutes", 30);
+      int minutes = AbSettings.G.Sk.GetValue("SafeAutoCloseMinutes", 30);
       // A timer from an earlier minimize must not fire later on its own.
       if (_timer != null) {
         _timer.Stop();
       }
-      if (i != -1) {
-        _timer = new DispatcherTimer(new TimeSpan(0, i, 0),
+      if (minutes != -1) {
+        _timer = new DispatcherTimer(new TimeSpan(0, minutes, 0),
                                      DispatcherPriority.Normal,
                                      delegate {
                                        // The timer is stopped and cleared first so that it fires
@@ -193,8 +193,8 @@ namespace KeyDepot.Controls.Windows {
                                          var notifyIcon = (NotificationScheduler)this.FindResource("NotifyIcon");
                                          notifyIcon.Dispose();
                                          AbSettings.G.log("Automatic close the safe and then restart the application itself.");
-                                         string resourceAssembly = Environment.ProcessPath;
-                                         Process.Start(resourceAssembly, "/minimize");
+                                         string processPath = Environment.ProcessPath;
+                                         Process.Start(processPath, "/minimize");
                                          Application.Current.Shutdown();
                                        }));
                                      },
@@ -206,7 +206,7 @@ namespace KeyDepot.Controls.Windows {
     private void m_window_Loaded(object sender, RoutedEventArgs e) {
       // The application's main window is set to this window, replacing the login window that was
       // shown before it.
-      Application.Current.MainWindow = (Window)this;
+      Application.Current.MainWindow = this;
         AppReady();
         AbSettings.G.log("MainWindow Loaded finished after calling Regscreen-Test after: " + (DateTime.Now - App.startupTime).TotalMilliseconds + "ms (" + closedBecauseDoesntWantToRegister + ")");
     }
@@ -301,12 +301,12 @@ namespace KeyDepot.Controls.Windows {
 
       // The monitor under the cursor is the one used, so the window fills the screen it was
       // clicked on.
-      var scrn = System.Windows.Forms.Screen.FromPoint(System.Windows.Forms.Cursor.Position);
+      var screen = System.Windows.Forms.Screen.FromPoint(System.Windows.Forms.Cursor.Position);
 
-      Height = scrn.WorkingArea.Height;
-      Width = scrn.WorkingArea.Width;
-      Left = scrn.WorkingArea.X;
-      Top = scrn.WorkingArea.Y;
+      Height = screen.WorkingArea.Height;
+      Width = screen.WorkingArea.Width;
+      Left = screen.WorkingArea.X;
+      Top = screen.WorkingArea.Y;
     }
 
     private void Restore() {
@@ -336,11 +336,11 @@ namespace KeyDepot.Controls.Windows {
     private void m_move_MouseMove(object sender, MouseEventArgs e) {
       if (e.LeftButton == MouseButtonState.Pressed) {
         if (WindowState == WindowState.Maximized) {
-          var aktTop = Top;
+          var currentTop = Top;
           WindowState = WindowState.Normal;
           this.DragMove();
           UpdateLayout();
-          Top = aktTop;
+          Top = currentTop;
         }
       }
     }
