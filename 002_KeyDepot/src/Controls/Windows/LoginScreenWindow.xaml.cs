@@ -29,9 +29,9 @@ namespace KeyDepot.Controls.Windows {
 
       // Every argument is checked, including the executable path at index 0, so the switch works
       // at any position.
-      string[] cmdLine = Environment.GetCommandLineArgs();
-      foreach (string line in cmdLine) {
-        if (line == "/minimize") {
+      string[] args = Environment.GetCommandLineArgs();
+      foreach (string arg in args) {
+        if (arg == "/minimize") {
           AbSettings.G.log("Start a Application in minimize mode.");
           Height = 300;
           Width = 560;
@@ -57,8 +57,7 @@ namespace KeyDepot.Controls.Windows {
     /// current SecureString.
     /// </summary>
     private void PasswordBox_OnPasswordChanged(object sender, RoutedEventArgs e) {
-      SecureString keyPasswordBox = passwordBox.SecurePassword;
-      LoginScreenViewModel.Instance.SafePassword = keyPasswordBox;
+      LoginScreenViewModel.Instance.SafePassword = passwordBox.SecurePassword;
     }
 
     /// <summary>
