@@ -12,7 +12,7 @@ namespace KeyDepot.Controls.Request
         public DalraDexOldSafePasswordWindow()
         {
             this.InitializeComponent();
-            this.Loaded += this.SecurityCheckWindow_Loaded;
+            this.Loaded += this.DalraDexOldSafePasswordWindow_Loaded;
         }
 
         private void btnOk_Click(object sender, RoutedEventArgs e)
@@ -54,7 +54,7 @@ namespace KeyDepot.Controls.Request
             get { return txtPasswordResponse.SecurePassword; }
         }
 
-        private void SecurityCheckWindow_Loaded(object sender, RoutedEventArgs e)
+        private void DalraDexOldSafePasswordWindow_Loaded(object sender, RoutedEventArgs e)
         {
             txtPasswordResponse.Focus();
         }

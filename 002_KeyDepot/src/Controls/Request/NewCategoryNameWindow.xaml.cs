@@ -11,7 +11,7 @@ namespace KeyDepot.Controls.Request
         {
             this.InitializeComponent();
             // Focus is set on Loaded so typing goes straight into the name box.
-            this.Loaded += this.EditCategoryNameWindow_Loaded;
+            this.Loaded += this.NewCategoryNameWindow_Loaded;
         }
 
         private void btnOk_Click(object sender, RoutedEventArgs e)
@@ -57,7 +57,7 @@ namespace KeyDepot.Controls.Request
             get { return txtResponse.Text; }
         }
 
-        private void EditCategoryNameWindow_Loaded(object sender, RoutedEventArgs e)
+        private void NewCategoryNameWindow_Loaded(object sender, RoutedEventArgs e)
         {
             txtResponse.Focus();
         }

@@ -12,7 +12,7 @@ namespace KeyDepot.Controls.Request
         public NewSafePasswordWindow()
         {
             this.InitializeComponent();
-            this.Loaded += this.SecurityCheckWindow_Loaded;
+            this.Loaded += this.NewSafePasswordWindow_Loaded;
         }
 
         private void btnOk_Click(object sender, RoutedEventArgs e)
@@ -59,7 +59,7 @@ namespace KeyDepot.Controls.Request
             get { return txtPasswordResponse.SecurePassword; }
         }
 
-        private void SecurityCheckWindow_Loaded(object sender, RoutedEventArgs e)
+        private void NewSafePasswordWindow_Loaded(object sender, RoutedEventArgs e)
         {
             txtPasswordResponse.Focus();
         }
