@@ -79,11 +79,11 @@ namespace KeyDepot.Controls.Wizard
             // trailing backslash, as the default has.
             string path = AbSettings.G.Sk.GetValue("SafeFolderPath", AbSettings.G.GetAppDataPath() + "\\Safe\\");
 
-            var invalidChecker = !string.IsNullOrEmpty(safename) &&
+            var validName = !string.IsNullOrEmpty(safename) &&
                                  safename.IndexOfAny(Path.GetInvalidFileNameChars()) < 0 &&
                                  !File.Exists(Path.Combine(path, SafeName.Text));
 
-            if (safename.Length <= 3 || !invalidChecker)
+            if (safename.Length <= 3 || !validName)
             {
                 SafeName.BorderBrush = Brushes.Red;
                 CreateNewSafeViewModel.Instance.NotValidSafeName = true;
@@ -141,13 +141,13 @@ namespace KeyDepot.Controls.Wizard
                 CreateNewSafeViewModel.Instance.NotValidSafePassword = true;
                 return;
             }
-            PasswordStrengthMeter.PasswordScore pwStrenght =
+            PasswordStrengthMeter.PasswordScore passwordStrength =
                 PasswordStrengthMeter.CheckStrength(SafePassword.Password);
             // Blank, VeryWeak and Weak are rejected. Medium and stronger pass, the same threshold
             // PasswordChanged uses to enable Next.
-            if (pwStrenght == PasswordStrengthMeter.PasswordScore.Blank ||
-                pwStrenght == PasswordStrengthMeter.PasswordScore.VeryWeak ||
-                pwStrenght == PasswordStrengthMeter.PasswordScore.Weak)
+            if (passwordStrength == PasswordStrengthMeter.PasswordScore.Blank ||
+                passwordStrength == PasswordStrengthMeter.PasswordScore.VeryWeak ||
+                passwordStrength == PasswordStrengthMeter.PasswordScore.Weak)
             {
                 SafePassword.BorderBrush = Brushes.Red;
                 WizardCreateSafe.CurrentPage = (WizardPage)sender;
@@ -186,11 +186,11 @@ namespace KeyDepot.Controls.Wizard
 
         private void WizardCreateSafe_OnNext(object sender, Xceed.Wpf.Toolkit.Core.CancelRoutedEventArgs e)
         {
-            var context = sender as Xceed.Wpf.Toolkit.Wizard;
+            var wizard = sender as Xceed.Wpf.Toolkit.Wizard;
             backPressed = false;
             // Items[4] is Page4 by its order in the XAML. Reordering the pages changes which page
             // triggers creation.
-            if (context != null && context.CurrentPage == WizardCreateSafe.Items[4]) checkedInput = true;
+            if (wizard != null && wizard.CurrentPage == WizardCreateSafe.Items[4]) checkedInput = true;
         }
 
         private void Page4_Leave(object sender, RoutedEventArgs e)
