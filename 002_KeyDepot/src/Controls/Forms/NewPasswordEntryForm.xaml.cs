@@ -115,12 +115,12 @@ namespace KeyDepot.Controls.Forms
             {
                 try
                 {
-                    string Url = this.Domain.Text;
-                    if (!Url.StartsWith("http://") && !Url.StartsWith("https://"))
+                    string url = this.Domain.Text;
+                    if (!url.StartsWith("http://") && !url.StartsWith("https://"))
                     {
-                        Url = "http://" + Url;
+                        url = "http://" + url;
                     }
-                    InternetTools.OpenURL(Url);
+                    InternetTools.OpenURL(url);
                 }
                 catch (Exception ex)
                 {
@@ -156,14 +156,14 @@ namespace KeyDepot.Controls.Forms
                     {
                         this.btnUrl.IsEnabled = AbCommons.Internet.InternetTools.IsValidUrl(url);
                         string host;
-                        Uri myUri = new Uri(url);
-                        if (myUri.Authority.StartsWith("www."))
+                        Uri uri = new Uri(url);
+                        if (uri.Authority.StartsWith("www."))
                         {
-                            host = myUri.Authority.Substring(4);
+                            host = uri.Authority.Substring(4);
                         }
                         else
                         {
-                            host = myUri.Authority;
+                            host = uri.Authority;
                         }
 
                         string brandLogoName = string.Format("{0}.{1}", host, "png");
@@ -175,7 +175,7 @@ namespace KeyDepot.Controls.Forms
                         brandImage.BeginInit();
                         brandImage.UriSource = brandImageUri;
                         brandImage.EndInit();
-                        //Check if Logo exits and load the Brandklogo other wise load the default klogo
+                        //Check if Logo exists and load the Brandlogo otherwise load the default logo
 
                         BrandLogo.Source = brandImage;
                         // The logo is stored on the entry so that it stays with it, not just with
@@ -183,7 +183,7 @@ namespace KeyDepot.Controls.Forms
                         PasswordEntryFormViewModel.PasswordEntry.brandpath = brandImage; 
                     }
 
-                    catch (Exception ex)
+                    catch (Exception)
                     {
                         // Any failure in the try block ends here, so the entry always gets a logo.
                         // btnUrl keeps whatever state it had reached.
