@@ -11,7 +11,7 @@ using KeyDepotRestInterface;
 namespace KeyDepot.Controls.Forms
 {
     /// <summary>
-    /// Useroder with the SettingsForm
+    /// User control with the SettingsForm
     /// </summary>
     public partial class SettingsForm
     {
@@ -32,7 +32,7 @@ namespace KeyDepot.Controls.Forms
             Cursor = Cursors.Arrow;
         }
 
-        private void Link_Click_1(object sender, EventArgs e)
+        private void Link_Click_Log_Folder(object sender, EventArgs e)
         {
             // Opens the folder that holds the log file, not the file itself.
             AbGui.Helper.CreateProcess(Path.GetDirectoryName(AbSettings.G.GetLogFilePath()));
@@ -69,7 +69,7 @@ namespace KeyDepot.Controls.Forms
         }
 
         /// <summary>
-        /// Resize the Main Settings panner because scrollbar are overlay some text!
+        /// Resize the main settings panel because the scrollbar overlays some text!
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
@@ -78,7 +78,7 @@ namespace KeyDepot.Controls.Forms
             //Increase for scrollbar
             Width += 10;
 
-            //Recalc the Rendersize and reiszing!
+            //Recalc the RenderSize and resize!
             RenderSize = DesiredSize;
         }
     }
