@@ -56,7 +56,7 @@ namespace KeyDepot.Controls.TrayPopup
             PasswordList.Visibility = Visibility.Collapsed;
         }
 
-        private void ProjectListView_OnRequestBringIntoView(object sender, RequestBringIntoViewEventArgs e)
+        private void PasswordList_OnRequestBringIntoView(object sender, RequestBringIntoViewEventArgs e)
         {
             // Handling the request stops the list from scrolling an item into view when it is
             // focused or selected.

@@ -35,10 +35,10 @@ namespace KeyDepot.Controls.UserControls
             if (CopyPasswordEntryView.Instance != null)
                 CopyPasswordEntryView.Instance.Close();
 
-            var pe = (PasswordEntry)DataContext;
+            var entry = (PasswordEntry)DataContext;
             // The stored address is encrypted with the entry's own salt, so it must be decrypted
             // before it can be checked or opened.
-            var domain = SimpleAes.AesDecryption(pe.domain, pe.passwordsalt);
+            var domain = SimpleAes.AesDecryption(entry.domain, entry.passwordsalt);
             if (!domain.StartsWith("http://") && !domain.StartsWith("https://"))
                 domain = "http://" + domain;
 

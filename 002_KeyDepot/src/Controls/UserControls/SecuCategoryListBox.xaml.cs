@@ -19,7 +19,7 @@ namespace KeyDepot.Controls.UserControls {
       /// <summary>
       /// Marking the event handled stops the list from scrolling by itself when an item gets focus.
       /// </summary>
-      private void ProjectListView_OnRequestBringIntoView(object sender, RequestBringIntoViewEventArgs e) {
+      private void CategoryList_OnRequestBringIntoView(object sender, RequestBringIntoViewEventArgs e) {
         e.Handled = true;
       }
 

@@ -23,7 +23,7 @@ namespace KeyDepot.Controls.UserControls
         /// Wired to every ListViewItem by the EventSetter in the item container style, so it runs
         /// for each item rather than once for the whole list.
         /// </summary>
-        private void ProjectListView_OnRequestBringIntoView(object sender, RequestBringIntoViewEventArgs e)
+        private void PasswordList_OnRequestBringIntoView(object sender, RequestBringIntoViewEventArgs e)
         {
             // Do not allow Scrollview to apply standard "BringIntoView" to listview element when user select some (e.g. by up and down buttons)
             // A value of True tells WPF that we handled the request, and it doesn't need to look for other handlers
