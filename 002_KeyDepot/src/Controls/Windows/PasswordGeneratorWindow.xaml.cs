@@ -36,11 +36,11 @@ namespace KeyDepot.Controls.Windows
         /// The view model gets the entry passed in; the parameterless constructor builds one
         /// without an entry.
         /// </summary>
-        public PasswordGeneratorWindow(PasswordEntry parameter)
+        public PasswordGeneratorWindow(PasswordEntry passwordEntry)
         {
             InitializeComponent();
             Instance = this;
-            this.ViewModel = new PasswordGenerateViewModel(parameter);
+            this.ViewModel = new PasswordGenerateViewModel(passwordEntry);
             this.DataContext = this.ViewModel;
         }
 

@@ -25,10 +25,10 @@ namespace KeyDepot.Controls.Windows
         private static PasswordEntry _passwordEntry;
 
         /// <summary>
-        /// Registered under the name "PasswordEntry", so XAML bindings use that name rather than
-        /// the field name.
+        /// Registered under the name "PasswordEntry", the name that XAML bindings use, matching
+        /// the property below.
         /// </summary>
-        public static readonly DependencyProperty PwEntryProperty = DependencyProperty.Register("PasswordEntry", typeof(PasswordEntry), typeof(SelectCategoryWindow), new UIPropertyMetadata());
+        public static readonly DependencyProperty PasswordEntryProperty = DependencyProperty.Register("PasswordEntry", typeof(PasswordEntry), typeof(SelectCategoryWindow), new UIPropertyMetadata());
 
         public SelectCategoryWindow() : this(null)
         {
@@ -72,7 +72,7 @@ namespace KeyDepot.Controls.Windows
         public PasswordEntry PasswordEntry
         {
             get { return _passwordEntry; }
-            set { _passwordEntry = value; SetValue(PwEntryProperty, value); }
+            set { _passwordEntry = value; SetValue(PasswordEntryProperty, value); }
         }
 
 
