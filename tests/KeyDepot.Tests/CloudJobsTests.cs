@@ -10,9 +10,9 @@ using Xunit;
 using PasswordEntry = KeyDepot.CoreClasses.PasswordEntry;
 using CategoryEntry = KeyDepot.CoreClasses.CategoryEntry;
 
-// Cloud jobs against the server stand-in. CloudManager.SyncronizeSafe hands its list changes to the WPF
+// Cloud jobs against the server stand-in. CloudManager.SynchronizeSafe hands its list changes to the WPF
 // dispatcher (no branch without an Application), so it, SyncSafeNow and the cloud login's merge cannot run
-// here: the sending side runs through CloudManager.SendLocalChangestotheServer / DeleteUser, the receiving
+// here: the sending side runs through CloudManager.SendLocalChangesToTheServer / DeleteUser, the receiving
 // side through the cloud login's own steps (GetUserSalted, salted hash, DoLogin) as CloudManager sends them.
 [Collection("Server")]
 public class CloudJobsTests
@@ -66,7 +66,7 @@ public class CloudJobsTests
         list.MainObject._safeEntry.localChange = true;
         var manager = new CloudManager(user, list.MainObject._userEntry.password);
 
-        Assert.Equal(1, manager.SendLocalChangestotheServer(1));
+        Assert.Equal(1, manager.SendLocalChangesToTheServer(1));
         var safe = list.MainObject._safeEntry;
         Assert.Equal(2, safe.version);
         Assert.True(safe.cretedCloudUser && safe.synchronizeActive && safe.synchronizeFreq == 2);
@@ -81,7 +81,7 @@ public class CloudJobsTests
         safe.deletedItems.Add("p1");
         list.MainObject._passwordEntries.Remove(list.GetPasswordList().Single(p => p.password_id == "p1"));
         safe.localChange = true;
-        Assert.Equal(1, manager.SendLocalChangestotheServer(safe.version));
+        Assert.Equal(1, manager.SendLocalChangesToTheServer(safe.version));
 
         other = CloudLogin(user, Password, 2, out _);
         Assert.True(other.updates.must_update);
@@ -97,7 +97,7 @@ public class CloudJobsTests
         list.AddPasswordEntry(new PasswordEntry { password_id = "p1", name = "Webmail", version = 2 });
         list.MainObject._safeEntry.localChange = true;
 
-        Assert.Equal(401, new CloudManager(user, "not the hash").SendLocalChangestotheServer(1));
+        Assert.Equal(401, new CloudManager(user, "not the hash").SendLocalChangesToTheServer(1));
         Assert.Equal(401, CloudLogin(user, "wrong", 0, out _).error.errorcode);
         Assert.Equal(1, list.MainObject._safeEntry.version);
 
@@ -105,7 +105,7 @@ public class CloudJobsTests
         try
         {
             Environment.SetEnvironmentVariable("KEYDEPOT_SERVER_URL", "http://127.0.0.1:" + ServerFixture.FreePort() + "/keydepot.api/live/");
-            Assert.Equal(404, new CloudManager(user, list.MainObject._userEntry.password).SendLocalChangestotheServer(1));
+            Assert.Equal(404, new CloudManager(user, list.MainObject._userEntry.password).SendLocalChangesToTheServer(1));
             Assert.Null(CloudLogin(user, Password, 0, out int saltError));
             Assert.Equal(404, saltError);
         }

@@ -45,7 +45,7 @@ public class SafeFileTests
         // A file that decrypts but holds no safe is refused, and its decrypted copy is gone.
         File.WriteAllText(TestSafe.Folder + "plain.xml", "not a safe");
         Assert.True(FileEncryption.EncryptFile(TestSafe.Folder + "plain.xml", TestSafe.Folder + "old.akd", "secret1".ToSecureString()));
-        Assert.False(new KeyDepotImporter(TestSafe.Folder + "old.akd").BeginnImport("secret1".ToSecureString()));
+        Assert.False(new KeyDepotImporter(TestSafe.Folder + "old.akd").BeginImport("secret1".ToSecureString()));
         Assert.False(File.Exists(TestSafe.Folder + "NewSafeList.xml"));
     }
 

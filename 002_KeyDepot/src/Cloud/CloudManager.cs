@@ -53,7 +53,7 @@ namespace KeyDepot.Cloud
             // Credentials are assigned on every call because the client holds no login session of
             // its own.
             client.Username = _username;
-            client.Password = SecureStringUtil.SecureStringToSting(_password);
+            client.Password = SecureStringUtil.SecureStringToString(_password);
             return client.DoLogin(safe_version);
         }
 
@@ -63,7 +63,7 @@ namespace KeyDepot.Cloud
         /// </summary>
         public UserStatus DeleteUser() {
             client.Username = _username;
-            client.Password = SecureStringUtil.SecureStringToSting(_password);
+            client.Password = SecureStringUtil.SecureStringToString(_password);
             return client.DeleteUser();
         }
 
@@ -73,7 +73,7 @@ namespace KeyDepot.Cloud
         /// </summary>
         public UserStatus ChangeUserPassword(CoreClasses.UserEntry updatedUser) {
             client.Username = _username;
-            client.Password = SecureStringUtil.SecureStringToSting(_password);
+            client.Password = SecureStringUtil.SecureStringToString(_password);
 
             // The comment records the local time of the change. The other fields are copied from
             // the given user unchanged.
@@ -92,7 +92,7 @@ namespace KeyDepot.Cloud
         /// <param name="listPasswords">List of changed passwords</param>
         UpdatedCategoryPasswords UpdateEntries(List<CoreClasses.CategoryEntry> listCategories, List<CoreClasses.PasswordEntry> listPasswords) {
             client.Username = _username;
-            client.Password = SecureStringUtil.SecureStringToSting(_password);
+            client.Password = SecureStringUtil.SecureStringToString(_password);
 
             List<KeyDepotRestInterface.CoreClasses.CategoryEntry> categories = new List<KeyDepotRestInterface.CoreClasses.CategoryEntry>();
             KeyDepotRestInterface.CoreClasses.CategoryEntry entry;
@@ -135,7 +135,7 @@ namespace KeyDepot.Cloud
         /// </summary>
         StatusDeleteCategory DeleteCategories(List<string> deletedCategories){
             client.Username = _username;
-            client.Password = SecureStringUtil.SecureStringToSting(_password);
+            client.Password = SecureStringUtil.SecureStringToString(_password);
 
             return client.DeleteCategories(deletedCategories);
         }
@@ -143,7 +143,7 @@ namespace KeyDepot.Cloud
 
         StatusDeletePassword DeletePasswords(List<string> deletedItems){
             client.Username = _username;
-            client.Password = SecureStringUtil.SecureStringToSting(_password);
+            client.Password = SecureStringUtil.SecureStringToString(_password);
 
             return client.DeletePasswords(deletedItems);
         }
@@ -152,13 +152,13 @@ namespace KeyDepot.Cloud
         /// Do login on the server, that check the username and password and compare versions and return changes since last login.
         /// <para>By calling this method, changes local and to the server sends first. After they are sent the login request is send and returns the updated informations.</para>
         /// </summary>
-        public int SyncronizeSafe(int safeVersion) {
+        public int SynchronizeSafe(int safeVersion) {
             // Local changes are sent before logging in, so the login reply already reflects them.
             // If sending fails, the login is skipped and the error code is returned, and
             // localChange stays set so the next run retries.
             if (MainList.Instance.MainObject._safeEntry.localChange)
             {
-                int send = SendLocalChangestotheServer(safeVersion);
+                int send = SendLocalChangesToTheServer(safeVersion);
                 if (send != 1)
                 {
 
@@ -309,7 +309,7 @@ namespace KeyDepot.Cloud
                                 passwordEntry = MainList.Instance.MainObject._passwordEntries.FirstOrDefault(x => x.password_id == deletedItem);
                             }catch(Exception ex)
                             {
-                                G.log("SyncronizeSafe:Found more than one object, that use the same ID password_id.Error:" + ex.GetBaseException());
+                                G.log("SynchronizeSafe:Found more than one object, that use the same ID password_id.Error:" + ex.GetBaseException());
                                 passwordEntry = null;
                             }
                             if (passwordEntry != null)
@@ -345,7 +345,7 @@ namespace KeyDepot.Cloud
                                 categoryEntry = MainList.Instance.MainObject._categoryEntries.FirstOrDefault(x => x.category_id.Equals(deletedCategory));
                             }catch(Exception ex)
                             {
-                                G.log("SyncronizeSafe: Found more than one object, that use the same ID password_id. Error:" + ex.GetBaseException());
+                                G.log("SynchronizeSafe: Found more than one object, that use the same ID password_id. Error:" + ex.GetBaseException());
                                 categoryEntry = null;
                             }
                             if (categoryEntry != null)
@@ -408,7 +408,7 @@ namespace KeyDepot.Cloud
                 }
             }
 
-            // 1 means success for SyncronizeSafe, SendLocalChangestotheServer and SendUpdates
+            // 1 means success for SynchronizeSafe, SendLocalChangesToTheServer and SendUpdates
             // alike.
             return 1;
 
@@ -502,7 +502,7 @@ namespace KeyDepot.Cloud
         /// <para>If latest version on the server will not be affected, all changes are updated and local version will be incremented.</para>
         /// </summary>
         /// <returns>Return 1 if operation finished without errors. Else return a errorcode from ErrorsServer.cs</returns>
-        public int SendLocalChangestotheServer(int currentSafeVersion) {
+        public int SendLocalChangesToTheServer(int currentSafeVersion) {
             // Deletions are sent only while localChange is set. A failed deletion is logged and
             // returned like a failed update, so localChange stays set and it is sent again.
             if (MainList.Instance.MainObject._safeEntry.localChange) {

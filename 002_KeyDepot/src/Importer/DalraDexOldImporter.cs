@@ -68,7 +68,7 @@ namespace KeyDepot.Importer
                             safeName = "DalraDexImport";
                         }
                         MainList.Instance.MainObject._userEntry.salt = SecurityUtil.GetSalt(6);
-                        MainList.Instance.MainObject._userEntry.password = SecurityUtil.HashItWithHMACSHA256(SecureStringUtil.SecureStringToSting(_safePassword), MainList.Instance.MainObject._userEntry.salt);
+                        MainList.Instance.MainObject._userEntry.password = SecurityUtil.HashItWithHMACSHA256(SecureStringUtil.SecureStringToString(_safePassword), MainList.Instance.MainObject._userEntry.salt);
 
                         MainList.Instance.MainObject._safeEntry.safe_id = (string)ObjectId.NewObjectId();
                         MainList.Instance.MainObject._safeEntry.safeName = safeName;
@@ -217,7 +217,7 @@ namespace KeyDepot.Importer
             }
         }
 
-        public bool BeginnImport(){
+        public bool BeginImport(){
             char[] charArray = GetCharArray();
 
             foreach (char c in charArray)
@@ -408,7 +408,7 @@ namespace KeyDepot.Importer
 
         private char[] GetCharArray() {
             // Turn the secure string back into plain text and return its characters.
-            string originalString = SecureStringUtil.SecureStringToSting(_safePassword);
+            string originalString = SecureStringUtil.SecureStringToString(_safePassword);
             return originalString.ToCharArray();
         }
     }

@@ -94,7 +94,7 @@ namespace KeyDepot.Importer
             // A new salt is made for this safe, and only the salted HMAC-SHA256 of the password is
             // kept.
             MainList.Instance.MainObject._userEntry.salt = SecurityUtil.GetSalt(6);
-            MainList.Instance.MainObject._userEntry.password =SecurityUtil.HashItWithHMACSHA256(SecureStringUtil.SecureStringToSting(safePassword),MainList.Instance.MainObject._userEntry.salt);
+            MainList.Instance.MainObject._userEntry.password =SecurityUtil.HashItWithHMACSHA256(SecureStringUtil.SecureStringToString(safePassword),MainList.Instance.MainObject._userEntry.salt);
             MainList.Instance.MainObject._safeEntry.safe_id = ObjectId.NewObjectId();
             MainList.Instance.MainObject._safeEntry.safeName = safefilename;
             // Categories and entries created during the import get version 1, one above this
@@ -104,9 +104,9 @@ namespace KeyDepot.Importer
             MainList.Instance.ActiveSafeName = safefilename;
             MainList.Instance.SafePassword = safePassword;
 
-            // BeginnImport rethrows any error, so a bad file leaves this method by exception and
+            // BeginImport rethrows any error, so a bad file leaves this method by exception and
             // nothing is saved.
-            var success = BeginnImport();
+            var success = BeginImport();
             
             if(success)
             {
@@ -123,7 +123,7 @@ namespace KeyDepot.Importer
             return false;
         }
 
-        public bool BeginnImport()
+        public bool BeginImport()
         {
             try
             {

@@ -35,7 +35,7 @@ namespace KeyDepot.Importer
             return CheckFileExists();
         }
 
-        public bool BeginnImport(SecureString safePassword)
+        public bool BeginImport(SecureString safePassword)
         {
             var safeFolder = AbSettings.G.Sk.GetValue("SafeFolderPath", AbSettings.G.GetAppDataPath() +  @"\Safe\");
             bool success;

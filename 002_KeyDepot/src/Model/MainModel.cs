@@ -55,7 +55,7 @@ namespace KeyDepot.Model
                 {
                     MainObject safe = MainList.Instance.MainObject;
                     CloudManager manager = new CloudManager(safe._userEntry.username, safe._userEntry.password);
-                    int result = manager.SyncronizeSafe(safe._safeEntry.version);
+                    int result = manager.SynchronizeSafe(safe._safeEntry.version);
                     if (result == 1)
                         MainList.Instance.SaveGlobalSafe(false);
                     else

@@ -65,7 +65,7 @@ namespace KeyDepot.Utils {
                           ? new PaddedBufferedBlockCipher(_blockCipher)
                           : new PaddedBufferedBlockCipher(_blockCipher, _padding);
 
-                byte[] keyByte = GetHashSha256(SecureStringUtil.SecureStringToSting(key) + salt);
+                byte[] keyByte = GetHashSha256(SecureStringUtil.SecureStringToString(key) + salt);
                 _cipher.Init(forEncrypt, new KeyParameter(keyByte));
                 return _cipher.DoFinal(input);
             }

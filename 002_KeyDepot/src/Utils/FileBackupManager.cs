@@ -146,7 +146,7 @@ namespace KeyDepot.Utils
             return true;
         }
 
-        public bool RestoreBackupFromSeletedFile(String backupFile)
+        public bool RestoreBackupFromSelectedFile(String backupFile)
         {
             if (backupFile.Length == 0)
             {

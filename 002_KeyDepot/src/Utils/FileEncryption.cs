@@ -13,8 +13,8 @@ namespace KeyDepot.Utils
             try
             {
                 // Derive key and IV from the password
-                byte[] pw = Encoding.Unicode.GetBytes(SecureStringUtil.SecureStringToSting(safePassword));
-                Rfc2898DeriveBytes pdb = new Rfc2898DeriveBytes(SecureStringUtil.SecureStringToSting(safePassword), pw);
+                byte[] pw = Encoding.Unicode.GetBytes(SecureStringUtil.SecureStringToString(safePassword));
+                Rfc2898DeriveBytes pdb = new Rfc2898DeriveBytes(SecureStringUtil.SecureStringToString(safePassword), pw);
                 RijndaelManaged algo = new RijndaelManaged();
                 algo.Key = pdb.GetBytes(algo.KeySize / 8);
                 algo.IV = pdb.GetBytes(algo.BlockSize / 8);
@@ -47,8 +47,8 @@ namespace KeyDepot.Utils
         {
             try
             {
-                byte[] pw = Encoding.Unicode.GetBytes(SecureStringUtil.SecureStringToSting(safePassword));
-                Rfc2898DeriveBytes pdb = new Rfc2898DeriveBytes(SecureStringUtil.SecureStringToSting(safePassword), pw);
+                byte[] pw = Encoding.Unicode.GetBytes(SecureStringUtil.SecureStringToString(safePassword));
+                Rfc2898DeriveBytes pdb = new Rfc2898DeriveBytes(SecureStringUtil.SecureStringToString(safePassword), pw);
                 RijndaelManaged algo = new RijndaelManaged();
                 algo.Key = pdb.GetBytes(algo.KeySize / 8);
                 algo.IV = pdb.GetBytes(algo.BlockSize / 8);

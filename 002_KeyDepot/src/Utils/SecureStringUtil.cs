@@ -9,7 +9,7 @@ namespace KeyDepot.Utils
     /// </summary>
     public static class SecureStringUtil
     {
-        public static string SecureStringToSting(this SecureString secureString)
+        public static string SecureStringToString(this SecureString secureString)
         {
             IntPtr ptr = Marshal.SecureStringToGlobalAllocUnicode(secureString);
             try
@@ -34,7 +34,7 @@ namespace KeyDepot.Utils
         {
             if (first == null || second == null)
                 return first == second;
-            return first.Length == second.Length && string.Equals(first.SecureStringToSting(), second.SecureStringToSting(), StringComparison.Ordinal);
+            return first.Length == second.Length && string.Equals(first.SecureStringToString(), second.SecureStringToString(), StringComparison.Ordinal);
         }
     }
 }

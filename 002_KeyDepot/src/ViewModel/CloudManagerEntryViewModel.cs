@@ -352,7 +352,7 @@ namespace KeyDepot.ViewModel
         }
 
         /// <summary>
-        /// Calles the CloudManager methode SyncronizeSafe to test the connection to the cloud
+        /// Calles the CloudManager methode SynchronizeSafe to test the connection to the cloud
         /// </summary>
         public ICommand SettingsTest
         {
@@ -368,7 +368,7 @@ namespace KeyDepot.ViewModel
                         Cloud.CloudManager cloud = new Cloud.CloudManager(MainList.Instance.MainObject._userEntry.username, MainList.Instance.MainObject._userEntry.password);
                         // Status 1 means success, 401 means the credentials were rejected and 404
                         // means the server could not be reached.
-                        int status = cloud.SyncronizeSafe(MainList.Instance.MainObject._safeEntry.version);
+                        int status = cloud.SynchronizeSafe(MainList.Instance.MainObject._safeEntry.version);
                         if (status == 1)
                         {
                             System.Windows.Application.Current.Dispatcher.BeginInvoke(

@@ -89,11 +89,11 @@ namespace KeyDepot.ViewModel
             InvokePropertyChanged("NotValidSafeName"); }
         }
 
-        public bool SafeNameAllreadyExists
+        public bool SafeNameAlreadyExists
         {
             get { return _safeNameAlreadyExists; }
             set { _safeNameAlreadyExists = value;
-            InvokePropertyChanged("SafeNameAllreadyExists"); }
+            InvokePropertyChanged("SafeNameAlreadyExists"); }
         }
 
         public bool NotValidSafePassword
@@ -110,11 +110,11 @@ namespace KeyDepot.ViewModel
             InvokePropertyChanged("NotValidUsername"); }
         }
 
-        public bool UsernameAllreadyExists
+        public bool UsernameAlreadyExists
         {
             get { return _usernameAlreadyExists; }
             set { _usernameAlreadyExists = value;
-            InvokePropertyChanged("UsernameAllreadyExists"); }
+            InvokePropertyChanged("UsernameAlreadyExists"); }
         }
         public CreateNewSafeViewModel()
         {
@@ -153,7 +153,7 @@ namespace KeyDepot.ViewModel
                 MainList.Instance.MainObject._userEntry.salt = SecurityUtil.GetSalt(6);
                 // The stored password is an HMAC-SHA256 hash over a fresh 6-length salt, not the
                 // password itself.
-                MainList.Instance.MainObject._userEntry.password = SecurityUtil.HashItWithHMACSHA256(safePassword.SecureStringToSting(), MainList.Instance.MainObject._userEntry.salt);
+                MainList.Instance.MainObject._userEntry.password = SecurityUtil.HashItWithHMACSHA256(safePassword.SecureStringToString(), MainList.Instance.MainObject._userEntry.salt);
                 MainList.Instance.MainObject._userEntry.createTS = DateTimeToUnixTimestamp(DateTime.Now);
                 MainList.Instance.MainObject._safeEntry.safe_id = ObjectId.NewObjectId();
                 MainList.Instance.MainObject._safeEntry.safeName = SafeName;

@@ -83,7 +83,7 @@ namespace KeyDepot.ViewModel
                 if (value.Length > 0)
                 {
                     _newPassword = value;
-                    Score = PasswordStrengthMeter.CheckStrength(value.SecureStringToSting());
+                    Score = PasswordStrengthMeter.CheckStrength(value.SecureStringToString());
                     MatchPw = CheckMatchPassword();
                     if (MatchPw)
                     {
@@ -114,7 +114,7 @@ namespace KeyDepot.ViewModel
                 InvokePropertyChanged("RepeatPassword");
                 // The strength meter follows whichever field changed last, so typing the repeat
                 // field rates that text instead.
-                Score = PasswordStrengthMeter.CheckStrength(value.SecureStringToSting());
+                Score = PasswordStrengthMeter.CheckStrength(value.SecureStringToString());
                 MatchPw = CheckMatchPassword();
                 if (MatchPw)
                 {
@@ -131,7 +131,7 @@ namespace KeyDepot.ViewModel
         public bool CheckMatchPassword()
         {
             // Both values are converted to plain strings only for this comparison.
-            if(NewPassword != null && RepeatPassword != null && NewPassword.Length > 0 && RepeatPassword.Length >0 &&  NewPassword.SecureStringToSting().Equals(RepeatPassword.SecureStringToSting()))
+            if(NewPassword != null && RepeatPassword != null && NewPassword.Length > 0 && RepeatPassword.Length >0 &&  NewPassword.SecureStringToString().Equals(RepeatPassword.SecureStringToString()))
             {
                 return true;
             }
@@ -149,7 +149,7 @@ namespace KeyDepot.ViewModel
                         var formViewModel = PasswordEntryFormViewModel.Instance;
                         // The new password is encrypted with the entry's existing salt, and the
                         // edited entry is notified so bindings refresh before the window closes.
-                        formViewModel.PasswordEntry.password = SimpleAes.AesEncryption(NewPassword.SecureStringToSting(),
+                        formViewModel.PasswordEntry.password = SimpleAes.AesEncryption(NewPassword.SecureStringToString(),
                             formViewModel.PasswordEntry.passwordsalt);
                         formViewModel.InvokePropertyChanged("password");
                         EnterNewPasswordWindow.Instance.Close();

@@ -91,7 +91,7 @@ namespace KeyDepot.ViewModel
                     // SafePath and OldSafePassword are passed through as they are. A false result
                     // from the importer only shows an error dialog.
                     var importer = new DalraDexOldImporter(SafePath, OldSafePassword);
-                    if (!importer.BeginnImport())
+                    if (!importer.BeginImport())
                     {
                         WPFMessageBox.Show(Language.Instance.SettingsForm_NoValidKeePassFile,Language.Instance.SettingsForm_NoValidKeePassFileLong,WPFMessageBoxImage.Error);
                     }

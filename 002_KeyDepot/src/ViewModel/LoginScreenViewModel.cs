@@ -452,7 +452,7 @@ namespace KeyDepot.ViewModel
 							// The entered master password is hashed with HMAC-SHA256 using the
 							// salt returned by the server. The hash, not the plain text, is what
 							// CloudManager receives.
-							MainList.Instance.MainObject._userEntry.password = SecurityUtil.HashItWithHMACSHA256(SecureStringUtil.SecureStringToSting(SafePassword),
+							MainList.Instance.MainObject._userEntry.password = SecurityUtil.HashItWithHMACSHA256(SecureStringUtil.SecureStringToString(SafePassword),
 																																								 MainList.Instance.MainObject.
 																																									_userEntry.salt);
 
@@ -464,7 +464,7 @@ namespace KeyDepot.ViewModel
 							MainList.Instance.ActiveSafeName = userSalted.safe_information.safeName;
 
 							CloudManager manager = new CloudManager(MainList.Instance.MainObject._userEntry.username, MainList.Instance.MainObject._userEntry.password);
-							int result = manager.SyncronizeSafe(0);
+							int result = manager.SynchronizeSafe(0);
 
 							// Any result other than 1 is reported as a wrong password and ends the
 							// login.
@@ -570,7 +570,7 @@ namespace KeyDepot.ViewModel
 			}
 		}
 
-		public void FristStartCheck()
+		public void FirstStartCheck()
 		{
 			// The DalraDex import is offered only when no KeyDepot safe exists yet.
 			if (SafeNames.Count != 0) return;
@@ -725,7 +725,7 @@ namespace KeyDepot.ViewModel
 						var backupManager = new FileBackupManager();
 						// The zip restore reports success as a bool. The list is refreshed only
 						// when it succeeds.
-						bool result = backupManager.RestoreBackupFromSeletedFile(openFileDialog.FileName);
+						bool result = backupManager.RestoreBackupFromSelectedFile(openFileDialog.FileName);
 						if (result)
 						{
 							Instance.UpdateSafeNames();

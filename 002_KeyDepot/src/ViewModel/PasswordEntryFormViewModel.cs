@@ -715,7 +715,7 @@ namespace KeyDepot.ViewModel
             {
                 return new DelegateCommand((param) =>
                 {
-                    PasswordGeneratorWindow.Instance.Close_Window();
+                    PasswordGeneratorWindow.Instance.CloseWindow();
                 });
             }
         }

@@ -135,7 +135,7 @@ namespace KeyDepot.ViewModel
                     {
                         // The safe's password becomes the PDF's open password, so the file needs
                         // the same password as the safe.
-                        renderer.PdfDocument.SecuritySettings.UserPassword = SecureStringUtil.SecureStringToSting(MainList.Instance.SafePassword);
+                        renderer.PdfDocument.SecuritySettings.UserPassword = SecureStringUtil.SecureStringToString(MainList.Instance.SafePassword);
                         // Every export writes the same file name, so it overwrites the previous
                         // export in that folder.
                         renderer.PdfDocument.Save(exportLoc + System.IO.Path.DirectorySeparatorChar + "KeyDepot.pdf");

@@ -194,7 +194,7 @@ namespace KeyDepot.ViewModel
             set
             {
                 _activeCategory = value;
-                // Any assignment enables delete, including null; DeactiveCategory resets it
+                // Any assignment enables delete, including null; DeactivateCategory resets it
                 // afterwards.
                 DeleteActive = true;
                 InvokePropertyChanged("ActiveCategory");
@@ -363,7 +363,7 @@ namespace KeyDepot.ViewModel
             ActiveCategory = activeCategoryId;
         }
 
-        public void DeactiveCategory()
+        public void DeactivateCategory()
         {
             ActiveCategory = null; 
             DeleteActive = false; 

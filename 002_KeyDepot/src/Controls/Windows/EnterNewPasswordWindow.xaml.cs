@@ -29,7 +29,7 @@ namespace KeyDepot.Controls.Windows
         /// </summary>
         public EnterNewPasswordWindow(SecureString password) : this()
         {
-            NewPassword.Password = SecureStringUtil.SecureStringToSting(password);
+            NewPassword.Password = SecureStringUtil.SecureStringToString(password);
             RepeatPassword.Password = NewPassword.Password;
         }
 

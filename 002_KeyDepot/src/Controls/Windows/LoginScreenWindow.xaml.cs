@@ -80,7 +80,7 @@ namespace KeyDepot.Controls.Windows {
     private void m_window_Loaded(object sender, RoutedEventArgs e) {
       AppReady();
       AbSettings.G.log("LoginScreenWindow Loaded finished after calling Regscreen-Test after: " + (DateTime.Now - KeyDepot.App.startupTime).TotalMilliseconds + "ms (" + closedBecauseDoesntWantToRegister + ")");
-      LoginScreenViewModel.Instance.FristStartCheck();
+      LoginScreenViewModel.Instance.FirstStartCheck();
     }
 
     /// <summary>

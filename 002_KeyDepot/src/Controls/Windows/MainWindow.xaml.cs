@@ -137,8 +137,8 @@ namespace KeyDepot.Controls.Windows {
         if (MainList.Instance.MainObject._safeEntry.localChange &&
             MainList.Instance.MainObject._safeEntry.synchronizeActive) {
           var answer = WPFMessageBox.Show(KeyDepot.Language.Instance.MainWindow_ExitProgrammMissingSnyc,
-                                                    KeyDepot.Language.Instance.MainWindow_ExitProgrammMissingSnycAsk,
-                                                    WPFMessageBoxButtons.YesNo);
+                                        KeyDepot.Language.Instance.MainWindow_ExitProgrammMissingSnycAsk,
+                                        WPFMessageBoxButtons.YesNo);
           if (answer == WPFMessageBoxResult.Yes) {
             Task syncTask = Task.Factory.StartNew(() => {
               MainModel.Instance.SyncSafeNow();
@@ -225,7 +225,7 @@ namespace KeyDepot.Controls.Windows {
 
     private void AllPassword_OnMouseLeftButtonDown(object sender, MouseButtonEventArgs e) {
       SecuCategoryListViewModel.Instance.SetUnActiveToAllCategory();
-      SecuListViewModel.Instance.DeactiveCategory();
+      SecuListViewModel.Instance.DeactivateCategory();
       SecuListViewModel.Instance.ResetFilter();
     }
 

@@ -72,7 +72,7 @@ namespace KeyDepot.Controls.Windows
             }
         }
    
-        public void Close_Window()
+        public void CloseWindow()
         {
             Close();
         }

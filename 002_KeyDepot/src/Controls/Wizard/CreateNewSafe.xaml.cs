@@ -63,7 +63,7 @@ namespace KeyDepot.Controls.Wizard
 
             // Both flags are cleared first so that a corrected name drops the earlier error.
             // Either check below can set its flag again.
-            CreateNewSafeViewModel.Instance.SafeNameAllreadyExists = false;
+            CreateNewSafeViewModel.Instance.SafeNameAlreadyExists = false;
             CreateNewSafeViewModel.Instance.NotValidSafeName = false;
 
             // The name is lowercased, trimmed and has spaces replaced, e.g. " My Safe " becomes
@@ -95,7 +95,7 @@ namespace KeyDepot.Controls.Wizard
             if (File.Exists(path + safename + ".akd"))
             {
                 SafeName.BorderBrush = Brushes.Red;
-                CreateNewSafeViewModel.Instance.SafeNameAllreadyExists = true;
+                CreateNewSafeViewModel.Instance.SafeNameAlreadyExists = true;
                 WizardCreateSafe.CurrentPage = (WizardPage)sender;
             }
         }
@@ -171,7 +171,7 @@ namespace KeyDepot.Controls.Wizard
 
             
             // The summary box holds a copy so the eye button can reveal it.
-            Page4_SafePassword.Password = SafePassword.SecurePassword.SecureStringToSting();
+            Page4_SafePassword.Password = SafePassword.SecurePassword.SecureStringToString();
         }
 
         private void WizardCreateSafe_OnLoaded(object sender, RoutedEventArgs e)
@@ -213,7 +213,7 @@ namespace KeyDepot.Controls.Wizard
                 WizardCreateSafe.CurrentPage = Page2;
                 CloudUsername.BorderBrush = Brushes.Red;
                 CreateNewSafeViewModel.Instance.NotValidUsername = false;
-                CreateNewSafeViewModel.Instance.UsernameAllreadyExists = true;
+                CreateNewSafeViewModel.Instance.UsernameAlreadyExists = true;
 
             }else if (returnval == (int) CreateNewSafeViewModel.ProvisioningResponse.MissingInformation)
             {
@@ -253,7 +253,7 @@ namespace KeyDepot.Controls.Wizard
             if (SafePassword.SecurePassword.Length > 0)
             {
                 CreateNewSafeViewModel.Instance.PasswordScore =
-                    PasswordStrengthMeter.CheckStrength(SafePassword.SecurePassword.SecureStringToSting());
+                    PasswordStrengthMeter.CheckStrength(SafePassword.SecurePassword.SecureStringToString());
             }
 
             // Next is enabled only when both entries match and the score is Medium or higher.
@@ -313,7 +313,7 @@ namespace KeyDepot.Controls.Wizard
             if (Page4_SafePassword.IsVisible)
             {
                 Page4_SafePassword.Visibility = Visibility.Collapsed;
-                Page4_ClearSafePassword.Text = Page4_SafePassword.SecurePassword.SecureStringToSting();
+                Page4_ClearSafePassword.Text = Page4_SafePassword.SecurePassword.SecureStringToString();
                 Page4_ClearSafePassword.Visibility = Visibility.Visible;
                 btnEye.Content = "\ue60b";
                 GC.Collect();
