@@ -32,7 +32,7 @@ namespace KeyDepot.Controls.Forms
             Cursor = Cursors.Arrow;
         }
 
-        private void Link_Click_Log_Folder(object sender, EventArgs e)
+        private void LogFolderLink_Click(object sender, EventArgs e)
         {
             // Opens the folder that holds the log file, not the file itself.
             AbGui.Helper.CreateProcess(Path.GetDirectoryName(AbSettings.G.GetLogFilePath()));
